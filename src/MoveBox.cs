@@ -1,0 +1,53 @@
+using UnityEngine;
+
+public class MoveBox : MonoBehaviour
+{
+    private static GameObject Choice = null;
+    private static GameObject KeyPad;
+    public static int currentBox;
+
+    // Use this for initialization
+    void Start()
+    {
+        Choice = GameObject.Find("Choice");
+        KeyPad = GameObject.Find("KeyPad");
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        switch (currentBox)
+        {
+            case 0:
+                moveBox(Choice, true);
+                moveBox(KeyPad, false);
+                break;
+            case 1:
+                moveBox(Choice, false);
+                moveBox(KeyPad, true);
+                break;
+        }
+    }
+
+    public static void moveBox(GameObject obj, bool moveUp)
+    {
+        Vector3 currentBoxPos = obj.transform.position;
+        Vector3 move;
+
+        if (moveUp)
+        {
+            move = new Vector3(-1.2f, -3.4f, -1f);
+        }
+        else
+        {
+            move = new Vector3(-1.2f, -7f, -1f);
+        }
+
+        obj.transform.position = Vector3.Lerp(currentBoxPos, move, 4 * Time.deltaTime);
+    }
+
+    public static void ResetVariable()
+    {
+        currentBox = 0;
+    }
+}
