@@ -346,7 +346,7 @@ public class InGameController : MonoBehaviour
     /// With letter null and inCorrectWord true, scans every hidden entry of correctWord. Otherwise
     /// tests the single letter, which must already be uppercase. Any other isA returns false.
     /// </summary>
-    public bool CheckIsA(string letter, string isA, bool inCorrectWord)
+    public bool CheckIsA(string letter, string isA, bool inCorrectWord = false)
     {
         if (isA != "consonants" && isA != "vowels")
         {

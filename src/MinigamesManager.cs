@@ -226,7 +226,7 @@ public class MinigamesManager : MonoBehaviour
 
         Inventory.Instance.SavedIQ += receivedPoint;
         Inventory.Instance.SavedOverallIQ += receivedPoint;
-        PlayerManager.Instance.playFab.UpdatePlayerData(Inventory.Instance.SavedGold, Inventory.Instance.SavedShield, Inventory.Instance.SavedIQ, currentCampaign: EventTimer.currentCampaign, connected: () => { PopUpManager.Instance.connected(); }, disconnected: () => { PopUpManager.Instance.disconnected(); });
+        PlayerManager.Instance.playFab.UpdatePlayerData(Inventory.Instance.SavedGold, Inventory.Instance.SavedShield, Inventory.Instance.SavedIQ, _campaignName: EventTimer.currentCampaign, successCallback: () => { PopUpManager.Instance.connected(); }, errorCallback: () => { PopUpManager.Instance.disconnected(); });
 
         Timer.Instance().ResetTimer();
         RevampedGameUI.solving = false;

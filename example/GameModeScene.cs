@@ -1,0 +1,10 @@
+// The GameModeScene scene as the editor holds it: its objects, components, inspector values and wiring.
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class GameModeScene
+{
+    public static void Create()
+    {
+    }
+}

@@ -1,0 +1,226 @@
+// Stand-in for the Facebook SDK for Unity (Facebook.Unity, no Facebook here). It answers as the service would for a user of
+// its own making, created once per process (token, numeric id, name, email): log-in succeeds, FB.API answers "me" with the
+// requested profile fields and a POST with a new id, an app request goes to FB.FriendsToPick made-up friends (or to the
+// given ones), a share succeeds. Callbacks run before the call returns; each call is printed.
+using System;
+using System.Collections.Generic;
+using System.Text.Json;
+using UnityEngine;
+
+namespace Facebook.Unity
+{
+    public delegate void InitDelegate();
+    public delegate void HideUnityDelegate(bool isUnityShown);
+    public delegate void FacebookDelegate<T>(T result) where T : IResult;
+
+    public enum HttpMethod { GET, POST, DELETE }
+
+    public interface IResult
+    {
+        string Error { get; }
+        bool Cancelled { get; }
+        string RawResult { get; }
+        IDictionary<string, object> ResultDictionary { get; }
+    }
+
+    public interface ILoginResult : IResult
+    {
+        AccessToken AccessToken { get; }
+    }
+
+    public interface IGraphResult : IResult
+    {
+    }
+
+    public interface IAppRequestResult : IResult
+    {
+        string RequestID { get; }
+        IEnumerable<string> To { get; }
+    }
+
+    public interface IShareResult : IResult
+    {
+        string PostId { get; }
+    }
+
+    public class AccessToken
+    {
+        public static AccessToken CurrentAccessToken { get; internal set; }
+
+        public string TokenString { get; private set; }
+        public string UserId { get; private set; }
+
+        internal AccessToken(string tokenString, string userId)
+        {
+            TokenString = tokenString;
+            UserId = userId;
+        }
+    }
+
+    internal class Result : ILoginResult, IGraphResult, IAppRequestResult, IShareResult
+    {
+        public string Error { get; set; }
+        public bool Cancelled { get { return false; } }
+        public IDictionary<string, object> ResultDictionary { get; set; }
+        public AccessToken AccessToken { get; set; }
+        public string RequestID { get; set; }
+        public IEnumerable<string> To { get; set; }
+        public string PostId { get; set; }
+
+        public string RawResult
+        {
+            get { return ResultDictionary == null ? null : JsonSerializer.Serialize(ResultDictionary); }
+        }
+    }
+
+    public static class FB
+    {
+        // Host/test only: how many friends the user picks in an app request's dialog when the game names none.
+        public static int FriendsToPick = 5;
+
+        private static AccessToken user;
+        private static string userName;
+        private static long lastId = 100000000001000L;
+
+        public static bool IsInitialized { get; private set; }
+
+        public static bool IsLoggedIn
+        {
+            get { return AccessToken.CurrentAccessToken != null; }
+        }
+
+        public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null, string authResponse = null)
+        {
+            IsInitialized = true;
+            Debug.Log("[facebook] initialised");
+            if (onInitComplete != null)
+            {
+                onInitComplete();
+            }
+        }
+
+        public static void ActivateApp()
+        {
+        }
+
+        public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
+        {
+            if (user == null)
+            {
+                user = new AccessToken("EAAB" + Guid.NewGuid().ToString("N"), System.Random.Shared.NextInt64(100000000000000L, 999999999999999L).ToString());
+                userName = "Pemain " + user.UserId.Substring(user.UserId.Length - 4);
+            }
+            AccessToken.CurrentAccessToken = user;
+            Debug.Log("[facebook] logged in as " + userName + " (" + user.UserId + ")");
+            Answer(callback, new Result
+            {
+                AccessToken = user,
+                ResultDictionary = new Dictionary<string, object> { { "access_token", user.TokenString }, { "user_id", user.UserId } }
+            });
+        }
+
+        public static void LogOut()
+        {
+            AccessToken.CurrentAccessToken = null;
+            Debug.Log("[facebook] logged out");
+        }
+
+        public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback = null, IDictionary<string, string> formData = null)
+        {
+            Debug.Log("[facebook] API " + method + " " + query);
+            Result result = new Result();
+            string path = query.Split('?')[0].Trim('/');
+            if (!IsLoggedIn)
+            {
+                result.Error = "An active access token must be used to query information about the current user.";
+            }
+            else if (method == HttpMethod.POST)
+            {
+                result.ResultDictionary = new Dictionary<string, object> { { "id", NewId() }, { "post_id", user.UserId + "_" + NewId() } };
+            }
+            else if (path == "me" || path == user.UserId)
+            {
+                result.ResultDictionary = Profile(query);
+            }
+            else
+            {
+                result.Error = "(#803) Some of the aliases you requested do not exist: " + path;
+            }
+            Answer(callback, result);
+        }
+
+        public static void AppRequest(string message, IEnumerable<string> to = null, IEnumerable<object> filters = null, IEnumerable<string> excludeIds = null, int? maxRecipients = null, string data = "", string title = "", FacebookDelegate<IAppRequestResult> callback = null)
+        {
+            List<string> recipients = new List<string>();
+            if (to != null)
+            {
+                recipients.AddRange(to);
+            }
+            else
+            {
+                int count = Math.Min(FriendsToPick, maxRecipients ?? FriendsToPick);
+                for (int i = 0; i < count; i++)
+                {
+                    recipients.Add(NewId());
+                }
+            }
+            Debug.Log("[facebook] app request \"" + message + "\" to " + recipients.Count + " friend(s)");
+            string requestId = NewId();
+            Answer(callback, new Result
+            {
+                RequestID = requestId,
+                To = recipients,
+                ResultDictionary = new Dictionary<string, object> { { "request", requestId }, { "to", string.Join(",", recipients) } }
+            });
+        }
+
+        public static void ShareLink(Uri contentURL = null, string contentTitle = "", string contentDescription = "", Uri photoURL = null, FacebookDelegate<IShareResult> callback = null)
+        {
+            Debug.Log("[facebook] share " + contentURL + " " + contentTitle);
+            if (!IsLoggedIn)
+            {
+                Answer(callback, new Result { Error = "The user is not logged in." });
+                return;
+            }
+            string postId = user.UserId + "_" + NewId();
+            Answer(callback, new Result { PostId = postId, ResultDictionary = new Dictionary<string, object> { { "id", postId } } });
+        }
+
+        private static Dictionary<string, object> Profile(string query)
+        {
+            Dictionary<string, object> all = new Dictionary<string, object>
+            {
+                { "id", user.UserId },
+                { "name", userName },
+                { "first_name", "Pemain" },
+                { "email", "fb" + user.UserId + "@example.com" }
+            };
+            int at = query.IndexOf("fields=", StringComparison.Ordinal);
+            string fields = at < 0 ? "id,name" : query.Substring(at + 7).Split('&')[0];
+            Dictionary<string, object> answer = new Dictionary<string, object>();
+            foreach (string field in fields.Split(','))
+            {
+                object value;
+                if (all.TryGetValue(field.Trim(), out value))
+                {
+                    answer[field.Trim()] = value;
+                }
+            }
+            return answer;
+        }
+
+        private static string NewId()
+        {
+            lastId++;
+            return lastId.ToString();
+        }
+
+        private static void Answer<T>(FacebookDelegate<T> callback, T result) where T : IResult
+        {
+            if (callback != null)
+            {
+                callback(result);
+            }
+        }
+    }
+}

@@ -1,0 +1,61 @@
+// Stand-in for Unity's WWW (no Unity here): a real HTTP GET run in the background; isDone, error (null on success)
+// and text. A coroutine that yields it resumes once the request has ended (the frame waits for it).
+using System;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+    public class WWW
+    {
+        static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(15) };
+        readonly Task request;
+        byte[] data;
+        string failure;
+
+        public WWW(string url)
+        {
+            request = Task.Run(() => Fetch(url));
+        }
+
+        async Task Fetch(string url)
+        {
+            try
+            {
+                using (HttpResponseMessage response = await client.GetAsync(url))
+                {
+                    data = await response.Content.ReadAsByteArrayAsync();
+                    if (!response.IsSuccessStatusCode)
+                    {
+                        failure = (int)response.StatusCode + " " + response.ReasonPhrase;
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                failure = e.InnerException != null ? e.InnerException.Message : e.Message;
+            }
+        }
+
+        public bool isDone
+        {
+            get { return request.IsCompleted; }
+        }
+
+        public string error
+        {
+            get { return isDone ? failure : null; }
+        }
+
+        public string text
+        {
+            get { return isDone && data != null ? Encoding.UTF8.GetString(data) : ""; }
+        }
+
+        internal void Wait()
+        {
+            request.Wait();
+        }
+    }
+}
