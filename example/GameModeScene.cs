@@ -1,10 +1,375 @@
-// The GameModeScene scene as the editor holds it: its objects, components, inspector values and wiring.
+// The GameModeScene (build index 2) as the editor holds it: the game-mode menu with NavigationManager (mode buttons,
+// the category list of ScrollRectController, the unlock and shield-purchase dialogs, settings with its profile, sound
+// and leaderboard panels, the store, exit, tutorial, create-profile and Facebook panels), GameModeManager's balances,
+// EventTimer on the event button, MissionCenter, the store (Purchaser, IAPScrollRect), the daily bonus wheel
+// (DailyBonusManager, BonusPointer), the reel bonus (testDailyBonus), the in-house ad (IHAdManager) and
+// InterstitialPopUp. Prefab-like templates (category button, mission row, store cards) sit under the inactive
+// "Templates" root.
+using System.Collections.Generic;
+using System.Text.Json;
+using Facebook.Unity;
+using PlayFab.ServerModels;
 using UnityEngine;
 using UnityEngine.UI;
 
 public static class GameModeScene
 {
+    static readonly string[] Products = { "coins_100k", "coins_500k", "shield_1", "shield_3", "shield_10", "ultimate_shield", "bundle_million" };
+
     public static void Create()
     {
+        Build.Add<Camera>(null, "Main Camera").gameObject.tag = "MainCamera";
+        GameObject canvas = Build.Go(null, "Canvas");
+        Build.Image(canvas, "Background");
+        GameObject templates = Build.Go(null, "Templates", false);
+        NavigationManager nav = Build.Add<NavigationManager>(null, "NavigationManager");
+        GameModeManager info = Build.Add<GameModeManager>(null, "GameModeManager");
+
+        // Balances, settings and store entry on the top bar.
+        GameObject top = Build.Go(canvas, "TopBar");
+        info.coinText = Build.Text(Self(top, "CoinButton", nav.OpenPanels).gameObject, "CoinText");
+        info.shieldText = Build.Text(Build.Button(top, "ShieldButton", nav.PurchaseShield).gameObject, "ShieldText");
+        info.iqText = Build.Text(top, "IQText");
+        info.ticketText = Build.Text(top, "TicketText");
+        nav.tipsText = Build.Text(canvas, "TipsText");
+        nav.backButton = Build.Button(canvas, "ExitButton", () => nav.Back("Gamemode")).image;
+        nav.backSprite = Build.Sprite("BackButton");
+        nav.exitSprite = nav.backButton.sprite = Build.Sprite("ExitButton");
+
+        // The three mode buttons, and the regular mode's category list.
+        GameObject modes = Build.Go(canvas, "GameModeUI");
+        GameObject categories = Build.Panel(canvas, "CategoryPanel", false);
+        Build.Button(modes, "KarnivalRodaKayaButton", () => nav.SelectMenu(categories), "Karnival Roda Kaya");
+        Button eventButton = Build.Button(modes, "AcaraInstimewaButton", nav.EnterEvent, "Acara Istimewa");
+        eventButton.interactable = false;
+        EventTimer timer = Build.Add<EventTimer>(eventButton.gameObject, "EventTimer");
+        timer.timerText = Build.Text(timer.gameObject, "TimerText");
+        timer.menangText = Build.Text(timer.gameObject, "MenangText", "Menang hadiah menarik!").gameObject;
+        ScrollRectController scroll = Build.Add<ScrollRectController>(categories, "CategoryScrollView");
+        scroll.content = Build.Go(scroll.gameObject, "Content").transform;
+        scroll.navigationManager = nav;
+        Button categoryButton = Build.Button(templates, "CategoryButton");
+        Build.Text(categoryButton.gameObject, "NameText");
+        Build.Text(Build.Image(categoryButton.gameObject, "LockImage", Build.Sprite("Lock")).gameObject, "CostText");
+        scroll.categoryButton = categoryButton.gameObject;
+        nav.scrollRectController = scroll;
+        nav.gameModeUI = modes;
+
+        // Unlocking a category: child 1 offers it, child 2 says how many coins it needs.
+        GameObject notification = Build.Panel(canvas, "CategoryNotificationPanel", false);
+        Build.Button(notification, "NotificationCloseButton", () => notification.SetActive(false));
+        GameObject unlock = Build.Panel(notification, "UnlockCategoryPanel", false);
+        Build.Text(unlock, "TitleText");
+        Build.Text(Build.Go(unlock, "CoinPanel"), "CoinsText");
+        Build.Button(unlock, "UnlockYesButton", () => { nav.PurchaseCategory(); notification.SetActive(false); info.updateInfo(); }, "Buka");
+        Build.Button(unlock, "UnlockNoButton", () => notification.SetActive(false), "Batal");
+        GameObject poor = Build.Panel(notification, "InsufficientMoneyPanel", false);
+        Build.Text(Build.Go(poor, "MessagePanel"), "MessageText");
+        Build.Button(poor, "InsufficientOkButton", () => notification.SetActive(false), "OK");
+        nav.notificationUI = notification;
+
+        // Shields for coins: child 1 the amount, child 2 too few coins.
+        GameObject shieldMenu = Build.Panel(canvas, "ShieldPurchaseDialog", false);
+        Build.Button(shieldMenu, "ShieldCloseButton", () => shieldMenu.SetActive(false));
+        GameObject buy = Build.Panel(shieldMenu, "BuyShieldPanel", false);
+        nav.shieldInputField = Build.Input(buy, "ShieldInputField", nav.ChangeShieldAmount);
+        Build.Button(buy, "MinusButton", () => nav.ChangeShieldAmount(-1), "-");
+        Build.Button(buy, "PlusButton", () => nav.ChangeShieldAmount(1), "+");
+        nav.priceText = Build.Text(buy, "PriceText");
+        nav.buyShieldYesBtn = Build.Button(buy, "BuyShieldYesButton", nav.PurchaseShield, "Beli");
+        Build.Button(buy, "BuyShieldNoButton", () => shieldMenu.SetActive(false), "Batal");
+        GameObject shieldPoor = Build.Panel(shieldMenu, "InsufficientMoneyPanel", false);
+        GameObject shieldMessage = Build.Go(shieldPoor, "MessagePanel");
+        Build.Text(shieldMessage, "TitleText");
+        Build.Text(shieldMessage, "MessageText");
+        Build.Button(shieldPoor, "ShieldOkButton", () => shieldMenu.SetActive(false), "OK");
+        nav.shieldMenu = shieldMenu;
+        nav.shieldPrice = 1000;
+
+        // Settings: the profile, sound and leaderboard panels under it; the store beside it.
+        GameObject settings = Build.Panel(canvas, "SettingsPanel", false);
+        foreach (string tab in new[] { "ProfileButton", "SoundOptionButton", "LeaderBoardOptionButton", "StoreOptionButton" })
+        {
+            Self(settings, tab, nav.SwitchPanel);
+        }
+        nav.clickedBoxImage = Build.Image(settings, "ClickedBoxImage").gameObject;
+        Self(settings, "CloseButton", b => { nav.SwitchPanel(b); settings.SetActive(false); });
+        Build.Button(settings, "MoreInfoButton", nav.MoreInfo, "Info Lanjut");
+        GameObject profile = Build.Panel(settings, "ProfilePanel", false);
+        ProfileForm(profile, "Profile", () => PopUpManager.Instance.OpenPopUp(PopUp.SUCCESS, "Berjaya", "Profil anda telah dikemas kini."));
+        Build.Button(profile, "LinkFacebookButton", () => FB.LogInWithReadPermissions(new List<string> { "public_profile", "user_friends" }, r =>
+        {
+            if (FB.IsLoggedIn)
+            {
+                PlayerManager.Instance.playFab.LinkFBAccount(FacebookManager.Instance.accessToken);
+            }
+        }), "Sambung Facebook");
+        Build.Button(profile, "InviteButton", nav.fbInvite, "Jemput Kawan");
+        Build.Button(profile, "ScreenshotButton", nav.takeScreenshot, "Kongsi Screenshot");
+        Build.Button(profile, "LogOutButton", nav.LogOut, "Log Keluar");
+        GameObject sound = Build.Panel(settings, "SoundPanel", false);
+        nav.soundsUI = new[] { SoundToggle(sound, "BGM", nav), SoundToggle(sound, "SFX", nav) };
+        GameObject board = Build.Panel(settings, "LeaderboardPanel", false);
+        LeaderboardView view = board.AddComponent<LeaderboardView>();
+        Build.Button(board, "GoldBoardButton", () => view.ShowBoard("PlayerGold"), "Koin");
+        Build.Button(board, "IQBoardButton", () => view.ShowBoard("PlayerCampaignIQ"), "IQ");
+        Build.Button(board, "ArchivedBoardButton", () => view.ShowArchived(0), "Arkib");
+        Build.Button(board, "OlderBoardButton", () => view.ShowArchived(1), "Arkib Lama");
+        view.rows = new LeaderboardRow[5];
+        for (int i = 0; i < view.rows.Length; i++)
+        {
+            view.rows[i] = Row(board, "Row" + i);
+        }
+        view.playerRow = Row(board, "PlayerRow");
+        nav.settingsPanel = settings;
+        nav.profilePanel = profile;
+        nav.soundPanel = sound;
+        nav.leaderboardPanel = board;
+        Self(top, "SettingsButton", nav.OpenPanels);
+
+        GameObject store = Build.Panel(canvas, "StorePanel", false);
+        Purchaser purchaser = store.AddComponent<Purchaser>();
+        purchaser.kProductIDConsumables = Products;
+        GameObject money = Build.Go(store, "UIPanel");
+        Build.Text(Build.Go(money, "MoneyPanel"), "CashText");
+        GameObject shieldPanel = Build.Go(money, "ShieldPanel");
+        Build.Text(shieldPanel, "ShieldText");
+        purchaser.shieldImg = Build.Image(shieldPanel, "ShieldImage");
+        Self(store, "BackButton", nav.OpenPanels, "Kembali");
+        Build.Button(store, "RestoreButton", purchaser.RestorePurchases, "Pulihkan Pembelian");
+        IAPScrollRect cards = Build.Add<IAPScrollRect>(store, "StoreScrollView");
+        cards.storeItems = JsonUtility.FromJson<IAPStoreData>(Resources.Load<TextAsset>("IAPStoreData").text);
+        cards.purchaserInstance = purchaser;
+        cards.normalCards = Card(templates, "NormalCard");
+        cards.bundleCards = Card(templates, "BundleCard");
+        Build.Set(cards, "parent", Build.Go(cards.gameObject, "StoreContent").transform);
+        Build.Set(cards, "img_separation", 200);
+        Build.Set(cards, "lerpTime", 10f);
+        Build.Set(cards, "imageDimColor", new Color(0.4f, 0.4f, 0.4f, 1f));
+        nav.storePanel = store;
+
+        // Missions: MissionCenter lays its rows out as its own children.
+        GameObject missions = Build.Panel(canvas, "MissionPanel", false);
+        Build.Button(missions, "MissionCloseButton", () => missions.SetActive(false), "X");
+        MissionCenter center = Build.Add<MissionCenter>(missions, "MissionList");
+        center.rewardSprites = new[] { Build.Sprite("Ticket"), Build.Sprite("Coin"), Build.Sprite("Shield"), Build.Sprite("IQ") };
+        Button row = Build.Button(templates, "MissionRow");
+        Build.Text(row.gameObject, "NameText");
+        Build.Text(row.gameObject, "DescriptionText");
+        GameObject reward = Build.Image(row.gameObject, "RewardImage").gameObject;
+        Build.Text(reward, "AmountText");
+        Build.Image(reward, "ClaimedImage", Build.Sprite("Claimed"));
+        Build.Text(row.gameObject, "ProgressText");
+        center.missionObject = row.gameObject;
+
+        // The daily bonus wheel: 12 segments of 30 degrees, the pointer a trigger above it, off until a spin.
+        GameObject bonus = Build.Panel(canvas, "DailyBonusPanel", false);
+        Build.Text(bonus, "TitleText", "Bonus Harian");
+        Rigidbody2D wheel = Build.Add<Rigidbody2D>(bonus, "BonusWheel");
+        wheel.inertia = 4000f;
+        wheel.angularDrag = 1.5f;
+        for (int i = 0; i < 12; i++)
+        {
+            Collider2D part = Build.Add<Collider2D>(wheel.gameObject, "part" + (i + 1).ToString("00"));
+            part.arcFrom = i * 30f;
+            part.arcTo = i * 30f + 30f;
+        }
+        Collider2D pin = Build.Add<Collider2D>(bonus, "BonusPointer", false);
+        pin.isTrigger = true;
+        pin.pointerAngle = 90f;
+        BonusPointer pointer = pin.gameObject.AddComponent<BonusPointer>();
+        pointer.mainWheel = wheel.gameObject;
+        pointer.goldEarned = Build.Text(bonus, "GoldEarnedText");
+        pointer.currentGold = Build.Text(bonus, "CurrentGoldText");
+        DailyBonusManager daily = Build.Add<DailyBonusManager>(null, "DailyBonusManager");
+        Build.Button(bonus, "SpinBonusButton", daily.SpinWheel, "Putar");
+        pointer.closeBonus = Build.Button(bonus, "CloseBonusButton", daily.CloseBonus, "Tutup");
+        daily.DailyBonus = bonus;
+        daily.bonusWheel = wheel;
+        daily.bonusPointer = pointer;
+        daily.minTorque = 65000f;
+        daily.maxTorque = 120000f;
+
+        // The reel bonus: six prizes 40 apart, the last one on top; one wraps over the top past BottomPrize.
+        GameObject reelPanel = Build.Panel(canvas, "ReelBonusPanel", false);
+        testDailyBonus reel = Build.Add<testDailyBonus>(reelPanel, "Reel");
+        string rewards = Resources.Load<TextAsset>("RewardsData").text;
+        reel.rewardData = JsonUtility.FromJson<RewardsData>(rewards);
+        JsonElement list = JsonDocument.Parse(rewards).RootElement.GetProperty("rewardsList");
+        for (int i = 0; i < list.GetArrayLength(); i++)
+        {
+            Text prize = Build.Text(reel.gameObject, "Prize" + i, list[i].GetProperty("rewardName").GetString());
+            prize.transform.localPosition = new Vector3(0f, i == list.GetArrayLength() - 1 ? 120f : 80f - 40f * i, 0f);
+        }
+        reel.centerPrize = Build.Image(reelPanel, "CenterPrize").transform;
+        reel.bottomPrize = Build.Go(reelPanel, "BottomPrize");
+        reel.bottomPrize.transform.localPosition = new Vector3(0f, -120f, 0f);
+        Build.Button(reelPanel, "ReelCloseButton", () => reelPanel.SetActive(false), "Tutup");
+
+        GameObject bar = Build.Go(canvas, "MenuBar");
+        InterstitialPopUp interstitial = bar.AddComponent<InterstitialPopUp>();
+        interstitial.random = true;
+        interstitial.min = 3;
+        interstitial.max = 5;
+        Build.Button(bar, "MissionButton", () => { interstitial.ShowInterstitial(); missions.SetActive(true); center.CreateMissionList(); }, "Misi");
+        Build.Button(bar, "BonusAdButton", () => AdManager.Instance.ShowRewardedAd("DailyBonus"), "Bonus Percuma");
+        Build.Button(bar, "ReelBonusButton", () => reelPanel.SetActive(true), "Bonus Gulung");
+
+        GameObject exit = Build.Panel(canvas, "ExitPanel", false);
+        Build.Text(exit, "MessageText", "Anda pasti mahu keluar?");
+        Build.Button(exit, "ExitYesButton", nav.Quit, "Ya");
+        Build.Button(exit, "ExitNoButton", () => exit.SetActive(false), "Tidak");
+        nav.exitUI = exit;
+
+        GameObject tutorial = Build.Panel(canvas, "TutorialPanel", false);
+        Build.Text(tutorial, "TutorialText", "Selamat datang! Pilih kategori, putar roda dan teka perkataan untuk mengumpul koin.");
+        Build.Button(tutorial, "TutorialCloseButton", () => tutorial.SetActive(false), "OK");
+        nav.tutorialPanel = tutorial;
+
+        GameObject create = Build.Panel(canvas, "CreateProfilePanel", false);
+        Build.Text(create, "TitleText", "Cipta Profil");
+        ProfileForm(create, "CreateProfile", () =>
+        {
+            PlayerManager.Instance.playerData.NewlyCreatedAccount = 0;
+            PlayerManager.Instance.playFab.UpdateNewlyCreated();
+            create.SetActive(false);
+        });
+        nav.createProfilePanel = create;
+
+        nav.fbFailPanel = Closable(canvas, "FBFailPanel");
+        nav.messageTxt = Build.Text(nav.fbFailPanel, "MessageText");
+        nav.fbInviteSuccess = Closable(canvas, "FBInviteSuccessPanel");
+        nav.fbInviteText = Build.Text(nav.fbInviteSuccess, "InviteText");
+        nav.screenshotPanel = Closable(canvas, "ScreenshotPanel");
+        nav.screenshot = Build.Image(nav.screenshotPanel, "ScreenshotImage");
+        nav.shareMsg = Build.Input(nav.screenshotPanel, "ShareMessageInputField");
+        Build.Button(nav.screenshotPanel, "ShareButton", nav.FBShare, "Kongsi");
+
+        Button ad = Build.Button(canvas, "InHouseAdImage");
+        IHAdManager house = ad.gameObject.AddComponent<IHAdManager>();
+        house.inHouseImage = ad.image;
+        house.spawnChance = 30f;
+        ad.onClick.AddPersistentListener(house.OpenStore);
+        Build.Button(ad.gameObject, "InHouseAdCloseButton", house.CloseIHAd, "X");
+    }
+
+    // A button whose handler takes the button itself (the inspector passes it as the argument).
+    static Button Self(GameObject parent, string name, System.Action<Button> handler, string label = null)
+    {
+        Button button = null;
+        button = Build.Button(parent, name, () => handler(button), label);
+        return button;
+    }
+
+    static GameObject Closable(GameObject parent, string name)
+    {
+        GameObject panel = Build.Panel(parent, name, false);
+        Build.Button(panel, name + "OkButton", () => panel.SetActive(false), "OK");
+        return panel;
+    }
+
+    static NavigationManager.SoundUI SoundToggle(GameObject parent, string type, NavigationManager nav)
+    {
+        Button button = Build.Button(parent, type + "Button", () => nav.ToggleSound(type), type);
+        return new NavigationManager.SoundUI { soundImage = button.image, soundSprites = new[] { Build.Sprite(type + "Off"), Build.Sprite(type + "On") } };
+    }
+
+    static LeaderboardRow Row(GameObject parent, string name)
+    {
+        LeaderboardRow row = Build.Add<LeaderboardRow>(parent, name);
+        row.rankingImg = Build.Image(row.gameObject, "RankingImage");
+        row.profilePic = Build.Image(row.gameObject, "ProfilePic");
+        row.rankingText = Build.Text(row.gameObject, "RankingText");
+        row.nameText = Build.Text(row.gameObject, "NameText");
+        row.scoreText = Build.Text(row.gameObject, "ScoreText");
+        return row;
+    }
+
+    static GameObject Card(GameObject parent, string name)
+    {
+        Button card = Build.Button(parent, name);
+        Build.Text(card.gameObject, "PriceTag");
+        Build.Image(card.gameObject, "CardImage");
+        Build.Text(Build.Go(card.gameObject, "CardTitle"), "TitleText");
+        return card.gameObject;
+    }
+
+    // The profile form (name, contact email, phone, gender, avatar) saved through PlayfabManager.UpdatePlayerProfile.
+    static void ProfileForm(GameObject panel, string prefix, System.Action saved)
+    {
+        PlayerData data = PlayerManager.Instance.playerData;
+        int[] choice = { int.Parse(data.ProfilePicID), (int)data.Gender };
+        InputField name = Build.Input(panel, prefix + "NameInputField");
+        InputField email = Build.Input(panel, prefix + "EmailInputField");
+        InputField phone = Build.Input(panel, prefix + "PhoneInputField");
+        Image avatar = Build.Image(panel, prefix + "AvatarImage", SceneController.Instance.displayAvatar(choice[0]));
+        Build.Button(panel, prefix + "AvatarButton", () => avatar.sprite = SceneController.Instance.displayAvatar(choice[0] = (choice[0] + 1) % 6), "Tukar Avatar");
+        Build.Button(panel, prefix + "MaleButton", () => choice[1] = (int)PlayerGender.MALE, "Lelaki");
+        Build.Button(panel, prefix + "FemaleButton", () => choice[1] = (int)PlayerGender.FEMALE, "Perempuan");
+        Build.Button(panel, prefix + "SaveButton", () => PlayerManager.Instance.playFab.UpdatePlayerProfile(name.text, email.text, (PlayerGender)choice[1], choice[0], phone.text,
+            saved, e => PopUpManager.Instance.OpenPopUp(PopUp.ERROR, "Oops", "Profil gagal dikemas kini.")), "Simpan");
+        name.text = data.Name;
+    }
+}
+
+// The leaderboard panel's own view (no game class fills LeaderboardRow): on opening and on its tabs, the ranked board that
+// PlayfabManager.GetLeaderboard answers through OnGetLeaderboardComplete, the player's rank from
+// GetPlayerLeaderboardRank, and the archived boards that GetArchivedLeaderboard leaves in PlayerManager.Leaderboards.
+public class LeaderboardView : MonoBehaviour
+{
+    public LeaderboardRow[] rows;
+    public LeaderboardRow playerRow;
+
+    void OnEnable()
+    {
+        PlayfabManager.OnGetLeaderboardComplete += Fill;
+        ShowBoard("PlayerGold");
+    }
+
+    void OnDisable()
+    {
+        PlayfabManager.OnGetLeaderboardComplete -= Fill;
+    }
+
+    public void ShowBoard(string stat)
+    {
+        PlayerManager.Instance.playFab.GetLeaderboard(stat, 0, rows.Length);
+        PlayerManager.Instance.playFab.GetPlayerLeaderboardRank(stat, entries =>
+        {
+            if (entries.Count > 0)
+            {
+                Set(playerRow, entries[0].Position + 1, entries[0].DisplayName, entries[0].StatValue.ToString("n0"));
+            }
+        });
+    }
+
+    public void ShowArchived(int index)
+    {
+        PlayerManager.Instance.playFab.GetArchivedLeaderboard(PlayerManager.Instance.playFab.campaignBoard);
+        ScoreList board = PlayerManager.Instance.Leaderboards[index];
+        for (int i = 0; i < rows.Length; i++)
+        {
+            bool shown = board != null && i < board.playerScores.Count;
+            Set(rows[i], i + 1, shown ? board.playerScores[i].Name : null, shown ? board.playerScores[i].Score : null);
+        }
+        playerRow.gameObject.SetActive(false);
+    }
+
+    void Fill(GetLeaderboardResult result)
+    {
+        for (int i = 0; i < rows.Length; i++)
+        {
+            bool shown = i < result.Leaderboard.Count;
+            Set(rows[i], shown ? result.Leaderboard[i].Position + 1 : 0, shown ? result.Leaderboard[i].DisplayName : null,
+                shown ? result.Leaderboard[i].StatValue.ToString("n0") : null);
+        }
+    }
+
+    static void Set(LeaderboardRow row, int rank, string name, string score)
+    {
+        row.gameObject.SetActive(score != null);
+        row.rankingText.text = rank.ToString();
+        row.nameText.text = name;
+        row.scoreText.text = score;
     }
 }

@@ -1,5 +1,5 @@
-// The mainmenu scene (build index 1) as the editor holds it: the log-in choices (guest, Facebook through FBTest,
-// email), registering, password recovery and the exit dialog, with NavigationManager for its no-internet pop-up,
+// The mainmenu scene (build index 1) as the editor holds it: the log-in choices (guest through CheckNewGuest's page,
+// Facebook through FBTest, email), registering, password recovery and the exit dialog, with NavigationManager for its no-internet pop-up,
 // exit and more-info. The kept SceneController goes on to GameModeScene once a log-in completes.
 using UnityEngine;
 using UnityEngine.UI;
@@ -22,7 +22,12 @@ public static class MainMenuScene
 
         InputField emailInput = Build.Input(email, "EmailInputField");
         InputField passwordInput = Build.Input(email, "PasswordInputField");
-        Build.Button(login, "GuestButton", () => PlayerManager.Instance.playFab.LoginWithGuest(), "Main Sebagai Tetamu");
+        // A guest passes NavigationManager.CheckNewGuest, which opens the guest page for a new guest.
+        GameObject guest = Build.Panel(canvas, "GuestPanel", false);
+        Build.Text(guest, "MessageText", "Kemajuan tetamu disimpan pada peranti ini sahaja.");
+        Build.Button(guest, "GuestPlayButton", () => PlayerManager.Instance.playFab.LoginWithGuest(), "Main");
+        Build.Button(guest, "GuestCloseButton", () => guest.SetActive(false), "X");
+        Build.Button(login, "GuestButton", () => nav.CheckNewGuest(guest), "Main Sebagai Tetamu");
         Build.Button(login, "FacebookButton", fb.FBLogIn, "Log Masuk Facebook");
         Build.Button(login, "EmailButton", () =>
         {

@@ -72,5 +72,6 @@ public class DailyBonusManager : MonoBehaviour
         spun = false;
         DailyBonus.SetActive(false);
         bonusPointer.gameObject.SetActive(false);
+        GameModeManager.instance.updateInfo();
     }
 }

@@ -104,6 +104,7 @@ public class FacebookManager : MonoBehaviour
 
     public void Share(string message, GameObject screenshotPanel)
     {
+        // The photo goes as its PNG in base64, since the form of FB.API holds strings.
         Dictionary<string, string> photo = new Dictionary<string, string>
         {
             { "message", message },

@@ -240,7 +240,7 @@ public class NGram : MonoBehaviour
 
     /// <summary>
     /// Scans the bigram block for the revealed neighbour between startIndex and endIndex, with
-    /// endIndex exclusive. Each entry is two characters. When back is true, the letter after the
+    /// endIndex inclusive. Each entry is two characters. When back is true, the letter after the
     /// slot must equal character 1 and the guess is character 0. When back is false, the letter
     /// before must equal character 0 and the guess is character 1. The first entry that passes all
     /// checks ends the scan. Because blocks are scanned from the start, earlier entries in the file
@@ -252,7 +252,7 @@ public class NGram : MonoBehaviour
         // This call must run first, so the loop below uses ranges for the current slot.
         FindStartEndIndexFor("BiGram", back);
         
-        for(int i = startIndex; i < endIndex; i++)
+        for(int i = startIndex; i <= endIndex; i++)
         {
             if(back == true)
             {
@@ -275,7 +275,7 @@ public class NGram : MonoBehaviour
                         // The fallback runs only when the rejected entry is the final one in the
                         // range. If the final entry does not match the neighbour letter, this
                         // branch is not reached and the fallback does not run.
-                        if(i == endIndex-1)
+                        if(i == endIndex)
                         {
                             Debug.Log("All combinations has been selected. Selecting word by WordProbability.");
                             // WordProbability overwrites CurrentSelectedLetter with a letter from
@@ -317,7 +317,7 @@ public class NGram : MonoBehaviour
                     // ComboHasBeenSelected ignores its first argument.
                     if(InGameController.Instance.CheckForSelectedLetter(CurrentSelectedLetter)== true || ComboHasBeenSelected(selectedRandomIndex + 1, combo))
                     {
-                        if(i == endIndex-1)
+                        if(i == endIndex)
                         {
                             Debug.Log("All combinations has been selected. Selecting word by WordProbability.");
                             yield return StartCoroutine(WordProbability());
@@ -356,7 +356,7 @@ public class NGram : MonoBehaviour
         Debug.LogWarning("A TriGram selection has started.");
         FindStartEndIndexFor("TriGram", true);
         Debug.Log("Trigram startindex: " + startIndex + " endIndex: " + endIndex);
-        for(int j = startIndex; j < endIndex; j ++)
+        for(int j = startIndex; j <= endIndex; j ++)
         {
             if(InGameController.Instance.gameWord[selectedRandomIndex - 1] == WordTrigramList[j][0].ToString())
             {
@@ -369,7 +369,7 @@ public class NGram : MonoBehaviour
                     string combo = WordTrigramList[j][0] + CurrentSelectedLetter + WordTrigramList[j][2];
                     if(InGameController.Instance.CheckForSelectedLetter(CurrentSelectedLetter) == true || ComboHasBeenSelected(selectedRandomIndex, combo))
                     {
-                        if(j == endIndex-1)
+                        if(j == endIndex)
                         {
                             Debug.Log("All combinations has been selected. Selecting word by WordProbability.");
                             yield return StartCoroutine(WordProbability());
@@ -423,7 +423,7 @@ public class NGram : MonoBehaviour
     /// Sets the fields startIndex and endIndex that BiGramSelection and TriGramSelection read right
     /// after this call, so the call must come before their loops. Only uppercase "A" to "Z" match a
     /// case. Any other neighbour value matches nothing and leaves both fields as the previous call
-    /// set them. Before the first call they are both 0, which gives an empty scan. An unmatched
+    /// set them. Before the first call they are both 0, which scans entry 0 alone. An unmatched
     /// type string also leaves them unchanged.
     /// </summary>
     public void FindStartEndIndexFor(string type, bool back)
@@ -553,8 +553,8 @@ public class NGram : MonoBehaviour
             {
                 // Front case: the letter before the hidden slot is revealed, so this picks the
                 // block whose first letter is that revealed letter. For example, a revealed "A"
-                // gives 0 to 25. The loop uses endIndex as an exclusive bound, so it scans entries
-                // 0 to 24.
+                // gives 0 to 25. The loop uses endIndex as an inclusive bound, so it scans entries
+                // 0 to 25.
                 switch(InGameController.Instance.gameWord[selectedRandomIndex-1])
                 {
                     case "A":
@@ -1832,10 +1832,10 @@ public class NGram : MonoBehaviour
                             endIndex = 3784;
                             break;
                         case "Q":
-                            // When endIndex is equal to or smaller than startIndex, the caller's
+                            // When endIndex is smaller than startIndex, the caller's
                             // loop runs zero times. No candidate is examined and the fallback
                             // inside the loop is never reached. The same holds for the other pairs
-                            // here with an equal or lower end.
+                            // here with a lower end.
                             startIndex = 3785;
                             endIndex = 3784;
                             break;

@@ -333,7 +333,7 @@ public class RevampedPointer : MonoBehaviour {
                     {
                         adButton.GetComponent<Button>().interactable = true;
                     }
-                    adButton.GetComponentInChildren<Text>().text = "TONTON IKLAN " + PlayerManager.Instance.playerData.WatchAdsQuota + "/" + PlayerManager.startAdsQuota;
+                    adButton.GetComponentInChildren<Text>(true).text = "TONTON IKLAN " + PlayerManager.Instance.playerData.WatchAdsQuota + "/" + PlayerManager.startAdsQuota;
                 }
                 else
                 {

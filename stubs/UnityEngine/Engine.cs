@@ -630,6 +630,19 @@ namespace UnityEngine
 
         // ---- the frame ----
 
+        // Runs engine or handler code; an exception is logged and the frame goes on, as in Unity.
+        internal static void Guard(Action action)
+        {
+            try
+            {
+                action();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e is TargetInvocationException && e.InnerException != null ? e.InnerException : e);
+            }
+        }
+
         internal static void Frame()
         {
             Time.Advance();
@@ -646,7 +659,7 @@ namespace UnityEngine
                     }
                 }
             }
-            Physics2D.Simulate(Time.deltaTime);
+            Guard(() => Physics2D.Simulate(Time.deltaTime));
             foreach (MonoBehaviour mb in Behaviours())
             {
                 if (mb.started && mb.live)
@@ -656,7 +669,7 @@ namespace UnityEngine
             }
             RunRoutines();
             RunTimers();
-            Animator.StepAll(Time.deltaTime);
+            Guard(() => Animator.StepAll(Time.deltaTime));
             endOfFrame = true;
             try
             {

@@ -55,7 +55,7 @@ namespace UnityEngine
 
         public bool activeInHierarchy
         {
-            get { return selfActive && (tf.parentTf == null || tf.parentTf.go.activeInHierarchy); }
+            get { return selfActive && !destroyed && (tf.parentTf == null || tf.parentTf.go.activeInHierarchy); }
         }
 
         public void SetActive(bool value)

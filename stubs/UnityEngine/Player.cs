@@ -120,7 +120,7 @@ namespace UnityEngine
             }
             catch (Exception e)
             {
-                Debug.LogException(e is TargetInvocationException && e.InnerException != null ? e.InnerException : e);
+                Debug.LogException(e);
             }
             finally
             {
@@ -221,7 +221,7 @@ namespace UnityEngine
             if (button != null)
             {
                 Print("tapped " + name);
-                button.onClick.Invoke();
+                Engine.Guard(button.onClick.Invoke);
                 Engine.Frame();
             }
         }
@@ -238,8 +238,11 @@ namespace UnityEngine
             if (field != null)
             {
                 Print("typed " + words[0]);
-                field.text = string.Join(" ", words, 1, words.Length - 1);
-                field.onEndEdit.Invoke(field.text);
+                Engine.Guard(() =>
+                {
+                    field.text = string.Join(" ", words, 1, words.Length - 1);
+                    field.onEndEdit.Invoke(field.text);
+                });
                 Engine.Frame();
             }
         }
@@ -261,24 +264,30 @@ namespace UnityEngine
                 return;
             }
             int count = words.Length - 2;
-            MethodInfo method = Array.Find(target.GetType().GetMethods(), m => m.Name == methodName && m.GetParameters().Length == count);
+            // A method taking count arguments, or more whose trailing ones are optional (they take their defaults).
+            MethodInfo method = Array.Find(target.GetType().GetMethods(), m => m.Name == methodName && m.GetParameters().Length == count)
+                ?? Array.Find(target.GetType().GetMethods(), m => m.Name == methodName && m.GetParameters().Length > count
+                    && m.GetParameters()[count].IsOptional);
             if (method == null)
             {
                 Print(typeName + " has no public " + methodName + " taking " + count + " argument(s)");
                 return;
             }
             ParameterInfo[] ps = method.GetParameters();
-            object[] args = new object[count];
-            for (int i = 0; i < count; i++)
+            object[] args = new object[ps.Length];
+            for (int i = 0; i < ps.Length; i++)
             {
-                args[i] = Convert(words[i + 2], ps[i].ParameterType);
+                args[i] = i < count ? Convert(words[i + 2], ps[i].ParameterType) : ps[i].DefaultValue;
             }
             Print("called " + typeName + "." + methodName);
-            object result = method.Invoke(target, args);
-            if (method.ReturnType != typeof(void))
+            Engine.Guard(() =>
             {
-                Print("= " + (result ?? "null"));
-            }
+                object result = method.Invoke(target, args);
+                if (method.ReturnType != typeof(void))
+                {
+                    Print("= " + (result ?? "null"));
+                }
+            });
             Engine.Frame();
         }
 

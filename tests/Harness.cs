@@ -1,0 +1,43 @@
+// Drives the example's scenes through the player in process, as a person would at the typed commands.
+using System.IO;
+using Facebook.Unity;
+using PlayFab;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class Harness
+{
+    // A fresh run: engine, server and device state cleared, the scenes registered, started in scene (after
+    // LoadingScene's managers; a scene past the log-in starts logged in as a guest) with the random seed set.
+    public static void Start(string scene = null, int seed = 1)
+    {
+        Player.Reset();
+        PlayFabServer.Reset();
+        FB.LogOut();
+        LocalNotification.Scheduled.Clear();
+        Player.Out = new StringWriter();
+        Scenes.RegisterAll();
+        Random.InitState(seed);
+        Scenes.Start(scene);
+    }
+
+    // One typed command; returns what it printed.
+    public static string Do(string line)
+    {
+        return Player.Execute(line);
+    }
+
+    // What the screen shows now (the `show` command).
+    public static string Shown()
+    {
+        return Player.Execute("show");
+    }
+
+    // What was printed since the run started (Debug.Log and the stand-ins' lines included).
+    public static string Log()
+    {
+        return Player.Out.ToString();
+    }
+}
