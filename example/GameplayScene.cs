@@ -11,6 +11,7 @@ public static class GameplayScene
 {
     static readonly string[] Letters = { "A", "B", "C", "D", "E", "F", "G", "H", "I", "J", "K", "L", "M", "N", "O", "P", "Q", "R", "S", "T", "U", "V", "W", "X", "Y", "Z" };
     static readonly string[] Minigames = { "Dart", "Duck", "Fish", "Striker", "Skeeball" };
+    static readonly string[] MinigameTitles = { "Baling Dart", "Tembak Itik", "Pancing Ikan", "Tukul Kekuatan", "Bola Golek" };
 
     public static void Create()
     {
@@ -192,6 +193,7 @@ public static class GameplayScene
         {
             GameObject game = Build.Go(minigames.minigamesPanel, Minigames[i] + "Game", false);
             minigames.minigames[i] = game;
+            Build.Text(game, "TitleText", MinigameTitles[i]);
             GameObject anim = anims[i] = Build.Image(game, Minigames[i] + "Anim").gameObject;
             anim.AddComponent<MinigamesAnimationState>();
             RuntimeAnimatorController clips = new RuntimeAnimatorController(Minigames[i], "Idle").Event("Idle", "ChangeState", 0);
@@ -231,7 +233,8 @@ public static class GameplayScene
         return Resources.Load<GameObject>(path);
     }
 
-    // The tile clip: the letter (the tile's own, of its "X Tile" tag) shows from RevealTile on, transparent before.
+    // The tile clip: transparent before RevealTile; RevealTile (held, re-entered as a looping clip) shows the tile's own
+    // letter, that of its "X Tile" tag, since the game empties the "SolveText" of every tile after each spin.
     static void Letter(GameObject tile, bool shown)
     {
         Text text = tile.GetComponentInChildren<Text>();

@@ -218,6 +218,9 @@ public class InGameController : MonoBehaviour
             // together, so the opponent always thinks over the current board.
             AIPlayer.Instance.currentAction = AIAction.Think;
             GeneratePossibleSelections();
+            RevampedSetClickable.Disable("SpinButton");
+            RevampedSetClickable.Disable("VowelButton");
+            RevampedSetClickable.Disable("SolveButton");
             RevampedGameManager.Instance().avatarImage.sprite = AIPlayer.Instance.aiAvatar;
         }
         

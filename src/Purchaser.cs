@@ -5,8 +5,8 @@ using UnityEngine.UI;
 
 public class Purchaser : MonoBehaviour, IStoreListener
 {
-    private static IStoreController m_StoreController;
-    private static IExtensionProvider m_StoreExtensionProvider;
+    private IStoreController m_StoreController;
+    private IExtensionProvider m_StoreExtensionProvider;
 
     public string[] kProductIDConsumables;
 

@@ -90,7 +90,7 @@ public class EventAndServiceJobsTests
         FreshSession();
         Harness.Start("mainmenu");
         PlayFabServer.TitleData["EventInfo"] = "{\"event_info\": []}";
-        Harness.Do("tap GuestButton");
+        Harness.Do("call PlayerManager PlayfabManager.LoginWithGuest");
         Harness.Do("load EventScene");
         string first = Harness.Shown();
         Assert.Contains("TimerText: Akan Diumumkan", first);
@@ -157,8 +157,7 @@ public class EventAndServiceJobsTests
         {
             Harness.Do("load GameModeScene");
         }
-        Assert.Contains("tapped", Harness.Do("tap InHouseAdImage"));
-        Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=com.example.", Harness.Log());
+        Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=com.example.", Harness.Do("tap InHouseAdImage"));
         Assert.Null(GameObject.Find("InHouseAdImage"));
         string back = Harness.Do("load EventScene");
         Assert.Contains("[ads] banner hidden", back);

@@ -10,8 +10,14 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-public class GameplayJobsTests
+public class GameplayJobsTests : System.IDisposable
 {
+    public void Dispose()
+    {
+        Category.category = null;
+        Category.gameType = 0;
+    }
+
     // A round as the menu starts it: the statics that leaving the last round (NavigationManager.Reset) clears.
     static void Start(int seed, bool eventMode = false)
     {
@@ -218,6 +224,7 @@ public class GameplayJobsTests
     {
         Start(3);
         Assert.Contains("Canvas/MessageText: Giliran " + Opponent + " dahulu", Harness.Shown());
+        Assert.Contains("not interactable", Harness.Do("tap SpinButton"));
 
         Land("part02");
         Harness.Do("wait 1");
@@ -249,15 +256,19 @@ public class GameplayJobsTests
     }
 
     [Fact]
-    public void Job10_WinPanelThenNewRoundThenBackChargesTheRoundLeft()
+    public void Job10_WinDoubledByTheAdThenNewRoundThenBackChargesTheRoundLeft()
     {
         Start(5);
+        AdManager.Instance.currentDoubleUpCount = AdManager.Instance.doubleUpCount - 1;
         Tap("SolveButton", "E Button", "R Button", "E Button", "T Button", "A Button", "EnterButton");
+        Harness.Do("wait 1");
         Assert.Contains("Canvas/MessageText: Pemain menang!", Harness.Shown());
         Assert.Equal(6, Regex.Matches(Harness.Shown(), "SolveText").Count);
-        Harness.Do("wait 2.5");
-        Assert.Contains("Canvas/WinPanel/WinAmountText: +1,000 koin", Harness.Shown());
-        Assert.Equal(6000, Saved("PlayerGold"));
+        Harness.Do("wait 1.5");
+        Tap("DoubleUpAdButton");
+        Harness.Do("wait 0.5");
+        Assert.Contains("Canvas/WinPanel/WinAmountText: +2,000 koin", Harness.Shown());
+        Assert.Equal(7000, Saved("PlayerGold"));
         Assert.Equal(1, Mission("M008"));
         Assert.Equal(1, Mission("M019"));
         Assert.Equal(1, Mission("M022"));
@@ -269,7 +280,7 @@ public class GameplayJobsTests
 
         Tap("BackButton");
         Assert.Equal("GameModeScene", SceneManager.GetActiveScene().name);
-        Assert.Equal(5500, Saved("PlayerGold"));
+        Assert.Equal(6500, Saved("PlayerGold"));
     }
 
     [Fact]
@@ -277,7 +288,7 @@ public class GameplayJobsTests
     {
         Start(5, true);
         Tap("SpinButton");
-        Land("part07", 4);
+        Land("part07");
         Assert.True(Player.FindAny("StrikerGame").activeInHierarchy);
         Harness.Do("wait 0.4");
 

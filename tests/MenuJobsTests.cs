@@ -48,25 +48,11 @@ public class MenuJobsTests
     }
 
     [Fact]
-    public void SeedSearch()
-    {
-        for (int seed = 1; seed < 40; seed++)
-        {
-            Menu(seed);
-            Harness.Do("tap KarnivalRodaKayaButton");
-            bool offer = Harness.Shown().Contains("Akses Kategori Silver");
-            Harness.Do("tap ExitButton");
-            Harness.Do("tap ExitButton");
-            bool rate = Harness.Shown().Contains("RateUsPanel]");
-            System.IO.File.AppendAllText("/tmp/seeds.txt", seed + " " + offer + " " + rate + "\n");
-        }
-    }
-
-    [Fact]
     public void Job12_CategoriesUnlockForCoinsOrSayWhatIsMissingAndPlay()
     {
-        Menu(3);
+        Menu();
         Assert.Contains("Canvas/TipsText: Tip Emas: ", Harness.Shown());
+        Harness.Do("seed 10");
         Harness.Do("tap KarnivalRodaKayaButton");
         string offer = Harness.Shown();
         Assert.Contains("Content/Golden/LockImage/CostText: 15,000", offer);
@@ -146,6 +132,7 @@ public class MenuJobsTests
         Harness.Do("tap KarnivalRodaKayaButton");
         Harness.Do("tap ExitButton");
         Assert.DoesNotContain("[Canvas/CategoryPanel]", Harness.Shown());
+        Harness.Do("seed 1");
         Harness.Do("tap ExitButton");
         string exit = Harness.Shown();
         Assert.Contains("[Canvas/ExitPanel]", exit);
@@ -195,6 +182,9 @@ public class MenuJobsTests
         Assert.Contains("NotificationErrorPanel/NotificationText: Pembelian Gagal", Harness.Shown());
         Assert.Equal(5000, Inventory.Instance.SavedGold);
         Harness.Do("tap ErrorOkButton");
+        Harness.Do("load GameModeScene");
+        Harness.Do("tap CoinButton");
+        cards = Player.FindAny("StoreContent").transform;
 
         UnityPurchasing.ApproveNextPurchase();
         Harness.Do("tap NormalCard(Clone)");

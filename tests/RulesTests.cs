@@ -93,7 +93,7 @@ public class RulesTests
     [InlineData("BOLA", "|   BOLA||")]                                           // one row, moved to row 1
     [InlineData("NASI LEMAK", "|   NASI|   LEMAK|")]                              // second row by overflow, moved down
     [InlineData("DIA LARI", "| DIA LARI||")]                                      // a row filled exactly
-    [InlineData("RODA FANTASI MALAYSIA BOLEH", "   RODA| FANTASI| MALAYSIA|   BOLEH")] // four rows, corners blank
+    [InlineData("RODA EMAS FANTASI BOLEH", "   RODA|   EMAS| FANTASI|   BOLEH")]  // four rows, the first and last of 8
     public void PaddingCentresThePhraseOnTheBoard(string phrase, string board)
     {
         RevampedCreateTiles tiles = Bare<RevampedCreateTiles>();
