@@ -65,9 +65,6 @@ public class InternetChecker : MonoBehaviour
     IEnumerator CheckConnection(string _ip)
     {
         WWW www = new WWW(_ip);
-        // The coroutine waits until the request is finished, so the loop below decides at once.
-        // The timeout starts only after that.
-        yield return www;
         float startTime = Time.timeSinceLevelLoad;
         Debug.Log("===== WWW for url: " + _ip + " =====");
         while (true)

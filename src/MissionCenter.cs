@@ -234,7 +234,7 @@ public class MissionCenter : MonoBehaviour
         {
             GameModeManager.instance.updateInfo();
         }
-        PlayerManager.Instance.playFab.UpdatePlayerData((int)Inventory.Instance.SavedGold, (int)Inventory.Instance.SavedShield, (int)Inventory.Instance.SavedIQ, null, null, EventTimer.currentCampaign, () =>
+        PlayerManager.Instance.playFab.UpdatePlayerData((int)Inventory.Instance.SavedGold, (int)Inventory.Instance.SavedShield, (int)Inventory.Instance.SavedIQ, null, (int)Inventory.Instance.SavedTicket, EventTimer.currentCampaign, () =>
         {
             PopUpManager.Instance.connected();
         }, () =>

@@ -651,9 +651,7 @@ public class RevampedShowAlphabets : MonoBehaviour
             RevampedGameUI.currentPrize = 5000;
         } else
         {
-            // The int Range excludes its maximum, so the last letter in the list is never the one
-            // removed.
-            var randomIndex = UnityEngine.Random.Range(0, theRemainLetter.Count - 1);
+            var randomIndex = UnityEngine.Random.Range(0, theRemainLetter.Count);
 
             theRemainLetter.RemoveAt(randomIndex);
 

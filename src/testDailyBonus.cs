@@ -40,9 +40,7 @@ public class testDailyBonus : MonoBehaviour
         lastPrizeObj = transform.GetChild(numOfChild - 1);
         // Integer Random.Range gives a whole-number start speed of 10 to 19 units per frame.
         reelSpeed = Random.Range(10, 20);
-        // Integer Random.Range excludes the upper bound, so the last child is never chosen; with 6
-        // children, randPrizeNum is 0 to 4.
-        randPrizeNum = Random.Range(0, numOfChild - 1);
+        randPrizeNum = Random.Range(0, numOfChild);
         isReeling = true;
     }
 

@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Threading;
 using System.Threading.Tasks;
 using CodeStage.AntiCheat.ObscuredTypes;
 using PlayFab;
@@ -221,17 +222,30 @@ public class EventAndServiceJobsTests
         Task.Run(() =>
         {
             HttpListenerContext context = listener.GetContext();
+            Thread.Sleep(500);
             context.Response.StatusCode = 200;
             context.Response.Close();
         });
         checker.checkInternetConnectivityWithIP("http://127.0.0.1:" + port + "/");
-        Harness.Do("wait 0.2");
+        RunUntilDecided(seen);
         listener.Stop();
+        Assert.Equal(INTERNET_STATUS.CHECKING, seen[0]);
         Assert.Equal(INTERNET_STATUS.INTERNET_AVAILABLE, seen[seen.Count - 1]);
 
         checker.checkInternetConnectivityWithIP("http://127.0.0.1:" + FreePort() + "/");
-        Harness.Do("wait 0.2");
+        RunUntilDecided(seen);
         Assert.Equal(INTERNET_STATUS.INTERNET_UNAVAILABLE, seen[seen.Count - 1]);
+    }
+
+    // Frames paced in real time, as a device runs them, until the checker reports a result.
+    static void RunUntilDecided(List<INTERNET_STATUS> seen)
+    {
+        int reported = seen.Count;
+        for (int i = 0; i < 3000 && !seen.GetRange(reported, seen.Count - reported).Exists(s => s != INTERNET_STATUS.CHECKING); i++)
+        {
+            Thread.Sleep(2);
+            Player.Frame();
+        }
     }
 
     static int FreePort()

@@ -147,6 +147,7 @@ public class MenuJobsTests
         Menu();
         MissionCenter.UpdateMission("MissionLikes", 1);
         MissionCenter.UpdateMission("MissionWins", 1);
+        MissionCenter.UpdateMission("MissionScreenshots", 1);
         Harness.Do("tap MissionButton");
         Transform list = Player.FindAny("MissionList").transform;
         Func<string, Transform> row = title => Enumerable.Range(0, list.childCount).Select(i => list.GetChild(i))
@@ -161,6 +162,9 @@ public class MenuJobsTests
         Assert.Equal("1", TextOf("TopBar/ShieldButton/ShieldText"));
         Assert.Equal("1", Saved("NumberOfShields"));
         Assert.Equal(1, PlayerManager.getAchievementList(Saved("Achievements")).Single(a => a.ID == "M018").Claimed);
+        int tickets = Inventory.Instance.SavedTicket;
+        TapRow(row("Jurugambar"));
+        Assert.Equal((tickets + 10).ToString(), Saved("PlayerEventTickets"));
 
         Harness.Do("tap MissionButton");
         Assert.False(row("Suka Hati").GetComponent<Button>().interactable);
