@@ -366,9 +366,11 @@ public class AIPlayer : MonoBehaviour
                             yield return StartCoroutine(RevampedSolve.instance.PickCorrectLetter());
                             CurrentState = AIState.Think;
                         }
-
-                        yield return StartCoroutine(NGram.instance.NGramIndexSelection());
-                        CurrentState = AIState.Think;
+                        else
+                        {
+                            yield return StartCoroutine(NGram.instance.NGramIndexSelection());
+                            CurrentState = AIState.Think;
+                        }
                     }
                     else
                     {

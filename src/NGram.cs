@@ -137,7 +137,7 @@ public class NGram : MonoBehaviour
                 else if(selectedRandomIndex == InGameController.Instance.gameWord.Count - 1)
                 {
                     Debug.Log("selectedRandomIndex is the last character." );
-                    if(InGameController.Instance.gameWord[selectedRandomIndex] != string.Empty)
+                    if(InGameController.Instance.gameWord[selectedRandomIndex - 1] != string.Empty)
                     {
                         Debug.LogWarning("Last index is not an empty string. Proceeding.");
                         // With back set to false, BiGramSelection reads gameWord at

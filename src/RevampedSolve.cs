@@ -178,7 +178,7 @@ public class RevampedSolve : MonoBehaviour
         //true
         if (AIPlayer.Instance.aiData.CorrectPercentage > 25 || randChance < AIPlayer.Instance.aiData.CorrectPercentage)
         {
-            foreach (var str in InGameController.Instance.correctWord)
+            foreach (var str in new System.Collections.Generic.HashSet<string>(InGameController.Instance.correctWord))
             {
                 if (str != string.Empty)
                 {
@@ -188,8 +188,8 @@ public class RevampedSolve : MonoBehaviour
                     {
                         if (InGameController.Instance.correctWord[i] == str)
                         {
-                            // Blanks every copy of the letter, so the foreach reveals each
-                            // distinct letter only once.
+                            // Blanks every copy of the letter; the foreach runs over a copy of
+                            // the distinct letters.
                             InGameController.Instance.correctWord[i] = string.Empty;
                         }
                         i++;
