@@ -18,25 +18,6 @@ public class GameplayJobsTests : System.IDisposable
         Category.gameType = 0;
     }
 
-    // A round as the menu starts it: the statics that leaving the last round (NavigationManager.Reset) clears.
-    static void Start(int seed, bool eventMode = false)
-    {
-        RevampedCreateTiles.word_to_solve = string.Empty;
-        RevampedCreateTiles.spawnedBlock.Clear();
-        RevampedCreateTiles.wordLength = 0;
-        RevampedShowAlphabets.ResetVariable();
-        RevampedPointer.ResetVariable();
-        RevampedGameUI.ResetSolving();
-        RevampedGameUI.ResetVariable();
-        RevampedSolve.ResetVariable();
-        RevampedMoveBox.currentBox = 0;
-        MessageBar.SwitchText(false);
-        Category.category = eventMode ? "Malaysia" : "Bronze";
-        Category.gameType = eventMode ? 1 : 0;
-        Harness.Start("GameplayScene", seed);
-        Harness.Do("wait 3");
-    }
-
     // Waits for the spin under way, stops the wheel with segment part under the pointer, seeds Random, and waits
     // for the pointer's read and the wheel's way back.
     static void Land(string part, int seed = 1)
@@ -87,7 +68,7 @@ public class GameplayJobsTests : System.IDisposable
     [Fact]
     public void Job01_RoundStartsWithPhraseBoardOpponentAndFirstTurn()
     {
-        Start(5, true);
+        Harness.Round(5, true);
         string shown = Harness.Shown();
 
         Assert.Equal("HARIMERDEKA", RevampedCreateTiles.word_to_solve);
@@ -110,7 +91,7 @@ public class GameplayJobsTests : System.IDisposable
     [Fact]
     public void Job02_SpinTurnsTheWheelAndAMinusSegmentTakesCoinsAndTheTurn()
     {
-        Start(5);
+        Harness.Round(5);
         Tap("SpinButton");
         Harness.Do("wait 1");
         Assert.True(Player.FindAny("WheelImage").GetComponent<Rigidbody2D>().angularVelocity < -100f);
@@ -128,7 +109,7 @@ public class GameplayJobsTests : System.IDisposable
     [Fact]
     public void Job03_ConsonantRevealsAndPaysAMissSaysSoAndPassesTheTurn()
     {
-        Start(5);
+        Harness.Round(5);
         Tap("SpinButton");
         Land("part03");
         Assert.Contains("Canvas/MessageText: Tahniah! Anda mendapat 700 koin! Pilih satu konsonan.", Harness.Shown());
@@ -153,7 +134,7 @@ public class GameplayJobsTests : System.IDisposable
     [Fact]
     public void Job04_VowelCostsCoinsAndRevealsItsTiles()
     {
-        Start(5);
+        Harness.Round(5);
         Tap("VowelButton");
         Assert.True(Interactable("E Button"));
         Assert.False(Interactable("T Button"));
@@ -170,7 +151,7 @@ public class GameplayJobsTests : System.IDisposable
     [Fact]
     public void Job05_SolveTypesIntoTheBlanksBackspacesAndAWrongAnswerPassesTheTurn()
     {
-        Start(5);
+        Harness.Round(5);
         Animator keypad = Player.FindAny("ButtonsPanel").GetComponent<Animator>();
         Tap("SolveButton", "E Button", "R Button", "E Button", "B Button", "BackspaceButton", "T Button");
         Assert.True(keypad.GetCurrentAnimatorStateInfo(0).IsName("Keyboard"));
@@ -190,7 +171,7 @@ public class GameplayJobsTests : System.IDisposable
     [Fact]
     public void Job06_BankruptOffersAShieldThenLosesHalfAndPassesTheTurn()
     {
-        Start(5);
+        Harness.Round(5);
         Tap("SpinButton");
         Land("part01");
         Assert.Contains("Canvas/BuyShieldDialog/AdButton/Text: TONTON IKLAN 3/3", Harness.Shown());
@@ -209,7 +190,7 @@ public class GameplayJobsTests : System.IDisposable
     [Fact]
     public void Job07_TurnTimeRunsOutAndTheTurnPasses()
     {
-        Start(5);
+        Harness.Round(5);
         Harness.Do("wait 10");
         Assert.Contains("Canvas/TimerImage/TimerText: 5", Harness.Shown());
 
@@ -220,9 +201,9 @@ public class GameplayJobsTests : System.IDisposable
     }
 
     [Fact]
-    public void Job08_OpponentSpinsRevealsAndLosesTheTurn()
+    public void Job08_OpponentSpinsRevealsLosesTheTurnAndSolves()
     {
-        Start(3);
+        Harness.Round(3);
         Assert.Contains("Canvas/MessageText: Giliran " + Opponent + " dahulu", Harness.Shown());
         Assert.Contains("not interactable", Harness.Do("tap SpinButton"));
 
@@ -235,12 +216,27 @@ public class GameplayJobsTests : System.IDisposable
         Harness.Do("wait 1");
         Assert.Contains("Canvas/EnemyScoreText: 2,300", Harness.Shown());
         Assert.True(InGameController.Instance.playerTurn);
+
+        // The player reveals K and C and passes with a wrong solve; an opponent of accuracy 30 short of a
+        // vowel's price, with only the vowels U and I hidden, solves: every tile shown, its win.
+        Tap("SpinButton");
+        Land("part03");
+        Tap("K Button", "SpinButton");
+        Land("part03");
+        Tap("C Button");
+        AIPlayer.Instance.aiData.Gold = 0;
+        AIPlayer.Instance.aiData.CorrectPercentage = 30f;
+        Tap("SolveButton", "A Button", "A Button", "EnterButton");
+        Harness.Do("wait 3");
+        Assert.Equal(6, Regex.Matches(Harness.Shown(), "SolveText: [A-Z]").Count);
+        Assert.Contains("Canvas/MessageText: " + Opponent + " menang!", Harness.Shown());
+        Assert.DoesNotContain("Exception", Harness.Log());
     }
 
     [Fact]
     public void Job09_JackpotLeavesOneLetterAndSolvingPaysIt()
     {
-        Start(5, true);
+        Harness.Round(5, true);
         Tap("SpinButton");
         Land("part24");
         Harness.Do("wait 1");
@@ -258,7 +254,7 @@ public class GameplayJobsTests : System.IDisposable
     [Fact]
     public void Job10_WinDoubledByTheAdThenNewRoundThenBackChargesTheRoundLeft()
     {
-        Start(5);
+        Harness.Round(5);
         AdManager.Instance.currentDoubleUpCount = AdManager.Instance.doubleUpCount - 1;
         Tap("SolveButton", "E Button", "R Button", "E Button", "T Button", "A Button", "EnterButton");
         Harness.Do("wait 1");
@@ -286,7 +282,7 @@ public class GameplayJobsTests : System.IDisposable
     [Fact]
     public void Job11_MinigameStopsTheSliderAndPaysIqThenAFreeSpin()
     {
-        Start(5, true);
+        Harness.Round(5, true);
         Tap("SpinButton");
         Land("part07");
         Assert.True(Player.FindAny("StrikerGame").activeInHierarchy);

@@ -23,6 +23,26 @@ public static class Harness
         Scenes.Start(scene);
     }
 
+    // A round of GameplayScene as the menu starts it (Bronze, or the event's Malaysia), after the statics that leaving
+    // the last round (NavigationManager.Reset) clears; runs until the first turn is decided.
+    public static void Round(int seed, bool eventMode = false)
+    {
+        RevampedCreateTiles.word_to_solve = string.Empty;
+        RevampedCreateTiles.spawnedBlock.Clear();
+        RevampedCreateTiles.wordLength = 0;
+        RevampedShowAlphabets.ResetVariable();
+        RevampedPointer.ResetVariable();
+        RevampedGameUI.ResetSolving();
+        RevampedGameUI.ResetVariable();
+        RevampedSolve.ResetVariable();
+        RevampedMoveBox.currentBox = 0;
+        MessageBar.SwitchText(false);
+        Category.category = eventMode ? "Malaysia" : "Bronze";
+        Category.gameType = eventMode ? 1 : 0;
+        Start("GameplayScene", seed);
+        Do("wait 3");
+    }
+
     // One typed command; returns what it printed.
     public static string Do(string line)
     {

@@ -251,10 +251,11 @@ public class MenuJobsTests
             Harness.Do("tap BonusAdButton");
         }
 
+        Harness.Do("seed 7");   // the reel's draw for seed 7 is its last prize
         Harness.Do("tap ReelBonusButton");
         Harness.Do("wait 20");
         Transform reel = Player.FindAny("Reel").transform;
         Assert.Contains("Position of the", Harness.Log());
-        Assert.Single(Enumerable.Range(0, reel.childCount), i => Math.Abs(reel.GetChild(i).localPosition.y) < 1f);
+        Assert.Equal(reel.childCount - 1, Assert.Single(Enumerable.Range(0, reel.childCount), i => Math.Abs(reel.GetChild(i).localPosition.y) < 1f));
     }
 }

@@ -48,18 +48,7 @@ public class RulesTests
     // A round of Bronze in GameplayScene, the player on turn (seed 5 starts with the player).
     static void Round()
     {
-        RevampedCreateTiles.word_to_solve = string.Empty;
-        RevampedCreateTiles.spawnedBlock.Clear();
-        RevampedCreateTiles.wordLength = 0;
-        RevampedShowAlphabets.ResetVariable();
-        RevampedPointer.ResetVariable();
-        RevampedGameUI.ResetSolving();
-        RevampedGameUI.ResetVariable();
-        RevampedSolve.ResetVariable();
-        Category.category = "Bronze";
-        Category.gameType = 0;
-        Harness.Start("GameplayScene", 5);
-        Harness.Do("wait 3");
+        Harness.Round(5);
         Assert.True(InGameController.Instance.playerTurn);
     }
 
@@ -180,9 +169,11 @@ public class RulesTests
         return new[] { start, end };
     }
 
-    // The selections scan a range to its end: with every other guess of the range already tried, the last one is picked.
+    // The selections scan a range to its end: with every other guess of the range already tried, the last one is picked;
+    // NGramIndexSelection guesses the last tile by the bigram with the letter before it.
     [Theory]
     [InlineData("BiGramSelection", "A_")]
+    [InlineData("NGramIndexSelection", "A_")]
     [InlineData("BiGramSelection", "_A")]
     [InlineData("TriGramSelection", "Q_Z")]
     public void NGramSelectionReachesTheLastEntryOfItsRange(string selection, string shown)
@@ -200,11 +191,27 @@ public class RulesTests
         int guess = back ? 0 : 1;
         ngram.selectedLetters = list.Skip(start).Take(end - start).Select(e => e[guess].ToString()).ToList();
         ngram.selectedCombinations.Clear();
-        IEnumerator run = (IEnumerator)Call(ngram, selection, selection == "TriGramSelection" ? new object[0] : new object[] { back });
-        while (run.MoveNext())
-        {
-        }
+        InGameController.Instance.GeneratePossibleSelections();
+        ngram.StartCoroutine((IEnumerator)Call(ngram, selection, selection == "BiGramSelection" ? new object[] { back } : new object[0]));
+        Harness.Do("wait 0.5");
         Assert.Equal(list[end][guess].ToString(), ngram.CurrentSelectedLetter);
+    }
+
+    // The fifth repeat of an n-gram pick (here a vowel it cannot pay for) takes a letter of the word, with no fresh
+    // bigram guess (K_ would give T).
+    [Fact]
+    public void FifthRepeatedNGramPickTakesACorrectLetter()
+    {
+        Round();
+        InGameController.Instance.gameWord = Word("K_");
+        InGameController.Instance.correctWord = Word("_A");
+        InGameController.Instance.GeneratePossibleSelections();
+        AIPlayer.Instance.aiData.Gold = 0;
+        AIPlayer.Instance.repackingCount = 4;
+        NGram.instance.CurrentSelectedLetter = "O";
+        AIPlayer.Instance.StartCoroutine((IEnumerator)Call(AIPlayer.Instance, "Execute", AIAction.Ngram));
+        Harness.Do("wait 0.5");
+        Assert.Equal("A", NGram.instance.CurrentSelectedLetter);
     }
 
     // ProcessGold floors the new balance at 0: coins in regular mode; in event mode the IQ, the overall IQ moving by the
@@ -339,17 +346,19 @@ public class RulesTests
         }
     }
 
-    // Jackpot: every hidden letter but one is revealed and the prize is the category's jackpot.
+    // Jackpot: every hidden letter but one is revealed and the prize is the category's jackpot. Any hidden letter
+    // may be the one kept: with E, R, T, A hidden (in tile order), seed 3 keeps the last, A.
     [Fact]
     public void JackpotSegmentLeavesOneLetterHidden()
     {
         Round();
         Read("part24");
+        UnityEngine.Random.InitState(3);
         RevampedPointer.Instance.HasReadAndAfterTurn();
         Harness.Do("wait 1");
         Assert.True(RevampedGameManager.Instance().jackpot);
         Assert.Equal(Category.jackpotScore, RevampedGameUI.currentPrize);
-        Assert.Single(InGameController.Instance.correctWord.Where(l => l != string.Empty).Distinct());
+        Assert.Equal("A", Assert.Single(InGameController.Instance.correctWord.Where(l => l != string.Empty).Distinct()));
         Assert.True(Player.FindAny("SolveButton").GetComponent<Button>().interactable);
     }
 
