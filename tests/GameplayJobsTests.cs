@@ -238,12 +238,12 @@ public class GameplayJobsTests : System.IDisposable
     {
         Harness.Round(5, true);
         Tap("SpinButton");
-        Land("part24");
+        Land("part24", 3);   // any hidden letter may be the one kept: seed 3 keeps the last of A, R, I, M, E, D, K
         Harness.Do("wait 1");
         Assert.Equal(10, Regex.Matches(Harness.Shown(), "SolveText").Count);
-        Assert.DoesNotContain("SolveText: M", Harness.Shown());
+        Assert.DoesNotContain("SolveText: K", Harness.Shown());
 
-        Tap("SolveButton", "M Button", "EnterButton");
+        Tap("SolveButton", "K Button", "EnterButton");
         Harness.Do("wait 3");
 
         Assert.Contains("Canvas/WinPanel/WinAmountText: +6,000 IQ", Harness.Shown());

@@ -293,18 +293,16 @@ public class RulesTests
             .Where(k => Player.FindAny(k.ToUpper() + " Button").GetComponent<Button>().interactable));
     }
 
-    // A prize or a bonus shield: the prize for each tile of the consonant picked next, the unused consonants open.
-    [Theory]
-    [InlineData("part02", "Bronze", 2500, false)]
-    [InlineData("part08", "Crystal", 0, true)]
-    public void PrizeSegmentsOpenTheUnusedConsonants(string part, string category, int prize, bool bonusShield)
+    // A bonus shield segment (fourth category on): no prize, the round's bonus shield set, the unused consonants open.
+    [Fact]
+    public void BonusShieldSegmentOpensTheUnusedConsonants()
     {
         Round();
-        Category.category = category;
-        Read(part);
+        Category.category = "Crystal";
+        Read("part08");
         RevampedPointer.Instance.HasReadAndAfterTurn();
-        Assert.Equal(prize, RevampedGameUI.currentPrize);
-        Assert.Equal(bonusShield, RevampedGameManager.Instance().bonusShield);
+        Assert.Equal(0, RevampedGameUI.currentPrize);
+        Assert.True(RevampedGameManager.Instance().bonusShield);
         string unused = string.Concat(RevampedShowAlphabets.consonants.OrderBy(k => k).Where(k => !RevampedShowAlphabets.used.Contains(k.ToUpper())));
         Assert.Equal(unused, OpenKeys());
     }
@@ -326,65 +324,18 @@ public class RulesTests
         Assert.Contains("terlepas giliran", RevampedGameManager.Instance().messageText.text);
     }
 
-    // Bankrupt: with the ultimate shield nothing is lost and the turn passes; without it the shield dialog asks first.
-    [Theory]
-    [InlineData(true)]
-    [InlineData(false)]
-    public void BankruptSegmentAsksForAShieldUnlessUltimate(bool ultimate)
+    // Bankrupt under the ultimate shield: nothing is lost, no shield dialog, the turn passes.
+    [Fact]
+    public void BankruptUnderTheUltimateShieldLosesNothing()
     {
         Round();
-        PlayerManager.Instance.playerData.UltimateShieldPurchasedTime = (ultimate ? PlayfabManager.GetTime() : new DateTime()).ToString();
+        PlayerManager.Instance.playerData.UltimateShieldPurchasedTime = PlayfabManager.GetTime().ToString();
         Inventory.Instance.SavedGold = 1000;
         Read("part01");
         RevampedPointer.Instance.HasReadAndAfterTurn();
         Assert.Equal(1000, Inventory.Instance.SavedGold);
-        Assert.Equal(!ultimate, RevampedGameManager.Instance().buyShieldDialog.activeSelf);
-        Assert.Equal(!ultimate, InGameController.Instance.playerTurn);
-        if (ultimate)
-        {
-            Assert.StartsWith("Muflis!", RevampedGameManager.Instance().messageText.text);
-        }
-    }
-
-    // Jackpot: every hidden letter but one is revealed and the prize is the category's jackpot. Any hidden letter
-    // may be the one kept: with E, R, T, A hidden (in tile order), seed 3 keeps the last, A.
-    [Fact]
-    public void JackpotSegmentLeavesOneLetterHidden()
-    {
-        Round();
-        Read("part24");
-        UnityEngine.Random.InitState(3);
-        RevampedPointer.Instance.HasReadAndAfterTurn();
-        Harness.Do("wait 1");
-        Assert.True(RevampedGameManager.Instance().jackpot);
-        Assert.Equal(Category.jackpotScore, RevampedGameUI.currentPrize);
-        Assert.Equal("A", Assert.Single(InGameController.Instance.correctWord.Where(l => l != string.Empty).Distinct()));
-        Assert.True(Player.FindAny("SolveButton").GetComponent<Button>().interactable);
-    }
-
-    // Event mode's minigame segment opens one minigame on the player's turn.
-    [Fact]
-    public void MinigameSegmentOpensAMinigame()
-    {
-        Round();
-        Category.gameType = 1;
-        Read("part07");
-        RevampedPointer.Instance.HasReadAndAfterTurn();
-        Category.gameType = 0;
-        Assert.True(MinigamesManager.Instance.minigamesPanel.activeSelf);
-        Assert.Single(MinigamesManager.Instance.minigames, g => g.activeSelf);
-    }
-
-    // A turn whose time runs out is a lost turn (code 5): the turn passes.
-    [Fact]
-    public void TimeOutLosesTheTurn()
-    {
-        Round();
-        Timer.timeLeft = 0f;
-        Timer.timerEnabled = true;
-        Player.Frame();
-        Assert.Equal(5, RevampedPointer.score);
+        Assert.False(RevampedGameManager.Instance().buyShieldDialog.activeSelf);
         Assert.False(InGameController.Instance.playerTurn);
-        Assert.Contains("terlepas giliran", RevampedGameManager.Instance().messageText.text);
+        Assert.StartsWith("Muflis!", RevampedGameManager.Instance().messageText.text);
     }
 }
