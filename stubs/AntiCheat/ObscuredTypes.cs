@@ -33,16 +33,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         {
             return value.hidden ^ value.key;
         }
-
-        public override string ToString()
-        {
-            return ((int)this).ToString();
-        }
-
-        public string ToString(string format)
-        {
-            return ((int)this).ToString(format);
-        }
     }
 
     public struct ObscuredBool
@@ -64,11 +54,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static implicit operator bool(ObscuredBool value)
         {
             return (value.hidden ^ value.key) == 1;
-        }
-
-        public override string ToString()
-        {
-            return ((bool)this).ToString();
         }
     }
 

@@ -1,10 +1,9 @@
 // Stand-in for the Facebook SDK for Unity (Facebook.Unity, no Facebook here). It answers as the service would for a user of
 // its own making, created once per process (token, numeric id, name, email): log-in succeeds, FB.API answers "me" with the
 // requested profile fields and a POST with a new id, an app request goes to FB.FriendsToPick made-up friends (or to the
-// given ones), a share succeeds. Callbacks run before the call returns; each call is printed.
+// given ones). Callbacks run before the call returns; each call is printed.
 using System;
 using System.Collections.Generic;
-using System.Text.Json;
 using UnityEngine;
 
 namespace Facebook.Unity
@@ -13,19 +12,17 @@ namespace Facebook.Unity
     public delegate void HideUnityDelegate(bool isUnityShown);
     public delegate void FacebookDelegate<T>(T result) where T : IResult;
 
-    public enum HttpMethod { GET, POST, DELETE }
+    public enum HttpMethod { GET, POST }
 
     public interface IResult
     {
         string Error { get; }
         bool Cancelled { get; }
-        string RawResult { get; }
         IDictionary<string, object> ResultDictionary { get; }
     }
 
     public interface ILoginResult : IResult
     {
-        AccessToken AccessToken { get; }
     }
 
     public interface IGraphResult : IResult
@@ -34,13 +31,7 @@ namespace Facebook.Unity
 
     public interface IAppRequestResult : IResult
     {
-        string RequestID { get; }
         IEnumerable<string> To { get; }
-    }
-
-    public interface IShareResult : IResult
-    {
-        string PostId { get; }
     }
 
     public class AccessToken
@@ -57,20 +48,12 @@ namespace Facebook.Unity
         }
     }
 
-    internal class Result : ILoginResult, IGraphResult, IAppRequestResult, IShareResult
+    internal class Result : ILoginResult, IGraphResult, IAppRequestResult
     {
         public string Error { get; set; }
         public bool Cancelled { get { return false; } }
         public IDictionary<string, object> ResultDictionary { get; set; }
-        public AccessToken AccessToken { get; set; }
-        public string RequestID { get; set; }
         public IEnumerable<string> To { get; set; }
-        public string PostId { get; set; }
-
-        public string RawResult
-        {
-            get { return ResultDictionary == null ? null : JsonSerializer.Serialize(ResultDictionary); }
-        }
     }
 
     public static class FB
@@ -99,10 +82,6 @@ namespace Facebook.Unity
             }
         }
 
-        public static void ActivateApp()
-        {
-        }
-
         public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
         {
             if (user == null)
@@ -114,7 +93,6 @@ namespace Facebook.Unity
             Debug.Log("[facebook] logged in as " + userName + " (" + user.UserId + ")");
             Answer(callback, new Result
             {
-                AccessToken = user,
                 ResultDictionary = new Dictionary<string, object> { { "access_token", user.TokenString }, { "user_id", user.UserId } }
             });
         }
@@ -168,22 +146,9 @@ namespace Facebook.Unity
             string requestId = NewId();
             Answer(callback, new Result
             {
-                RequestID = requestId,
                 To = recipients,
                 ResultDictionary = new Dictionary<string, object> { { "request", requestId }, { "to", string.Join(",", recipients) } }
             });
-        }
-
-        public static void ShareLink(Uri contentURL = null, string contentTitle = "", string contentDescription = "", Uri photoURL = null, FacebookDelegate<IShareResult> callback = null)
-        {
-            Debug.Log("[facebook] share " + contentURL + " " + contentTitle);
-            if (!IsLoggedIn)
-            {
-                Answer(callback, new Result { Error = "The user is not logged in." });
-                return;
-            }
-            string postId = user.UserId + "_" + NewId();
-            Answer(callback, new Result { PostId = postId, ResultDictionary = new Dictionary<string, object> { { "id", postId } } });
         }
 
         private static Dictionary<string, object> Profile(string query)

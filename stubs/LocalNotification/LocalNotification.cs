@@ -12,15 +12,12 @@ public class LocalNotification
         public long Interval; // ms, 0: once
         public string Title;
         public string Message;
-        public string Sound;
     }
 
     public static readonly List<Entry> Scheduled = new List<Entry>();
-    private static string currentSound;
 
     public static void setSound(string soundName)
     {
-        currentSound = soundName;
     }
 
     public static void SendNotification(int id, long delayMs, string title, string message, Color32 bgColor, bool sound = true, bool vibrate = true, bool lights = true, string bigIcon = "")
@@ -35,7 +32,6 @@ public class LocalNotification
 
     private static void Schedule(Entry entry)
     {
-        entry.Sound = currentSound;
         Scheduled.RemoveAll(e => e.Id == entry.Id);
         Scheduled.Add(entry);
         Debug.Log("[notification] #" + entry.Id + " after " + entry.Delay + " ms" + (entry.Interval > 0 ? ", every " + entry.Interval + " ms" : "") + ": " + entry.Title + ": " + entry.Message);

@@ -96,7 +96,6 @@ namespace PlayFab.ClientModels
 
     public class RegisterPlayFabUserResult
     {
-        public string PlayFabId;
     }
 
     public class UpdateUserDataRequest
@@ -162,7 +161,6 @@ namespace PlayFab.ClientModels
 
     public class PlayerLeaderboardEntry
     {
-        public string PlayFabId;
         public string DisplayName;
         public int Position;
         public int StatValue;
@@ -221,7 +219,6 @@ namespace PlayFab.ServerModels
 
     public class PlayerLeaderboardEntry
     {
-        public string PlayFabId;
         public string DisplayName;
         public int Position;
         public int StatValue;

@@ -13,7 +13,6 @@ namespace PlayFab
 {
     public enum PlayFabErrorCode
     {
-        Unknown,
         ConnectionError,
         InvalidParams,
         AccountNotFound,
@@ -34,11 +33,6 @@ namespace PlayFab
         {
             Error = error;
             ErrorMessage = errorMessage;
-        }
-
-        public string GenerateErrorReport()
-        {
-            return Error + ": " + ErrorMessage;
         }
     }
 
@@ -113,7 +107,7 @@ namespace PlayFab
                 PlayFabAccount account = PlayFabServer.CreateAccount(email: request.Email, password: request.Password,
                     displayName: request.DisplayName);
                 PlayFabServer.LogIn(account, true, null);
-                return new RegisterPlayFabUserResult { PlayFabId = account.PlayFabId };
+                return new RegisterPlayFabUserResult();
             }, resultCallback, errorCallback);
         }
 
@@ -235,7 +229,6 @@ namespace PlayFab
                     ranked[i].Statistics.TryGetValue(request.StatisticName, out value);
                     board.Add(new ClientEntry
                     {
-                        PlayFabId = ranked[i].PlayFabId,
                         DisplayName = ranked[i].DisplayName,
                         Position = i,
                         StatValue = value
@@ -271,7 +264,6 @@ namespace PlayFab
                 {
                     board.Add(new ServerEntry
                     {
-                        PlayFabId = ranked[i].PlayFabId,
                         DisplayName = ranked[i].DisplayName,
                         Position = i,
                         StatValue = ranked[i].Statistics[name]

@@ -1,5 +1,5 @@
 // Stand-in for the PlayFab back end (no network here): one in-process, in-memory server that answers
-// PlayFabClientAPI/PlayFabServerAPI. Host/test hooks: Reset, Unreachable, Current, Find, CreateAccount, TitleData.
+// PlayFabClientAPI/PlayFabServerAPI. Host/test hooks: Reset, Unreachable, Current, CreateAccount, TitleData.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -64,17 +64,6 @@ namespace PlayFab
             Current = null;
             titleData = null;
             Unreachable = false;
-        }
-
-        // The account whose PlayFabId, device id, email or Facebook token is key, or null.
-        public static PlayFabAccount Find(string key)
-        {
-            if (string.IsNullOrEmpty(key))
-            {
-                return null;
-            }
-            return accounts.FirstOrDefault(a => a.PlayFabId == key || a.DeviceId == key || a.FacebookToken == key
-                || string.Equals(a.Email, key, StringComparison.OrdinalIgnoreCase));
         }
 
         public static PlayFabAccount CreateAccount(string deviceId = null, string email = null, string password = null,

@@ -81,14 +81,6 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         internal string state;
-        internal float time;
-
-        public float length { get; internal set; }
-
-        public float normalizedTime
-        {
-            get { return length > 0f ? time / length : 0f; }
-        }
 
         public bool IsName(string name)
         {
@@ -120,11 +112,6 @@ namespace UnityEngine
             }
         }
 
-        public void ResetTrigger(string name)
-        {
-            triggers.Remove(name);
-        }
-
         public void SetBool(string name, bool value)
         {
             if (gameObject.activeInHierarchy)
@@ -139,19 +126,10 @@ namespace UnityEngine
             return bools.TryGetValue(name, out value) && value;
         }
 
-        public void Play(string state)
-        {
-            if (controller != null)
-            {
-                Enter(state);
-            }
-        }
-
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             string state = current ?? (controller != null ? controller.entryState : null);
-            RuntimeAnimatorController.StateDef def = Def(state);
-            return new AnimatorStateInfo { state = state, time = time, length = def != null ? def.length : 0f };
+            return new AnimatorStateInfo { state = state };
         }
 
         internal override void OnEngineEnable()

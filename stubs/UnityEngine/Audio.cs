@@ -16,7 +16,6 @@ namespace UnityEngine
 
         public AudioClip clip;
         public bool loop;
-        public bool mute;
 
         public bool isPlaying { get; private set; }
 
@@ -34,11 +33,6 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip)
         {
         }
-
-        public void Stop()
-        {
-            isPlaying = false;
-        }
     }
 
     public class AudioListener : Behaviour
@@ -50,7 +44,5 @@ namespace UnityEngine
             get { return level; }
             set { level = Mathf.Clamp01(value); }
         }
-
-        public static bool pause;
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Color and Color32 (no Unity here): channels 0..1 and 0..255.
+// Stand-in for Unity's Color and Color32 (no Unity here): Color's channels 0..1; a Color32 is only passed along.
 using System.Globalization;
 
 namespace UnityEngine
@@ -32,14 +32,8 @@ namespace UnityEngine
 
     public struct Color32
     {
-        public byte r, g, b, a;
-
         public Color32(byte r, byte g, byte b, byte a)
         {
-            this.r = r;
-            this.g = g;
-            this.b = b;
-            this.a = a;
         }
     }
 }

@@ -53,11 +53,6 @@ namespace UnityEngine
             return go.GetComponentInParent<T>();
         }
 
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            go.SendMessage(methodName, value, options);
-        }
-
         // For the engine's own components (UI, Animator...): called when the component goes live (its object active,
         // and, for a Behaviour, enabled), after Awake and OnEnable.
         internal virtual void OnEngineEnable()

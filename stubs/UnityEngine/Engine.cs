@@ -29,8 +29,8 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string), MethodInfo[]> messages = new Dictionary<(Type, string), MethodInfo[]>();
         static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 
-        internal static Scene activeScene = new Scene { name = "", buildIndex = -1 };
-        internal static bool building, buildingAsset, endOfFrame;
+        internal static Scene activeScene = new Scene { name = "" };
+        internal static bool buildingAsset, endOfFrame;
         static List<GameObject> made;
         static int pendingLoad = -1;
         static AsyncOperation pendingOp;
@@ -48,8 +48,8 @@ namespace UnityEngine
             routines.Clear();
             timers.Clear();
             doomed.Clear();
-            activeScene = new Scene { name = "", buildIndex = -1 };
-            building = buildingAsset = endOfFrame = false;
+            activeScene = new Scene { name = "" };
+            buildingAsset = endOfFrame = false;
             made = null;
             pendingLoad = -1;
             pendingOp = null;
@@ -593,11 +593,10 @@ namespace UnityEngine
                 }
             }
             objects.RemoveAll(go => go.destroyed);
-            activeScene = new Scene { name = sceneNames[index], buildIndex = index };
+            activeScene = new Scene { name = sceneNames[index] };
             Time.levelStart = Time.now;
             List<GameObject> list = new List<GameObject>();
             made = list;
-            building = true;
             try
             {
                 sceneBuilders[index]();
@@ -605,7 +604,6 @@ namespace UnityEngine
             finally
             {
                 made = null;
-                building = false;
             }
             WakeAll(list);
             foreach (MonoBehaviour mb in Behaviours())

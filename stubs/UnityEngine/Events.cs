@@ -14,7 +14,6 @@ namespace UnityEngine.Events
     public enum UnityEventCallState
     {
         Off = 0,
-        EditorAndRuntime = 1,
         RuntimeOnly = 2
     }
 
@@ -52,11 +51,6 @@ namespace UnityEngine.Events
         protected void AddRuntime(Delegate call)
         {
             runtime.Add(call);
-        }
-
-        protected void RemoveRuntime(Delegate call)
-        {
-            runtime.Remove(call);
         }
 
         // The listeners to call now; changes made while they run count from the next Invoke, as Unity's.
@@ -126,11 +120,6 @@ namespace UnityEngine.Events
             AddRuntime(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            RemoveRuntime(call);
-        }
-
         public void AddPersistentListener(UnityAction call)
         {
             AddPersistent(call);
@@ -147,16 +136,6 @@ namespace UnityEngine.Events
 
     public class UnityEvent<T0> : UnityEventBase
     {
-        public void AddListener(UnityAction<T0> call)
-        {
-            AddRuntime(call);
-        }
-
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            RemoveRuntime(call);
-        }
-
         public void AddPersistentListener(UnityAction<T0> call)
         {
             AddPersistent(call);

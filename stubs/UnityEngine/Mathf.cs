@@ -27,11 +27,6 @@ namespace UnityEngine
             return Math.Max(a, b);
         }
 
-        public static float Min(float a, float b)
-        {
-            return Math.Min(a, b);
-        }
-
         public static float Max(float a, float b)
         {
             return Math.Max(a, b);
@@ -50,11 +45,6 @@ namespace UnityEngine
         public static float Clamp01(float value)
         {
             return Clamp(value, 0f, 1f);
-        }
-
-        public static float Round(float f)
-        {
-            return (float)Math.Round(f, MidpointRounding.ToEven);
         }
 
         public static int CeilToInt(float f)

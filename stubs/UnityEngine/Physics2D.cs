@@ -94,18 +94,6 @@ namespace UnityEngine
 
     public class Collision2D
     {
-        public Collider2D collider { get; internal set; }
-        public Collider2D otherCollider { get; internal set; }
-
-        public Rigidbody2D rigidbody
-        {
-            get { return collider.attachedRigidbody; }
-        }
-
-        public GameObject gameObject
-        {
-            get { return collider.gameObject; }
-        }
     }
 
     public static class Physics2D
@@ -152,7 +140,7 @@ namespace UnityEngine
                     if (!touching.TryGetValue((trigger, body), out before) || before != segment)
                     {
                         trigger.gameObject.SendMessage("OnTriggerEnter2D", segment, SendMessageOptions.DontRequireReceiver);
-                        trigger.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D { collider = segment, otherCollider = trigger }, SendMessageOptions.DontRequireReceiver);
+                        trigger.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(), SendMessageOptions.DontRequireReceiver);
                     }
                     trigger.gameObject.SendMessage("OnTriggerStay2D", segment, SendMessageOptions.DontRequireReceiver);
                 }

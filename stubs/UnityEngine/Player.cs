@@ -17,12 +17,6 @@ namespace UnityEngine
 
         public static bool Quitted { get; internal set; }
 
-        // True while a scene builder runs: what it creates wakes once it returns, in creation order.
-        public static bool Building
-        {
-            get { return Engine.building; }
-        }
-
         internal static void Print(string line)
         {
             Out.WriteLine(line);

@@ -14,19 +14,9 @@ namespace UnityEngine
             return values.TryGetValue(key, out value) && value is T ? (T)value : defaultValue;
         }
 
-        public static int GetInt(string key, int defaultValue = 0)
-        {
-            return Get(key, defaultValue);
-        }
-
         public static string GetString(string key, string defaultValue = "")
         {
             return Get(key, defaultValue);
-        }
-
-        public static void SetInt(string key, int value)
-        {
-            values[key] = value;
         }
 
         public static void SetString(string key, string value)

@@ -110,11 +110,5 @@ namespace UnityEngine
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject
-        {
-            T instance = (T)Activator.CreateInstance(typeof(T), true);
-            Engine.FillSerialized(instance);
-            return instance;
-        }
     }
 }

@@ -42,10 +42,7 @@ namespace UnityEngine.UI
     {
         public Color normalColor;
         public Color highlightedColor;
-        public Color pressedColor;
         public Color disabledColor;
-        public float colorMultiplier;
-        public float fadeDuration;
 
         public static ColorBlock defaultColorBlock
         {
@@ -55,10 +52,7 @@ namespace UnityEngine.UI
                 {
                     normalColor = new Color(1f, 1f, 1f, 1f),
                     highlightedColor = new Color(0.9607843f, 0.9607843f, 0.9607843f, 1f),
-                    pressedColor = new Color(0.7843137f, 0.7843137f, 0.7843137f, 1f),
-                    disabledColor = new Color(0.7843137f, 0.7843137f, 0.7843137f, 0.5019608f),
-                    colorMultiplier = 1f,
-                    fadeDuration = 0.1f
+                    disabledColor = new Color(0.7843137f, 0.7843137f, 0.7843137f, 0.5019608f)
                 };
             }
         }
@@ -136,7 +130,6 @@ namespace UnityEngine.UI
         float min;
         float max = 1f;
         float current;
-        bool whole;
 
         public SliderEvent onValueChanged = new SliderEvent();
 
@@ -152,12 +145,6 @@ namespace UnityEngine.UI
             set { max = value; Set(current); }
         }
 
-        public bool wholeNumbers
-        {
-            get { return whole; }
-            set { whole = value; Set(current); }
-        }
-
         public float value
         {
             get { return current; }
@@ -167,10 +154,6 @@ namespace UnityEngine.UI
         void Set(float input)
         {
             float next = Mathf.Clamp(input, min, max);
-            if (whole)
-            {
-                next = Mathf.Round(next);
-            }
             if (next == current)
             {
                 return;

@@ -1,7 +1,5 @@
 // Stand-in for Unity's Vector2 and Vector3 (no Unity here): the arithmetic the game's code and the engine stand-in use,
 // with Unity's conversions between the two and its approximate equality.
-using System.Globalization;
-
 namespace UnityEngine
 {
     public struct Vector2
@@ -22,11 +20,6 @@ namespace UnityEngine
         public static implicit operator Vector3(Vector2 v)
         {
             return new Vector3(v.x, v.y, 0f);
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
         }
     }
 
@@ -70,11 +63,6 @@ namespace UnityEngine
         {
             t = Mathf.Clamp01(t);
             return a + (b - a) * t;
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
         }
     }
 }
