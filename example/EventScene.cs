@@ -58,12 +58,6 @@ public static class EventScene
         GameObject poor = Build.Panel(notification, "InsufficientMoneyPanel", false);
         GameObject none = Build.Panel(notification, "NoTicketPanel", false);
 
-        GameObject missionPanel = Build.Panel(canvas, "MissionPanel", false);
-        MissionCenter missions = Build.Add<MissionCenter>(missionPanel, "MissionList");
-        missions.missionObject = MissionRow(Build.Go(canvas, "Templates", false));
-        missions.rewardSprites = new Sprite[] { Build.Sprite("Ticket"), Build.Sprite("Coin"), Build.Sprite("Shield"), Build.Sprite("IQ") };
-        Build.Button(missionPanel, "MissionCloseButton", () => missionPanel.SetActive(false), "X");
-
         GameObject root = Build.Go(null, "EventManager");
         NavigationManager nav = root.AddComponent<NavigationManager>();
         EventManager events = root.AddComponent<EventManager>();
@@ -75,9 +69,9 @@ public static class EventScene
         play.onClick.AddPersistentListener(events.PlayEvent);
         Build.Button(hud, "BuyTicketButton", events.PurchaseTicket, "+");
         Build.Button(menu, "MallButton", events.OpenMall, "Mall");
-        Build.Button(menu, "MissionButton", () => { missionPanel.SetActive(true); missions.CreateMissionList(); }, "Misi");
+        Build.Missions(canvas, Build.Go(null, "Templates", false), Build.Button(menu, "MissionButton", null, "Misi"));
         Build.Button(canvas, "BackButton", () => nav.Back("Event"), "<");
-        nav.soundsUI = new NavigationManager.SoundUI[] { SoundToggle(menu, "BGMButton", nav), SoundToggle(menu, "SFXButton", nav) };
+        Build.SoundToggles(menu, nav);
 
         Build.Text(purchase, "TitleText", "Beli Tiket");
         Build.Button(purchase, "MinusButton", () => events.ChangeTicketAmount(-1), "-");
@@ -135,27 +129,5 @@ public static class EventScene
         GameObject frame = Build.Image(Build.Image(parent, name).gameObject, "RewardFrameImage").gameObject;
         Build.Image(frame, "RewardImage");
         Build.Text(frame, "RewardText");
-    }
-
-    static NavigationManager.SoundUI SoundToggle(GameObject parent, string name, NavigationManager nav)
-    {
-        string type = name.Substring(0, 3);
-        NavigationManager.SoundUI ui = new NavigationManager.SoundUI();
-        ui.soundImage = Build.Button(parent, name, () => nav.ToggleSound(type)).GetComponent<Image>();
-        ui.soundSprites = new Sprite[] { Build.Sprite(type + "Off"), Build.Sprite(type + "On") };
-        return ui;
-    }
-
-    // The mission row MissionCenter copies for each mission (a prefab in the project).
-    static GameObject MissionRow(GameObject parent)
-    {
-        GameObject row = Build.Button(parent, "MissionRow").gameObject;
-        Build.Text(row, "NameText");
-        Build.Text(row, "DescriptionText");
-        Image reward = Build.Image(row, "RewardImage");
-        Build.Text(reward.gameObject, "AmountText");
-        Build.Image(reward.gameObject, "ClaimedImage");
-        Build.Text(row, "ProgressText");
-        return row;
     }
 }

@@ -14,8 +14,6 @@ using UnityEngine.UI;
 
 public static class GameModeScene
 {
-    static readonly string[] Products = { "coins_100k", "coins_500k", "shield_1", "shield_3", "shield_10", "ultimate_shield", "bundle_million" };
-
     public static void Create()
     {
         Build.Add<Camera>(null, "Main Camera").gameObject.tag = "MainCamera";
@@ -61,7 +59,9 @@ public static class GameModeScene
         GameObject unlock = Build.Panel(notification, "UnlockCategoryPanel", false);
         Build.Text(unlock, "TitleText");
         Build.Text(Build.Go(unlock, "CoinPanel"), "CoinsText");
-        Build.Button(unlock, "UnlockYesButton", () => { nav.PurchaseCategory(); notification.SetActive(false); info.updateInfo(); }, "Buka");
+        Button unlockYes = Build.Button(unlock, "UnlockYesButton", nav.PurchaseCategory, "Buka");
+        unlockYes.onClick.AddPersistentListener(() => notification.SetActive(false));
+        unlockYes.onClick.AddPersistentListener(info.updateInfo);
         Build.Button(unlock, "UnlockNoButton", () => notification.SetActive(false), "Batal");
         GameObject poor = Build.Panel(notification, "InsufficientMoneyPanel", false);
         Build.Text(Build.Go(poor, "MessagePanel"), "MessageText");
@@ -93,22 +93,17 @@ public static class GameModeScene
             Self(settings, tab, nav.SwitchPanel);
         }
         nav.clickedBoxImage = Build.Image(settings, "ClickedBoxImage").gameObject;
-        Self(settings, "CloseButton", b => { nav.SwitchPanel(b); settings.SetActive(false); });
+        Self(settings, "CloseButton", nav.SwitchPanel).onClick.AddPersistentListener(() => settings.SetActive(false));
         Build.Button(settings, "MoreInfoButton", nav.MoreInfo, "Info Lanjut");
         GameObject profile = Build.Panel(settings, "ProfilePanel", false);
-        ProfileForm(profile, "Profile", () => PopUpManager.Instance.OpenPopUp(PopUp.SUCCESS, "Berjaya", "Profil anda telah dikemas kini."));
-        Build.Button(profile, "LinkFacebookButton", () => FB.LogInWithReadPermissions(new List<string> { "public_profile", "user_friends" }, r =>
-        {
-            if (FB.IsLoggedIn)
-            {
-                PlayerManager.Instance.playFab.LinkFBAccount(FacebookManager.Instance.accessToken);
-            }
-        }), "Sambung Facebook");
+        LoginManager profileForm = ProfileForm(profile, "Profile");
+        Build.Button(profile, "ProfileSaveButton", profileForm.SaveProfile, "Simpan");
+        Build.Button(profile, "LinkFacebookButton", profileForm.LinkFacebook, "Sambung Facebook");
         Build.Button(profile, "InviteButton", nav.fbInvite, "Jemput Kawan");
         Build.Button(profile, "ScreenshotButton", nav.takeScreenshot, "Kongsi Screenshot");
         Build.Button(profile, "LogOutButton", nav.LogOut, "Log Keluar");
         GameObject sound = Build.Panel(settings, "SoundPanel", false);
-        nav.soundsUI = new[] { SoundToggle(sound, "BGM", nav), SoundToggle(sound, "SFX", nav) };
+        Build.SoundToggles(sound, nav);
         GameObject board = Build.Panel(settings, "LeaderboardPanel", false);
         LeaderboardView view = board.AddComponent<LeaderboardView>();
         Build.Button(board, "GoldBoardButton", () => view.ShowBoard("PlayerGold"), "Koin");
@@ -128,13 +123,7 @@ public static class GameModeScene
         Self(top, "SettingsButton", nav.OpenPanels);
 
         GameObject store = Build.Panel(canvas, "StorePanel", false);
-        Purchaser purchaser = store.AddComponent<Purchaser>();
-        purchaser.kProductIDConsumables = Products;
-        GameObject money = Build.Go(store, "UIPanel");
-        Build.Text(Build.Go(money, "MoneyPanel"), "CashText");
-        GameObject shieldPanel = Build.Go(money, "ShieldPanel");
-        Build.Text(shieldPanel, "ShieldText");
-        purchaser.shieldImg = Build.Image(shieldPanel, "ShieldImage");
+        Purchaser purchaser = Build.Store(store, true);
         Self(store, "BackButton", nav.OpenPanels, "Kembali");
         Build.Button(store, "RestoreButton", purchaser.RestorePurchases, "Pulihkan Pembelian");
         IAPScrollRect cards = Build.Add<IAPScrollRect>(store, "StoreScrollView");
@@ -147,20 +136,6 @@ public static class GameModeScene
         Build.Set(cards, "lerpTime", 10f);
         Build.Set(cards, "imageDimColor", new Color(0.4f, 0.4f, 0.4f, 1f));
         nav.storePanel = store;
-
-        // Missions: MissionCenter lays its rows out as its own children.
-        GameObject missions = Build.Panel(canvas, "MissionPanel", false);
-        Build.Button(missions, "MissionCloseButton", () => missions.SetActive(false), "X");
-        MissionCenter center = Build.Add<MissionCenter>(missions, "MissionList");
-        center.rewardSprites = new[] { Build.Sprite("Ticket"), Build.Sprite("Coin"), Build.Sprite("Shield"), Build.Sprite("IQ") };
-        Button row = Build.Button(templates, "MissionRow");
-        Build.Text(row.gameObject, "NameText");
-        Build.Text(row.gameObject, "DescriptionText");
-        GameObject reward = Build.Image(row.gameObject, "RewardImage").gameObject;
-        Build.Text(reward, "AmountText");
-        Build.Image(reward, "ClaimedImage", Build.Sprite("Claimed"));
-        Build.Text(row.gameObject, "ProgressText");
-        center.missionObject = row.gameObject;
 
         // The daily bonus wheel: 12 segments of 30 degrees, the pointer a trigger above it, off until a spin.
         GameObject bonus = Build.Panel(canvas, "DailyBonusPanel", false);
@@ -211,15 +186,12 @@ public static class GameModeScene
         interstitial.random = true;
         interstitial.min = 3;
         interstitial.max = 5;
-        Build.Button(bar, "MissionButton", () => { interstitial.ShowInterstitial(); missions.SetActive(true); center.CreateMissionList(); }, "Misi");
+        // Missions: MissionCenter lays its rows out as its own children.
+        Build.Missions(canvas, templates, Build.Button(bar, "MissionButton", interstitial.ShowInterstitial, "Misi"));
         Build.Button(bar, "BonusAdButton", () => AdManager.Instance.ShowRewardedAd("DailyBonus"), "Bonus Percuma");
         Build.Button(bar, "ReelBonusButton", () => reelPanel.SetActive(true), "Bonus Gulung");
 
-        GameObject exit = Build.Panel(canvas, "ExitPanel", false);
-        Build.Text(exit, "MessageText", "Anda pasti mahu keluar?");
-        Build.Button(exit, "ExitYesButton", nav.Quit, "Ya");
-        Build.Button(exit, "ExitNoButton", () => exit.SetActive(false), "Tidak");
-        nav.exitUI = exit;
+        Build.ExitPanel(canvas, nav);
 
         GameObject tutorial = Build.Panel(canvas, "TutorialPanel", false);
         Build.Text(tutorial, "TutorialText", "Selamat datang! Pilih kategori, putar roda dan teka perkataan untuk mengumpul koin.");
@@ -228,12 +200,7 @@ public static class GameModeScene
 
         GameObject create = Build.Panel(canvas, "CreateProfilePanel", false);
         Build.Text(create, "TitleText", "Cipta Profil");
-        ProfileForm(create, "CreateProfile", () =>
-        {
-            PlayerManager.Instance.playerData.NewlyCreatedAccount = 0;
-            PlayerManager.Instance.playFab.UpdateNewlyCreated();
-            create.SetActive(false);
-        });
+        Build.Button(create, "CreateProfileSaveButton", ProfileForm(create, "CreateProfile").SaveNewProfile, "Simpan");
         nav.createProfilePanel = create;
 
         nav.fbFailPanel = Closable(canvas, "FBFailPanel");
@@ -268,12 +235,6 @@ public static class GameModeScene
         return panel;
     }
 
-    static NavigationManager.SoundUI SoundToggle(GameObject parent, string type, NavigationManager nav)
-    {
-        Button button = Build.Button(parent, type + "Button", () => nav.ToggleSound(type), type);
-        return new NavigationManager.SoundUI { soundImage = button.image, soundSprites = new[] { Build.Sprite(type + "Off"), Build.Sprite(type + "On") } };
-    }
-
     static LeaderboardRow Row(GameObject parent, string name)
     {
         LeaderboardRow row = Build.Add<LeaderboardRow>(parent, name);
@@ -294,82 +255,17 @@ public static class GameModeScene
         return card.gameObject;
     }
 
-    // The profile form (name, contact email, phone, gender, avatar) saved through PlayfabManager.UpdatePlayerProfile.
-    static void ProfileForm(GameObject panel, string prefix, System.Action saved)
+    // A profile form (name, contact email, phone, gender, avatar) that LoginManager fills when it opens and saves.
+    static LoginManager ProfileForm(GameObject panel, string prefix)
     {
-        PlayerData data = PlayerManager.Instance.playerData;
-        int[] choice = { int.Parse(data.ProfilePicID), (int)data.Gender };
-        InputField name = Build.Input(panel, prefix + "NameInputField");
-        InputField email = Build.Input(panel, prefix + "EmailInputField");
-        InputField phone = Build.Input(panel, prefix + "PhoneInputField");
-        Image avatar = Build.Image(panel, prefix + "AvatarImage", SceneController.Instance.displayAvatar(choice[0]));
-        Build.Button(panel, prefix + "AvatarButton", () => avatar.sprite = SceneController.Instance.displayAvatar(choice[0] = (choice[0] + 1) % 6), "Tukar Avatar");
-        Build.Button(panel, prefix + "MaleButton", () => choice[1] = (int)PlayerGender.MALE, "Lelaki");
-        Build.Button(panel, prefix + "FemaleButton", () => choice[1] = (int)PlayerGender.FEMALE, "Perempuan");
-        Build.Button(panel, prefix + "SaveButton", () => PlayerManager.Instance.playFab.UpdatePlayerProfile(name.text, email.text, (PlayerGender)choice[1], choice[0], phone.text,
-            saved, e => PopUpManager.Instance.OpenPopUp(PopUp.ERROR, "Oops", "Profil gagal dikemas kini.")), "Simpan");
-        name.text = data.Name;
-    }
-}
-
-// The leaderboard panel's own view (no game class fills LeaderboardRow): on opening and on its tabs, the ranked board that
-// PlayfabManager.GetLeaderboard answers through OnGetLeaderboardComplete, the player's rank from
-// GetPlayerLeaderboardRank, and the archived boards that GetArchivedLeaderboard leaves in PlayerManager.Leaderboards.
-public class LeaderboardView : MonoBehaviour
-{
-    public LeaderboardRow[] rows;
-    public LeaderboardRow playerRow;
-
-    void OnEnable()
-    {
-        PlayfabManager.OnGetLeaderboardComplete += Fill;
-        ShowBoard("PlayerGold");
-    }
-
-    void OnDisable()
-    {
-        PlayfabManager.OnGetLeaderboardComplete -= Fill;
-    }
-
-    public void ShowBoard(string stat)
-    {
-        PlayerManager.Instance.playFab.GetLeaderboard(stat, 0, rows.Length);
-        PlayerManager.Instance.playFab.GetPlayerLeaderboardRank(stat, entries =>
-        {
-            if (entries.Count > 0)
-            {
-                Set(playerRow, entries[0].Position + 1, entries[0].DisplayName, entries[0].StatValue.ToString("n0"));
-            }
-        });
-    }
-
-    public void ShowArchived(int index)
-    {
-        PlayerManager.Instance.playFab.GetArchivedLeaderboard(PlayerManager.Instance.playFab.campaignBoard);
-        ScoreList board = PlayerManager.Instance.Leaderboards[index];
-        for (int i = 0; i < rows.Length; i++)
-        {
-            bool shown = board != null && i < board.playerScores.Count;
-            Set(rows[i], i + 1, shown ? board.playerScores[i].Name : null, shown ? board.playerScores[i].Score : null);
-        }
-        playerRow.gameObject.SetActive(false);
-    }
-
-    void Fill(GetLeaderboardResult result)
-    {
-        for (int i = 0; i < rows.Length; i++)
-        {
-            bool shown = i < result.Leaderboard.Count;
-            Set(rows[i], shown ? result.Leaderboard[i].Position + 1 : 0, shown ? result.Leaderboard[i].DisplayName : null,
-                shown ? result.Leaderboard[i].StatValue.ToString("n0") : null);
-        }
-    }
-
-    static void Set(LeaderboardRow row, int rank, string name, string score)
-    {
-        row.gameObject.SetActive(score != null);
-        row.rankingText.text = rank.ToString();
-        row.nameText.text = name;
-        row.scoreText.text = score;
+        LoginManager form = panel.AddComponent<LoginManager>();
+        form.profileNameInput = Build.Input(panel, prefix + "NameInputField");
+        form.contactEmailInput = Build.Input(panel, prefix + "EmailInputField");
+        form.profilePhoneInput = Build.Input(panel, prefix + "PhoneInputField");
+        form.avatarImage = Build.Image(panel, prefix + "AvatarImage");
+        Build.Button(panel, prefix + "AvatarButton", form.NextAvatar, "Tukar Avatar");
+        Build.Button(panel, prefix + "MaleButton", () => form.SetGender((int)PlayerGender.MALE), "Lelaki");
+        Build.Button(panel, prefix + "FemaleButton", () => form.SetGender((int)PlayerGender.FEMALE), "Perempuan");
+        return form;
     }
 }

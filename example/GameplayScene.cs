@@ -63,13 +63,14 @@ public static class GameplayScene
 
         RevampedPointer pointer = BuildWheel(canvas);
 
-        // The 4 x 10 board; its tiles are prefabs: a letter tile hides its letter until it reaches RevealTile.
+        // The 4 x 10 board; its tiles are prefabs: a letter tile hides its letter until it reaches RevealTile, while a
+        // letter typed into it shows.
         RevampedCreateTiles board = Build.Add<RevampedCreateTiles>(canvas, "TilesPanel");
         board.letterTile = Prefab("Prefab/LetterTile", () =>
         {
             GameObject tile = Build.Image(null, "LetterTile").gameObject;
             Build.Text(tile, "SolveText");
-            Build.Animator(tile, new RuntimeAnimatorController("LetterTile", "Idle")
+            Build.Animator(tile, new RuntimeAnimatorController("LetterTile", "Enter").State("Enter", 0f, "Idle")
                 .Trigger("Reveal", "Reveal", "Idle").State("Reveal", 0.5f, "RevealTile").State("RevealTile", 0.1f, "RevealTile")
                 .Change("Idle", go => Letter(go, false)).Change("RevealTile", go => Letter(go, true)));
             return tile;
@@ -99,9 +100,9 @@ public static class GameplayScene
         GameObject shield = Build.Panel(canvas, "BuyShieldDialog", false);
         gm.buyShieldDialog = shield;
         Build.Text(shield, "MessageText", "Muflis! Guna perisai untuk selamatkan koin anda?");
-        Build.Button(shield, "ShieldButton", () => RevampedPointer.Instance.CheckShield(), "Guna Perisai");
+        Build.Button(shield, "ShieldButton", pointer.CheckShield, "Guna Perisai");
         Button adButton = Build.Button(shield, "AdButton", () => AdManager.Instance.ShowRewardedAd("Bankrupt"), "TONTON IKLAN");
-        Build.Button(shield, "NoButton", () => RevampedPointer.Instance.Bankrupt("No"), "Tidak");
+        Build.Button(shield, "NoButton", () => pointer.Bankrupt("No"), "Tidak");
 
         GameObject doubleUp = Build.Panel(canvas, "DoubleUpDialog", false);
         gm.doubleUpDialog = doubleUp;
@@ -130,23 +131,11 @@ public static class GameplayScene
         // Sound settings (NavigationManager shows their state on start).
         GameObject settings = Build.Panel(canvas, "SettingsPanel", false);
         Build.Button(canvas, "SettingsButton", () => settings.SetActive(true));
-        nav.soundsUI = new NavigationManager.SoundUI[2];
-        string[] sounds = { "BGM", "SFX" };
-        for (int i = 0; i < 2; i++)
-        {
-            string sound = sounds[i];
-            nav.soundsUI[i].soundImage = Build.Button(settings, sound + "Button", () => nav.ToggleSound(sound)).image;
-            nav.soundsUI[i].soundSprites = new Sprite[] { Build.Sprite(sound + "Off"), Build.Sprite(sound + "On") };
-        }
+        Build.SoundToggles(settings, nav);
         Build.Button(settings, "CloseButton", () => settings.SetActive(false), "X");
 
         // The store's Purchaser, for the shield product the shield dialog buys when none is left.
-        Purchaser purchaser = Build.Add<Purchaser>(null, "Store");
-        purchaser.kProductIDConsumables = new string[] { "coins_100k", "coins_500k", "shield_1", "shield_3", "shield_10", "ultimate_shield", "bundle_million" };
-        GameObject store = Build.Go(purchaser.gameObject, "UIPanel", false);
-        Build.Text(Build.Go(store, "MoneyPanel"), "CashText");
-        purchaser.shieldImg = Build.Image(Build.Go(store, "ShieldPanel"), "ShieldImage");
-        Build.Text(purchaser.shieldImg.transform.parent.gameObject, "ShieldText");
+        Purchaser purchaser = Build.Store(Build.Go(null, "Store"), false);
 
         pointer.purchaser = purchaser;
         pointer.adButton = adButton.gameObject;
@@ -233,17 +222,10 @@ public static class GameplayScene
         return Resources.Load<GameObject>(path);
     }
 
-    // The tile clip: transparent before RevealTile; RevealTile (held, re-entered as a looping clip) shows the tile's own
-    // letter, that of its "X Tile" tag, since the game empties the "SolveText" of every tile after each spin.
+    // The tile clip: Idle hides the letter that the board wrote; RevealTile (held, re-entered as a looping clip) shows
+    // the tile's own letter, that of its "X Tile" tag, since the game empties the "SolveText" of every tile after each spin.
     static void Letter(GameObject tile, bool shown)
     {
-        Text text = tile.GetComponentInChildren<Text>();
-        Color color = text.color;
-        color.a = shown ? 1f : 0f;
-        text.color = color;
-        if (shown)
-        {
-            text.text = tile.tag.Substring(0, 1);
-        }
+        tile.GetComponentInChildren<Text>().text = shown ? tile.tag.Substring(0, 1) : "";
     }
 }

@@ -17,7 +17,7 @@ public static class Scenes
     }
 
     // Loads LoadingScene; with a scene named, runs until LoadingScene has gone on to mainmenu, logs in as a guest
-    // there when the scene is past the log-in, and loads that scene.
+    // there when the scene is past the log-in and runs until the log-in has gone on, and loads that scene.
     public static void Start(string scene = null)
     {
         Player.Load("LoadingScene");
@@ -25,15 +25,24 @@ public static class Scenes
         {
             return;
         }
-        for (int i = 0; i < 1000 && SceneManager.GetActiveScene().name == "LoadingScene"; i++)
-        {
-            Player.Frame();
-        }
+        RunWhileIn("LoadingScene");
         if (scene != "mainmenu")
         {
             PlayerManager.Instance.playFab.LoginWithGuest();
+            RunWhileIn("mainmenu");
         }
-        Player.Load(scene);
+        if (SceneManager.GetActiveScene().name != scene)
+        {
+            Player.Load(scene);
+        }
+    }
+
+    static void RunWhileIn(string scene)
+    {
+        for (int i = 0; i < 1000 && SceneManager.GetActiveScene().name == scene; i++)
+        {
+            Player.Frame();
+        }
     }
 }
 

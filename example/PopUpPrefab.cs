@@ -33,7 +33,7 @@ public static class PopUpPrefab
         GameObject rateUs = Build.Panel(root, "RateUsPanel", false);
         Build.Text(rateUs, "TitleText", "Suka permainan ini?");
         Build.Text(rateUs, "MessageText", "Sila beri kami penilaian di Play Store!");
-        Build.Button(rateUs, "RateButton", () => { manager.OpenStorePage(); rateUs.SetActive(false); }, "Nilai");
+        Build.Button(rateUs, "RateButton", manager.OpenStorePage, "Nilai").onClick.AddPersistentListener(() => rateUs.SetActive(false));
         Build.Button(rateUs, "LaterButton", () => rateUs.SetActive(false), "Nanti");
 
         Build.Set(manager, "loadingIndicator", loading);
@@ -58,7 +58,7 @@ public static class PopUpPrefab
         GameObject panel = Build.Panel(notification, name, false);
         Build.Text(panel, "NotificationText", title);
         Build.Text(panel, "NotificationSubText");
-        Build.Button(panel, okName, () => { panel.SetActive(false); notification.SetActive(false); }, "OK");
+        Build.Button(panel, okName, () => panel.SetActive(false), "OK").onClick.AddPersistentListener(() => notification.SetActive(false));
         return panel;
     }
 }

@@ -58,12 +58,14 @@ public class AccountJobTests
 
         Harness.Do("tap SettingsButton");
         Harness.Do("tap LinkFacebookButton");
+        Harness.Do("wait 0.1");
         Assert.Equal(AccessToken.CurrentAccessToken.TokenString, guest.FacebookToken);
         Assert.Null(guest.DeviceId);
         Assert.StartsWith("Pemain ", guest.DisplayName);
         Harness.Do("type CreateProfileNameInputField Siti Aminah");
         Harness.Do("tap CreateProfileFemaleButton");
         Harness.Do("tap CreateProfileSaveButton");
+        Harness.Do("wait 0.1");
         Assert.Equal("Siti Aminah", guest.DisplayName);
         Assert.Equal("1", guest.GetData("PlayerGender"));
         Assert.Equal("0", guest.GetData("NewlyCreatedAccount"));
@@ -104,6 +106,7 @@ public class AccountJobTests
         Harness.Do("type RegisterEmailInputField ALI@example.com");
         Harness.Do("type RegisterPasswordInputField lain456");
         Harness.Do("tap SubmitRegisterButton");
+        Harness.Do("wait 0.1");
         Assert.Contains("Emel ini telah diguna. Sila cuba emel lain!", Harness.Shown());
         Assert.Single(PlayFabServer.Accounts);
         Harness.Do("tap ErrorOkButton");
@@ -119,10 +122,12 @@ public class AccountJobTests
         Harness.Do("tap ForgotPasswordButton");
         Harness.Do("type ForgotEmailInputField tiada@example.com");
         Harness.Do("tap SendRecoveryButton");
+        Harness.Do("wait 0.1");
         Assert.Contains("Emel ini tidak berdaftar!", Harness.Shown());
         Harness.Do("tap ErrorOkButton");
         Harness.Do("type ForgotEmailInputField ali@example.com");
         Harness.Do("tap SendRecoveryButton");
+        Harness.Do("wait 0.1");
         Assert.Contains("Sila semak emel anda untuk menetapkan semula kata laluan.", Harness.Shown());
     }
 
@@ -162,6 +167,32 @@ public class AccountJobTests
         LogInByEmail("baru@example.com", "x");
         Assert.Equal(new[] { "Silver", "Golden", "Lama" }, PlayerManager.Instance.playerData.CategoryList.categories.Select(c => c.Name));
         Assert.Equal(sameVersion.Value, current.GetData("CategoriesState"));
+    }
+
+    [Fact]
+    public void Job15_ReturningGuestKeepsMissionProgress()
+    {
+        Category.gameType = 0;
+        Harness.ClearRound();
+        Harness.Start("GameModeScene");
+        Harness.Do("wait 1");
+        Harness.Do("tap KarnivalRodaKayaButton");
+        Harness.Do("tap Bronze");
+        Harness.Do("wait 3");
+        Harness.Do("tap SpinButton");
+        Harness.Do("wait 8");
+        Harness.Do("tap BackButton");
+        Harness.Do("wait 1");
+        for (int i = 0; i < 2; i++)
+        {
+            Harness.Do("tap SettingsButton");
+            Harness.Do("tap LogOutButton");
+            Harness.Do("wait 0.5");
+            Harness.Do("tap GuestButton");
+            Harness.Do("tap GuestPlayButton");
+            Harness.Do("wait 1");
+            Assert.Equal(1, MissionCenter.GetCurrentProgress("M007"));
+        }
     }
 
     [Fact]

@@ -73,6 +73,7 @@ public class EventAndServiceJobsTests
         Assert.Contains("PrizeCarousel/PrizeText: Jam Tangan Pintar", Harness.Shown());
 
         Harness.Do("tap PlayButton");
+        Harness.Do("wait 0.1");
         Assert.Equal("GameplayScene", SceneManager.GetActiveScene().name);
         Assert.Equal("Malaysia", Category.category);
         Assert.Equal(11, Inventory.Instance.SavedTicket);
@@ -91,7 +92,9 @@ public class EventAndServiceJobsTests
         FreshSession();
         Harness.Start("mainmenu");
         PlayFabServer.TitleData["EventInfo"] = "{\"event_info\": []}";
-        Harness.Do("call PlayerManager PlayfabManager.LoginWithGuest");
+        Harness.Do("tap GuestButton");
+        Harness.Do("tap GuestPlayButton");
+        Harness.Do("wait 0.1");
         Harness.Do("load EventScene");
         string first = Harness.Shown();
         Assert.Contains("TimerText: Akan Diumumkan", first);
@@ -101,8 +104,9 @@ public class EventAndServiceJobsTests
         DateTime now = PlayfabManager.GetTime();
         DateTime start = now.Date.AddDays(3);
         PlayFabServer.TitleData["EventInfo"] = EventInfo(start, start.AddDays(7));
-        Harness.Do("call PlayerManager PlayfabManager.GetTitleData");
-        Harness.Do("call PlayerManager PlayfabManager.UpdateEventCalendarTime \"" + now.AddHours(-30) + "\"");
+        PlayerManager.Instance.playFab.GetTitleData();
+        PlayerManager.Instance.playFab.UpdateEventCalendarTime(now.AddHours(-30).ToString());
+        Harness.Do("wait 0.1");
         Harness.Do("load EventScene");
         string second = Harness.Shown();
         Assert.Contains("TimerText: Karnival Merdeka: " + (start - now).Days + " hari lagi", second);
@@ -112,8 +116,9 @@ public class EventAndServiceJobsTests
         Assert.Contains("is not interactable", Harness.Do("tap PlayButton"));
 
         PlayFabServer.TitleData["EventInfo"] = EventInfo(now.Date.AddDays(-1), now.Date.AddDays(1));
-        Harness.Do("call PlayerManager PlayfabManager.GetTitleData");
-        Harness.Do("call PlayerManager PlayfabManager.UpdateEventCalendarTime \"" + now.AddHours(-50) + "\"");
+        PlayerManager.Instance.playFab.GetTitleData();
+        PlayerManager.Instance.playFab.UpdateEventCalendarTime(now.AddHours(-50).ToString());
+        Harness.Do("wait 0.1");
         Harness.Do("load EventScene");
         string missed = Harness.Shown();
         Assert.Contains("hari ke-1!", missed);
@@ -137,7 +142,8 @@ public class EventAndServiceJobsTests
         Harness.Start("GameplayScene");
         Harness.Do("wait 1");
         int quota = PlayerManager.Instance.playerData.WatchAdsQuota;
-        Harness.Do("call AdManager AdManager.ShowRewardedAd Bankrupt");
+        AdManager.Instance.ShowRewardedAd("Bankrupt");
+        Harness.Do("wait 0.1");
         Assert.Equal(quota - 1, PlayerManager.Instance.playerData.WatchAdsQuota);
         Assert.Equal((quota - 1).ToString(), PlayFabServer.Current.GetData("WatchAdsQuota"));
         Assert.Contains("MessageText: Muflis!", Harness.Shown());
@@ -164,13 +170,14 @@ public class EventAndServiceJobsTests
         Assert.Contains("[ads] banner hidden", back);
         Assert.DoesNotContain("[ads] banner shown", back);
 
-        Harness.Do("call AdManager AdManager.RequestInHouseBannerAd");
+        AdManager.Instance.RequestInHouseBannerAd();
+        Harness.Do("wait 0.1");
         Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=com.example.", Harness.Do("tap InHouseBannerImage"));
         Harness.Do("tap InHouseBannerCloseButton");
         Assert.Null(GameObject.Find("InHouseBannerImage"));
 
-        Harness.Do("call AdManager AdManager.SetHighScorePrefs 4200");
-        Assert.Contains("= 4200", Harness.Do("call AdManager AdManager.GetHighScorePrefs"));
+        AdManager.Instance.SetHighScorePrefs(4200);
+        Assert.Equal(4200, AdManager.Instance.GetHighScorePrefs());
     }
 
     [Fact]
@@ -180,16 +187,19 @@ public class EventAndServiceJobsTests
         Harness.Do("wait 0.1");
         Harness.Do("tap WelcomeOkButton");
         Harness.Do("tap DailyOkButton");
-        PlayFabServer.Unreachable = true;
+        Harness.Do("offline");
         Harness.Do("tap BuyTicketButton");
         Harness.Do("tap TicketYesButton");
+        Harness.Do("wait 0.1");
         Assert.Contains("[PopUp(Clone)/DisconnectedPanel]", Harness.Shown());
         Assert.Equal(0f, Time.timeScale);
         Harness.Do("tap TryAgainButton");
+        Harness.Do("wait 0.1");
         Assert.Contains("DisconnectedPanel", Harness.Shown());
 
-        PlayFabServer.Unreachable = false;
+        Harness.Do("online");
         Harness.Do("tap TryAgainButton");
+        Harness.Do("wait 0.1");
         Assert.DoesNotContain("DisconnectedPanel", Harness.Shown());
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(11, Inventory.Instance.SavedTicket);
@@ -200,14 +210,16 @@ public class EventAndServiceJobsTests
         Assert.Contains("PopUpPanel/MessageText: Teruskan?", Harness.Shown());
         Harness.Do("tap PopUpYesButton");
         Assert.True(yes);
-        Harness.Do("call PopUp(Clone) PopUpManager.OpenPopUp RATEUS x x");
+        PopUpManager.Instance.OpenPopUp(PopUp.RATEUS);
         Harness.Do("tap RateButton");
         Assert.Contains("OpenURL market://details?id=com.example.wheelgame", Harness.Log());
 
-        PlayFabServer.Unreachable = true;
+        Harness.Do("offline");
         Harness.Do("tap PlayButton");
+        Harness.Do("wait 0.1");
         Assert.Equal(11, Inventory.Instance.SavedTicket);
         Harness.Do("tap GiveUpButton");
+        Harness.Do("online");
         Assert.Equal("mainmenu", SceneManager.GetActiveScene().name);
         Assert.Equal(1f, Time.timeScale);
 
@@ -222,30 +234,19 @@ public class EventAndServiceJobsTests
         Task.Run(() =>
         {
             HttpListenerContext context = listener.GetContext();
-            Thread.Sleep(500);
+            Thread.Sleep(1500);
             context.Response.StatusCode = 200;
             context.Response.Close();
         });
         checker.checkInternetConnectivityWithIP("http://127.0.0.1:" + port + "/");
-        RunUntilDecided(seen);
+        Harness.Do("wait 25");
         listener.Stop();
         Assert.Equal(INTERNET_STATUS.CHECKING, seen[0]);
         Assert.Equal(INTERNET_STATUS.INTERNET_AVAILABLE, seen[seen.Count - 1]);
 
         checker.checkInternetConnectivityWithIP("http://127.0.0.1:" + FreePort() + "/");
-        RunUntilDecided(seen);
+        Harness.Do("wait 25");
         Assert.Equal(INTERNET_STATUS.INTERNET_UNAVAILABLE, seen[seen.Count - 1]);
-    }
-
-    // Frames paced in real time, as a device runs them, until the checker reports a result.
-    static void RunUntilDecided(List<INTERNET_STATUS> seen)
-    {
-        int reported = seen.Count;
-        for (int i = 0; i < 3000 && !seen.GetRange(reported, seen.Count - reported).Exists(s => s != INTERNET_STATUS.CHECKING); i++)
-        {
-            Thread.Sleep(2);
-            Player.Frame();
-        }
     }
 
     static int FreePort()

@@ -2,6 +2,7 @@
 // 5,000 coins. Seeds: 5 gives the player the first turn (KERETA in Bronze, HARIMERDEKA in the event's Malaysia),
 // 3 the opponent (KUCING). A spin reseeds Random from the clock, so Land stops the wheel where a test needs it and
 // seeds Random again, as the physics and the clock would.
+using System.Linq;
 using System.Text.RegularExpressions;
 using CodeStage.AntiCheat.ObscuredTypes;
 using PlayFab;
@@ -156,7 +157,7 @@ public class GameplayJobsTests : System.IDisposable
         Tap("SolveButton", "E Button", "R Button", "E Button", "B Button", "BackspaceButton", "T Button");
         Assert.True(keypad.GetCurrentAnimatorStateInfo(0).IsName("Keyboard"));
         Assert.Equal("KERET", RevampedSolve.solve_enter);
-        Assert.Equal("T", RevampedCreateTiles.spawnedBlock[4].GetComponentInChildren<Text>().text);
+        Assert.Equal("K E R E T", string.Join(" ", Regex.Matches(Harness.Shown(), "SolveText: (\\w)").Select(m => m.Groups[1].Value)));
         Assert.False(Interactable("EnterButton"));
 
         Tap("O Button", "EnterButton");
@@ -179,6 +180,7 @@ public class GameplayJobsTests : System.IDisposable
         Tap("ShieldButton");
         Assert.Contains("Pembelian Gagal", Harness.Shown());
         Tap("ErrorOkButton", "NoButton");
+        Harness.Do("wait 0.1");
 
         Assert.DoesNotContain("BuyShieldDialog", Harness.Shown());
         Assert.Contains("Canvas/PlayerScoreText: 2,500", Harness.Shown());

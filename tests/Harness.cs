@@ -24,8 +24,18 @@ public static class Harness
     }
 
     // A round of GameplayScene as the menu starts it (Bronze, or the event's Malaysia), after the statics that leaving
-    // the last round (NavigationManager.Reset) clears; runs until the first turn is decided.
+    // the last round clears; runs until the first turn is decided.
     public static void Round(int seed, bool eventMode = false)
+    {
+        ClearRound();
+        Category.category = eventMode ? "Malaysia" : "Bronze";
+        Category.gameType = eventMode ? 1 : 0;
+        Start("GameplayScene", seed);
+        Do("wait 3");
+    }
+
+    // The round's statics as leaving a round (NavigationManager.Reset) leaves them.
+    public static void ClearRound()
     {
         RevampedCreateTiles.word_to_solve = string.Empty;
         RevampedCreateTiles.spawnedBlock.Clear();
@@ -37,10 +47,6 @@ public static class Harness
         RevampedSolve.ResetVariable();
         RevampedMoveBox.currentBox = 0;
         MessageBar.SwitchText(false);
-        Category.category = eventMode ? "Malaysia" : "Bronze";
-        Category.gameType = eventMode ? 1 : 0;
-        Start("GameplayScene", seed);
-        Do("wait 3");
     }
 
     // One typed command; returns what it printed.

@@ -15,6 +15,7 @@ public class MenuJobsTests
     static void Menu(int seed = 1)
     {
         Category.gameType = 0;
+        Harness.ClearRound();
         Harness.Start("GameModeScene", seed);
         Harness.Do("wait 0.5");
     }
@@ -59,6 +60,7 @@ public class MenuJobsTests
         Assert.DoesNotContain("Content/Bronze/LockImage", offer);
         Assert.Contains("UnlockCategoryPanel/TitleText: Akses Kategori Silver", offer);
         Harness.Do("tap UnlockYesButton");
+        Harness.Do("wait 0.1");
         string bought = Harness.Shown();
         Assert.DoesNotContain("Content/Silver/LockImage", bought);
         Assert.Contains("CoinText: 2,000", bought);
@@ -69,6 +71,9 @@ public class MenuJobsTests
         Harness.Do("tap Silver");
         Assert.Equal("GameplayScene", SceneManager.GetActiveScene().name);
         Assert.Equal("Silver", Category.category);
+        Harness.Do("tap BackButton");
+        Assert.Equal("GameModeScene", SceneManager.GetActiveScene().name);
+        Assert.DoesNotContain("Exception", Harness.Log());
     }
 
     [Fact]
@@ -87,6 +92,7 @@ public class MenuJobsTests
         Assert.Contains("not interactable", Harness.Do("tap BuyShieldYesButton"));
         Harness.Do("type ShieldInputField 5");
         Harness.Do("tap BuyShieldYesButton");
+        Harness.Do("wait 0.1");
         Assert.Equal("5", TextOf("TopBar/ShieldButton/ShieldText"));
         Assert.Equal("0", TextOf("CoinText"));
         Assert.Equal("5", Saved("NumberOfShields"));
@@ -102,9 +108,17 @@ public class MenuJobsTests
         string first = Harness.Shown();
         Assert.Contains("[Canvas/TutorialPanel]", first);
         Assert.Contains("[Canvas/CreateProfilePanel]", first);
+        Harness.Do("type CreateProfileNameInputField");
+        Harness.Do("tap CreateProfileSaveButton");
+        Harness.Do("wait 0.1");
+        string refused = Harness.Shown();
+        Assert.Contains("NotificationErrorPanel/NotificationSubText: Profil gagal dikemas kini.", refused);
+        Assert.Contains("[Canvas/CreateProfilePanel]", refused);
+        Harness.Do("tap ErrorOkButton");
         Harness.Do("type CreateProfileNameInputField Ali");
         Harness.Do("tap CreateProfileSaveButton");
         Harness.Do("tap TutorialCloseButton");
+        Harness.Do("wait 0.1");
         Assert.Equal("Ali", PlayFabServer.Current.DisplayName);
         Assert.Equal("0", PlayFabServer.Current.GetData("NewlyCreatedAccount"));
         Assert.DoesNotContain("Canvas/CreateProfilePanel]", Harness.Shown());
@@ -192,12 +206,12 @@ public class MenuJobsTests
 
         UnityPurchasing.ApproveNextPurchase();
         Harness.Do("tap NormalCard(Clone)");
+        Assert.Contains("NotificationCorrectPanel/NotificationText: Pembelian Selesai", Harness.Shown());
         Harness.Do("wait 0.4");
         Assert.InRange(int.Parse(TextOf("CashText").Replace(",", "")), 5001, 104999);
         Harness.Do("wait 1");
         Assert.Equal("105,000", TextOf("CashText"));
         Assert.Equal(105000, Stat("PlayerGold"));
-        Assert.Contains("NotificationCorrectPanel/NotificationText: Pembelian Selesai", Harness.Shown());
 
         UnityPurchasing.ApproveNextPurchase();
         TapRow(cards.GetChild(5));
@@ -215,13 +229,17 @@ public class MenuJobsTests
         PlayFabServer.CreateAccount("another-device", displayName: "Zara").Statistics["PlayerGold"] = 90000;
         Harness.Do("tap SettingsButton");
         Harness.Do("tap LeaderBoardOptionButton");
+        Harness.Do("wait 0.1");
         string ranked = Harness.Shown();
         Assert.Contains("Row0/NameText: Zara", ranked);
         Assert.Contains("Row1/ScoreText: 5,000", ranked);
         Assert.Contains("PlayerRow/RankingText: 2", ranked);
         Harness.Do("tap ArchivedBoardButton");
+        Assert.DoesNotContain("Row0", Harness.Shown());
+        Harness.Do("wait 0.1");
         Assert.Contains("Row0/NameText: Danial", Harness.Shown());
         Harness.Do("tap OlderBoardButton");
+        Harness.Do("wait 0.1");
         Assert.Contains("Row0/NameText: Aisyah", Harness.Shown());
     }
 

@@ -1,5 +1,5 @@
 // Stand-in for the PlayFab SDK's PlayFabClientAPI, PlayFabServerAPI, PlayFabSettings and PlayFabError:
-// each call is answered at once by the in-process PlayFabServer, its callback running before the call returns.
+// each call is answered by the in-process PlayFabServer, its callback running on a later frame of the player.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -144,7 +144,12 @@ namespace PlayFab
         {
             PlayFabServer.Answer(() =>
             {
-                PlayFabServer.LoggedIn().DisplayName = request.DisplayName;
+                PlayFabAccount account = PlayFabServer.LoggedIn();
+                if (request.DisplayName == null || request.DisplayName.Length < 3 || request.DisplayName.Length > 25)
+                {
+                    PlayFabServer.Fail(PlayFabErrorCode.InvalidParams, "DisplayName must be between 3 and 25 characters");
+                }
+                account.DisplayName = request.DisplayName;
                 return new UpdateUserTitleDisplayNameResult { DisplayName = request.DisplayName };
             }, resultCallback, errorCallback);
         }

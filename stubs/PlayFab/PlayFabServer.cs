@@ -126,8 +126,8 @@ namespace PlayFab
             return Current;
         }
 
-        // Runs one call: the work, then its callback, before returning. A callback's own exception is
-        // logged, as the SDK does, so that it does not break the call that started the chain.
+        // Runs one call: the server does the work at once; its callback runs on a later frame of the player, in the
+        // order the calls were made, as over a network (a callback's own exception is logged, as the SDK does).
         internal static void Answer<T>(Func<T> work, Action<T> resultCallback, Action<PlayFabError> errorCallback)
         {
             T result = default(T);
@@ -147,7 +147,7 @@ namespace PlayFab
                     error = new PlayFabError(failure.Code, failure.Message);
                 }
             }
-            try
+            UnityEngine.Engine.Answer(() =>
             {
                 if (error == null)
                 {
@@ -160,11 +160,7 @@ namespace PlayFab
                 {
                     errorCallback(error);
                 }
-            }
-            catch (Exception e)
-            {
-                UnityEngine.Debug.LogError(e.ToString());
-            }
+            });
         }
 
         internal static LoginResult LogIn(PlayFabAccount account, bool created, GetPlayerCombinedInfoRequestParams info)

@@ -121,6 +121,11 @@ namespace UnityEngine
             Engine.StopRoutines(c => c.owner == this && c.routine == routine);
         }
 
+        public void StopAllCoroutines()
+        {
+            Engine.StopRoutines(c => c.owner == this);
+        }
+
         public void Invoke(string methodName, float time)
         {
             Engine.timers.Add(new Engine.Timer { owner = this, method = methodName, due = Time.now + time });

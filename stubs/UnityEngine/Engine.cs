@@ -4,8 +4,10 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Globalization;
 using System.Reflection;
+using System.Threading;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 
@@ -25,12 +27,15 @@ namespace UnityEngine
         internal static readonly List<Action> sceneBuilders = new List<Action>();
         internal static readonly List<Coroutine> routines = new List<Coroutine>();
         internal static readonly List<Timer> timers = new List<Timer>();
+        static readonly List<KeyValuePair<int, Action>> answers = new List<KeyValuePair<int, Action>>();
         static readonly List<Object> doomed = new List<Object>();
         static readonly Dictionary<(Type, string), MethodInfo[]> messages = new Dictionary<(Type, string), MethodInfo[]>();
         static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 
         internal static Scene activeScene = new Scene { name = "" };
-        internal static bool buildingAsset, endOfFrame;
+        internal static bool buildingAsset, endOfFrame, loaded;
+        static readonly Stopwatch clock = Stopwatch.StartNew();
+        static long frameStart;
         static List<GameObject> made;
         static int pendingLoad = -1;
         static AsyncOperation pendingOp;
@@ -47,6 +52,7 @@ namespace UnityEngine
             sceneBuilders.Clear();
             routines.Clear();
             timers.Clear();
+            answers.Clear();
             doomed.Clear();
             activeScene = new Scene { name = "" };
             buildingAsset = endOfFrame = false;
@@ -641,9 +647,29 @@ namespace UnityEngine
             }
         }
 
-        internal static void Frame()
+        // An outside service's answer (as over a network): it runs in the Update phase of a later frame than the
+        // one that sent the call, in the order the calls were made.
+        internal static void Answer(Action answer)
         {
+            answers.Add(new KeyValuePair<int, Action>(Time.frames, answer));
+        }
+
+        // One frame; input (a tap or typed text) is handled at its start, so what it enables starts in it. While a WWW request is
+        // in flight the frame takes its real 0.02 s.
+        internal static void Frame(Action input = null)
+        {
+            long rest = frameStart + 20 - clock.ElapsedMilliseconds;
+            if (WWW.InFlight && rest > 0)
+            {
+                Thread.Sleep((int)rest);
+            }
+            frameStart = clock.ElapsedMilliseconds;
+            loaded = false;
             Time.Advance();
+            if (input != null)
+            {
+                Guard(input);
+            }
             bool started = true;
             while (started)
             {
@@ -665,6 +691,12 @@ namespace UnityEngine
                     Send(mb, "Update");
                 }
             }
+            while (answers.Count > 0 && answers[0].Key < Time.frames)
+            {
+                Action answer = answers[0].Value;
+                answers.RemoveAt(0);
+                Guard(answer);
+            }
             RunRoutines();
             RunTimers();
             Guard(() => Animator.StepAll(Time.deltaTime));
@@ -683,6 +715,7 @@ namespace UnityEngine
                 AsyncOperation op = pendingOp;
                 LoadNow(pendingLoad);
                 op.isDone = true;
+                loaded = true;
             }
         }
 

@@ -1,6 +1,6 @@
 // Stand-in for the Unity player (no Unity here): the host registers its scene builders and prefabs, loads a scene and
-// runs frames, or types commands (load, tap, type, call, wait, show, pause, resume, seed, quit) as a user would act
-// on the running game. Tests use the same calls in process; Execute returns what a command printed.
+// runs frames, or types commands (load, tap, type, call, wait, show, pause, resume, offline, online, seed, quit) as a
+// user would act on the running game. Tests use the same calls in process; Execute returns what a command printed.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -111,6 +111,11 @@ namespace UnityEngine
             try
             {
                 Command(line.Trim());
+                // A scene that the command loaded has started before the next command.
+                for (int i = 0; i < 10 && Engine.loaded && !Quitted; i++)
+                {
+                    Engine.Frame();
+                }
             }
             catch (Exception e)
             {
@@ -172,6 +177,11 @@ namespace UnityEngine
                     Engine.SendAll("OnApplicationPause", verb == "pause");
                     Engine.Frame();
                     return;
+                case "offline":
+                case "online":
+                    PlayFab.PlayFabServer.Unreachable = WWW.offline = verb == "offline";
+                    Print(verb);
+                    return;
                 case "seed":
                     Random.InitState(int.Parse(rest, CultureInfo.InvariantCulture));
                     Print("seed " + Random.seed);
@@ -180,7 +190,7 @@ namespace UnityEngine
                     Quitted = true;
                     return;
                 default:
-                    Print("commands: load SCENE | tap NAME | type NAME TEXT | call PATH Component.Method [ARG...] | wait SECONDS | show | pause | resume | seed N | quit");
+                    Print("commands: load SCENE | tap NAME | type NAME TEXT | call PATH Component.Method [ARG...] | wait SECONDS | show | pause | resume | offline | online | seed N | quit");
                     return;
             }
         }
@@ -215,8 +225,7 @@ namespace UnityEngine
             if (button != null)
             {
                 Print("tapped " + name);
-                Engine.Guard(button.onClick.Invoke);
-                Engine.Frame();
+                Engine.Frame(button.onClick.Invoke);
             }
         }
 
@@ -232,12 +241,11 @@ namespace UnityEngine
             if (field != null)
             {
                 Print("typed " + words[0]);
-                Engine.Guard(() =>
+                Engine.Frame(() =>
                 {
                     field.text = string.Join(" ", words, 1, words.Length - 1);
                     field.onEndEdit.Invoke(field.text);
                 });
-                Engine.Frame();
             }
         }
 
@@ -251,7 +259,9 @@ namespace UnityEngine
             }
             GameObject go = FindAny(words[0]);
             string typeName = words[1].Substring(0, dot), methodName = words[1].Substring(dot + 1);
-            object target = typeName == "GameObject" ? go : go != null ? go.components.Find(c => c.GetType().Name == typeName) : null;
+            // Only the engine's own components, as the inspector shows them; never a game class.
+            object target = typeName == "GameObject" ? go : go != null ? go.components.Find(c => c.GetType().Name == typeName
+                && c.GetType().Assembly == typeof(Player).Assembly && c.GetType().Namespace.StartsWith("UnityEngine")) : null;
             if (target == null)
             {
                 Print("no " + words[0] + (go != null ? " with " + typeName : ""));

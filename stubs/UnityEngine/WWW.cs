@@ -1,8 +1,10 @@
 // Stand-in for Unity's WWW (no Unity here): a real HTTP GET run in the background; isDone, error (null on success)
-// and text. A coroutine that yields it resumes once the request has ended (the frame waits for it).
+// and text. A coroutine that yields it resumes once the request has ended (the frame waits for it). While a request is
+// in flight the player's frames take their real time; while the player is offline a request fails.
 using System;
 using System.Net.Http;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -10,19 +12,31 @@ namespace UnityEngine
     public class WWW
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(15) };
+        internal static bool offline;
+        static int inFlight;
         readonly Task request;
         byte[] data;
         string failure;
 
         public WWW(string url)
         {
+            Interlocked.Increment(ref inFlight);
             request = Task.Run(() => Fetch(url));
+        }
+
+        internal static bool InFlight
+        {
+            get { return Volatile.Read(ref inFlight) > 0; }
         }
 
         async Task Fetch(string url)
         {
             try
             {
+                if (offline)
+                {
+                    throw new HttpRequestException("Cannot resolve destination host");
+                }
                 using (HttpResponseMessage response = await client.GetAsync(url))
                 {
                     data = await response.Content.ReadAsByteArrayAsync();
@@ -35,6 +49,10 @@ namespace UnityEngine
             catch (Exception e)
             {
                 failure = e.InnerException != null ? e.InnerException.Message : e.Message;
+            }
+            finally
+            {
+                Interlocked.Decrement(ref inFlight);
             }
         }
 
