@@ -1,54 +1,16 @@
 // Stand-in for Anti-Cheat Toolkit's ObscuredPrefs (CodeStage.AntiCheat.ObscuredTypes): each value is kept in
-// UnityEngine.PlayerPrefs in a stored form of this stand-in's own (key and value text XOR-scrambled, then Base64);
-// GetRawValue/SetRawValue read and write that stored form as it is, so the two round-trip.
-using System;
+// UnityEngine.PlayerPrefs as it is, as text under the same key; GetRawValue/SetRawValue read and write that stored
+// text, so the two round-trip.
 using System.Globalization;
-using System.Text;
 using UnityEngine;
 
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
     public static class ObscuredPrefs
     {
-        private const string Secret = "RodaFantasi";
-
-        private static string Scramble(string text, string key)
-        {
-            byte[] bytes = Encoding.UTF8.GetBytes(text);
-            byte[] mask = Encoding.UTF8.GetBytes(key + Secret);
-            for (int i = 0; i < bytes.Length; i++)
-            {
-                bytes[i] ^= mask[i % mask.Length];
-            }
-            return Convert.ToBase64String(bytes);
-        }
-
-        private static string Unscramble(string stored, string key)
-        {
-            try
-            {
-                byte[] bytes = Convert.FromBase64String(stored);
-                byte[] mask = Encoding.UTF8.GetBytes(key + Secret);
-                for (int i = 0; i < bytes.Length; i++)
-                {
-                    bytes[i] ^= mask[i % mask.Length];
-                }
-                return Encoding.UTF8.GetString(bytes);
-            }
-            catch (FormatException)
-            {
-                return null;
-            }
-        }
-
-        private static string StoredKey(string key)
-        {
-            return Scramble(key, string.Empty);
-        }
-
         private static string Read(string key)
         {
-            return HasKey(key) ? Unscramble(GetRawValue(key), key) : null;
+            return HasKey(key) ? GetRawValue(key) : null;
         }
 
         public static void SetInt(string key, int value)
@@ -75,7 +37,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
         public static void SetString(string key, string value)
         {
-            SetRawValue(key, Scramble(value ?? string.Empty, key));
+            SetRawValue(key, value);
         }
 
         public static string GetString(string key, string defaultValue = "")
@@ -85,12 +47,12 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
         public static bool HasKey(string key)
         {
-            return PlayerPrefs.HasKey(StoredKey(key));
+            return PlayerPrefs.HasKey(key);
         }
 
         public static void DeleteKey(string key)
         {
-            PlayerPrefs.DeleteKey(StoredKey(key));
+            PlayerPrefs.DeleteKey(key);
         }
 
         public static void DeleteAll()
@@ -100,12 +62,12 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
         public static string GetRawValue(string key)
         {
-            return PlayerPrefs.GetString(StoredKey(key), string.Empty);
+            return PlayerPrefs.GetString(key, string.Empty);
         }
 
-        public static void SetRawValue(string key, string encryptedValue)
+        public static void SetRawValue(string key, string value)
         {
-            PlayerPrefs.SetString(StoredKey(key), encryptedValue ?? string.Empty);
+            PlayerPrefs.SetString(key, value ?? string.Empty);
         }
     }
 }
