@@ -1,15 +1,13 @@
 // Stand-in for the Facebook SDK for Unity (Facebook.Unity, no Facebook here). It answers as the service would for a user of
 // its own making, created once per process (token, numeric id, name, email): log-in succeeds, FB.API answers "me" with the
-// requested profile fields and a POST with a new id, an app request goes to FB.FriendsToPick made-up friends (or to the
-// given ones). Callbacks run before the call returns; each call is printed.
+// requested profile fields and a POST with a new id, an app request goes to five made-up friends (or to the given ones).
+// Callbacks run before the call returns; each call is printed.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 
 namespace Facebook.Unity
 {
-    public delegate void InitDelegate();
-    public delegate void HideUnityDelegate(bool isUnityShown);
     public delegate void FacebookDelegate<T>(T result) where T : IResult;
 
     public enum HttpMethod { GET, POST }
@@ -58,8 +56,8 @@ namespace Facebook.Unity
 
     public static class FB
     {
-        // Host/test only: how many friends the user picks in an app request's dialog when the game names none.
-        public static int FriendsToPick = 5;
+        // How many friends the user picks in an app request's dialog when the game names none.
+        private const int FriendsPicked = 5;
 
         private static AccessToken user;
         private static string userName;
@@ -72,14 +70,10 @@ namespace Facebook.Unity
             get { return AccessToken.CurrentAccessToken != null; }
         }
 
-        public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null, string authResponse = null)
+        public static void Init()
         {
             IsInitialized = true;
             Debug.Log("[facebook] initialised");
-            if (onInitComplete != null)
-            {
-                onInitComplete();
-            }
         }
 
         public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
@@ -136,7 +130,7 @@ namespace Facebook.Unity
             }
             else
             {
-                int count = Math.Min(FriendsToPick, maxRecipients ?? FriendsToPick);
+                int count = Math.Min(FriendsPicked, maxRecipients ?? FriendsPicked);
                 for (int i = 0; i < count; i++)
                 {
                     recipients.Add(NewId());
@@ -157,7 +151,6 @@ namespace Facebook.Unity
             {
                 { "id", user.UserId },
                 { "name", userName },
-                { "first_name", "Pemain" },
                 { "email", "fb" + user.UserId + "@example.com" }
             };
             int at = query.IndexOf("fields=", StringComparison.Ordinal);
