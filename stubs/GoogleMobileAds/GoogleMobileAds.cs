@@ -1,6 +1,6 @@
 // Stand-in for the Google Mobile Ads plugin (GoogleMobileAds.Api, no AdMob here): every requested ad loads; a load completes
 // after the call, so OnAdLoaded goes to the handlers attached then or, when none are, to the first one attached afterwards.
-// A shown interstitial opens and closes; a shown rewarded video rewards, then closes. What is shown or hidden is printed.
+// A shown interstitial closes at once; a shown rewarded video rewards, then closes. What is shown or hidden is printed.
 using System;
 using UnityEngine;
 
@@ -109,7 +109,6 @@ namespace GoogleMobileAds.Api
     {
         private bool loaded;
 
-        public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<EventArgs> OnAdClosed;
 
         public InterstitialAd(string adUnitId)
@@ -134,10 +133,6 @@ namespace GoogleMobileAds.Api
             }
             loaded = false;
             Debug.Log("[ads] interstitial shown");
-            if (OnAdOpening != null)
-            {
-                OnAdOpening(this, EventArgs.Empty);
-            }
             Debug.Log("[ads] interstitial closed");
             if (OnAdClosed != null)
             {
