@@ -18,10 +18,10 @@ namespace CodeStage.AntiCheat.ObscuredTypes
             SetString(key, value.ToString(CultureInfo.InvariantCulture));
         }
 
-        public static int GetInt(string key, int defaultValue = 0)
+        public static int GetInt(string key)
         {
             int value;
-            return int.TryParse(Read(key), NumberStyles.Integer, CultureInfo.InvariantCulture, out value) ? value : defaultValue;
+            return int.TryParse(Read(key), NumberStyles.Integer, CultureInfo.InvariantCulture, out value) ? value : 0;
         }
 
         public static void SetBool(string key, bool value)
@@ -29,10 +29,9 @@ namespace CodeStage.AntiCheat.ObscuredTypes
             SetString(key, value ? "1" : "0");
         }
 
-        public static bool GetBool(string key, bool defaultValue = false)
+        public static bool GetBool(string key)
         {
-            string text = Read(key);
-            return text == "1" || (text != "0" && defaultValue);
+            return Read(key) == "1";
         }
 
         public static void SetString(string key, string value)
@@ -40,9 +39,9 @@ namespace CodeStage.AntiCheat.ObscuredTypes
             SetRawValue(key, value);
         }
 
-        public static string GetString(string key, string defaultValue = "")
+        public static string GetString(string key)
         {
-            return Read(key) ?? defaultValue;
+            return Read(key) ?? "";
         }
 
         public static bool HasKey(string key)

@@ -1,17 +1,13 @@
-// Stand-in for Unity's Color and Color32 (no Unity here): Color's channels 0..1; a Color32 is only passed along.
-using System.Globalization;
-
+// Stand-in for Unity's Color and Color32 (no Unity here): a Color keeps only its alpha (0..1), the one channel read;
+// a Color32 is only passed along.
 namespace UnityEngine
 {
     public struct Color
     {
-        public float r, g, b, a;
+        public float a;
 
         public Color(float r, float g, float b, float a)
         {
-            this.r = r;
-            this.g = g;
-            this.b = b;
             this.a = a;
         }
 
@@ -22,11 +18,6 @@ namespace UnityEngine
         public static Color white
         {
             get { return new Color(1f, 1f, 1f, 1f); }
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
         }
     }
 

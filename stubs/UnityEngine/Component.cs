@@ -43,9 +43,9 @@ namespace UnityEngine
             return go.GetComponentInChildren<T>(includeInactive);
         }
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        public T[] GetComponentsInChildren<T>()
         {
-            return go.GetComponentsInChildren<T>(includeInactive);
+            return go.GetComponentsInChildren<T>();
         }
 
         public T GetComponentInParent<T>()

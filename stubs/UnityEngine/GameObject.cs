@@ -125,10 +125,10 @@ namespace UnityEngine
             return found.Count > 0 ? found[0] : default(T);
         }
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        public T[] GetComponentsInChildren<T>()
         {
             List<T> found = new List<T>();
-            Collect(found, includeInactive);
+            Collect(found, false);
             return found.ToArray();
         }
 
