@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -29,11 +30,6 @@ public class EventAndServiceJobsTests
             + end.ToString("dd/MM/yyyy HH:mm", CultureInfo.InvariantCulture) + "\"}]}";
     }
 
-    static bool SavedOnServer(string key)
-    {
-        return PlayFabServer.Current.GetData(key) == ObscuredPrefs.GetRawValue(key);
-    }
-
     [Fact]
     public void Job20_EventMenuGivesTicketsSellsThemAndPlaysMalaysia()
     {
@@ -58,7 +54,7 @@ public class EventAndServiceJobsTests
         Harness.Do("tap TicketYesButton");
         Assert.Contains("TicketText: 12", Harness.Shown());
         Assert.Equal(3000, Inventory.Instance.SavedGold);
-        Assert.True(SavedOnServer("PlayerEventTickets"));
+        Assert.Equal("12", Harness.Saved("PlayerEventTickets"));
 
         Harness.Do("tap MallButton");
         Assert.Contains("OpenURL http://m.mall.example", Harness.Log());
@@ -76,8 +72,7 @@ public class EventAndServiceJobsTests
         Harness.Do("wait 0.1");
         Assert.Equal("GameplayScene", SceneManager.GetActiveScene().name);
         Assert.Equal("Malaysia", Category.category);
-        Assert.Equal(11, Inventory.Instance.SavedTicket);
-        Assert.True(SavedOnServer("PlayerEventTickets"));
+        Assert.Equal("11", Harness.Saved("PlayerEventTickets"));
 
         Inventory.Instance.SavedTicket = 0;
         Harness.Do("load EventScene");
@@ -124,7 +119,7 @@ public class EventAndServiceJobsTests
         Assert.Contains("hari ke-1!", missed);
         Assert.DoesNotContain("Day2/Shadow", missed);
         Assert.Equal(1, MissionCenter.GetCurrentProgress("ED001"));
-        Assert.True(SavedOnServer("Achievements"));
+        Assert.Equal(1, PlayerManager.getAchievementList(Harness.Saved("Achievements")).Single(a => a.ID == "ED001").Progress);
 
         PlayfabManager.cachedServerTime += now.Date.AddDays(1).AddSeconds(-2) - PlayfabManager.GetTime();
         Harness.Do("wait 0.1");
@@ -202,8 +197,7 @@ public class EventAndServiceJobsTests
         Harness.Do("wait 0.1");
         Assert.DoesNotContain("DisconnectedPanel", Harness.Shown());
         Assert.Equal(1f, Time.timeScale);
-        Assert.Equal(11, Inventory.Instance.SavedTicket);
-        Assert.True(SavedOnServer("PlayerEventTickets"));
+        Assert.Equal("11", Harness.Saved("PlayerEventTickets"));
 
         bool yes = false;
         PopUpManager.Instance.OpenPopUp(PopUp.CONFIRMATION, "Pasti?", "Teruskan?", () => yes = true, null);

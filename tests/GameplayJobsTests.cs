@@ -4,8 +4,6 @@
 // seeds Random again, as the physics and the clock would.
 using System.Linq;
 using System.Text.RegularExpressions;
-using CodeStage.AntiCheat.ObscuredTypes;
-using PlayFab;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -53,17 +51,10 @@ public class GameplayJobsTests : System.IDisposable
         get { return RevampedPlayer.allPlayersName[1]; }
     }
 
-    static int Saved(string statistic)
-    {
-        return PlayFabServer.Current.Statistics[statistic];
-    }
-
     // A mission's progress in the player data saved on the server.
     static int Mission(string id)
     {
-        ObscuredPrefs.SetRawValue("Achievements", PlayFabServer.Current.GetData("Achievements"));
-        Match match = Regex.Match(ObscuredPrefs.GetString("Achievements"), "\"ID\":\"" + id + "\"[^}]*?\"Progress\":(\\d+)");
-        return int.Parse(match.Groups[1].Value);
+        return PlayerManager.getAchievementList(Harness.Saved("Achievements")).Single(a => a.ID == id).Progress;
     }
 
     [Fact]
@@ -101,7 +92,7 @@ public class GameplayJobsTests : System.IDisposable
         Land("part05");
 
         Assert.Contains("Canvas/PlayerScoreText: 4,800", Harness.Shown());
-        Assert.Equal(4800, Saved("PlayerGold"));
+        Assert.Equal(4800, Harness.Stat("PlayerGold"));
         Assert.Contains("Canvas/MessageText: Pemain terlepas giliran! Giliran " + Opponent, Harness.Shown());
         Assert.False(InGameController.Instance.playerTurn);
         Assert.Equal(1, Mission("M007"));
@@ -121,7 +112,7 @@ public class GameplayJobsTests : System.IDisposable
         Harness.Do("wait 1");
         Assert.Contains("SolveText: R", Harness.Shown());
         Assert.Contains("Canvas/PlayerScoreText: 5,700", Harness.Shown());
-        Assert.Equal(5700, Saved("PlayerGold"));
+        Assert.Equal(5700, Harness.Stat("PlayerGold"));
 
         Tap("SpinButton");
         Land("part03");
@@ -145,7 +136,7 @@ public class GameplayJobsTests : System.IDisposable
 
         Assert.Equal(2, Regex.Matches(Harness.Shown(), "SolveText: E").Count);
         Assert.Contains("Canvas/PlayerScoreText: 4,750", Harness.Shown());
-        Assert.Equal(4750, Saved("PlayerGold"));
+        Assert.Equal(4750, Harness.Stat("PlayerGold"));
         Assert.Equal(1, Mission("M013"));
     }
 
@@ -184,7 +175,7 @@ public class GameplayJobsTests : System.IDisposable
 
         Assert.DoesNotContain("BuyShieldDialog", Harness.Shown());
         Assert.Contains("Canvas/PlayerScoreText: 2,500", Harness.Shown());
-        Assert.Equal(2500, Saved("PlayerGold"));
+        Assert.Equal(2500, Harness.Stat("PlayerGold"));
         Assert.Contains("Canvas/MessageText: Muflis! Giliran " + Opponent, Harness.Shown());
         Assert.Equal(1, Mission("M011"));
     }
@@ -249,7 +240,7 @@ public class GameplayJobsTests : System.IDisposable
         Harness.Do("wait 3");
 
         Assert.Contains("Canvas/WinPanel/WinAmountText: +6,000 IQ", Harness.Shown());
-        Assert.Equal(6000, Saved("PlayerCampaignIQ"));
+        Assert.Equal(6000, Harness.Stat("PlayerCampaignIQ"));
         Assert.Equal(1, Mission("M010"));
     }
 
@@ -266,7 +257,7 @@ public class GameplayJobsTests : System.IDisposable
         Tap("DoubleUpAdButton");
         Harness.Do("wait 0.5");
         Assert.Contains("Canvas/WinPanel/WinAmountText: +2,000 koin", Harness.Shown());
-        Assert.Equal(7000, Saved("PlayerGold"));
+        Assert.Equal(7000, Harness.Stat("PlayerGold"));
         Assert.Equal(1, Mission("M008"));
         Assert.Equal(1, Mission("M019"));
         Assert.Equal(1, Mission("M022"));
@@ -278,7 +269,7 @@ public class GameplayJobsTests : System.IDisposable
 
         Tap("BackButton");
         Assert.Equal("GameModeScene", SceneManager.GetActiveScene().name);
-        Assert.Equal(6500, Saved("PlayerGold"));
+        Assert.Equal(6500, Harness.Stat("PlayerGold"));
     }
 
     [Fact]
@@ -299,7 +290,7 @@ public class GameplayJobsTests : System.IDisposable
         Assert.True(points > 0);
         Assert.DoesNotContain("MinigamesPanel", Harness.Shown());
         Assert.Contains("Canvas/PlayerScoreText: " + points.ToString("n0"), Harness.Shown());
-        Assert.Equal(points, Saved("PlayerCampaignIQ"));
+        Assert.Equal(points, Harness.Stat("PlayerCampaignIQ"));
         Assert.True(Interactable("SpinButton"));
     }
 }

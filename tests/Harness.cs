@@ -1,5 +1,6 @@
 // Drives the example's scenes through the player in process, as a person would at the typed commands.
 using System.IO;
+using CodeStage.AntiCheat.ObscuredTypes;
 using Facebook.Unity;
 using PlayFab;
 using UnityEngine;
@@ -47,6 +48,22 @@ public static class Harness
         RevampedSolve.ResetVariable();
         RevampedMoveBox.currentBox = 0;
         MessageBar.SwitchText(false);
+    }
+
+    // A user data value that the game saved on the server, read back as the game reads its prefs.
+    public static string Saved(string key)
+    {
+        string local = ObscuredPrefs.GetRawValue(key);
+        ObscuredPrefs.SetRawValue(key, PlayFabServer.Current.GetData(key));
+        string saved = ObscuredPrefs.GetString(key);
+        ObscuredPrefs.SetRawValue(key, local);
+        return saved;
+    }
+
+    // A statistic saved on the server.
+    public static int Stat(string name)
+    {
+        return PlayFabServer.Current.Statistics[name];
     }
 
     // One typed command; returns what it printed.

@@ -2,7 +2,6 @@
 // guest (5,000 coins, the tutorial, create-profile and daily bonus panels up).
 using System;
 using System.Linq;
-using CodeStage.AntiCheat.ObscuredTypes;
 using PlayFab;
 using UnityEngine;
 using UnityEngine.Purchasing;
@@ -18,21 +17,6 @@ public class MenuJobsTests
         Harness.ClearRound();
         Harness.Start("GameModeScene", seed);
         Harness.Do("wait 0.5");
-    }
-
-    // A user data value the game saved in its stored (obscured) form, read back as the game reads its prefs.
-    static string Saved(string key)
-    {
-        string local = ObscuredPrefs.GetRawValue(key);
-        ObscuredPrefs.SetRawValue(key, PlayFabServer.Current.GetData(key));
-        string saved = ObscuredPrefs.GetString(key);
-        ObscuredPrefs.SetRawValue(key, local);
-        return saved;
-    }
-
-    static int Stat(string name)
-    {
-        return PlayFabServer.Current.Statistics[name];
     }
 
     static string TextOf(string path)
@@ -64,8 +48,8 @@ public class MenuJobsTests
         string bought = Harness.Shown();
         Assert.DoesNotContain("Content/Silver/LockImage", bought);
         Assert.Contains("CoinText: 2,000", bought);
-        Assert.Equal(2000, Stat("PlayerGold"));
-        Assert.Contains("{\"Name\":\"Silver\",\"Unlocked\":1", Saved("CategoriesState"));
+        Assert.Equal(2000, Harness.Stat("PlayerGold"));
+        Assert.Contains("{\"Name\":\"Silver\",\"Unlocked\":1", Harness.Saved("CategoriesState"));
         Harness.Do("tap Golden");
         Assert.Contains("MessageText: 15,000 koin diperlukan untuk akses kategori ini!", Harness.Shown());
         Harness.Do("tap Silver");
@@ -95,8 +79,8 @@ public class MenuJobsTests
         Harness.Do("wait 0.1");
         Assert.Equal("5", TextOf("TopBar/ShieldButton/ShieldText"));
         Assert.Equal("0", TextOf("CoinText"));
-        Assert.Equal("5", Saved("NumberOfShields"));
-        Assert.Equal(0, Stat("PlayerGold"));
+        Assert.Equal("5", Harness.Saved("NumberOfShields"));
+        Assert.Equal(0, Harness.Stat("PlayerGold"));
         Harness.Do("tap ShieldButton");
         Assert.Contains("MessagePanel/TitleText: Tidak cukup koin!", Harness.Shown());
     }
@@ -174,11 +158,11 @@ public class MenuJobsTests
         Assert.Equal("Ditebus", row("Suka Hati").Find("ProgressText").GetComponent<Text>().text);
         Assert.True(row("Suka Hati").Find("RewardImage/ClaimedImage").gameObject.activeSelf);
         Assert.Equal("1", TextOf("TopBar/ShieldButton/ShieldText"));
-        Assert.Equal("1", Saved("NumberOfShields"));
-        Assert.Equal(1, PlayerManager.getAchievementList(Saved("Achievements")).Single(a => a.ID == "M018").Claimed);
+        Assert.Equal("1", Harness.Saved("NumberOfShields"));
+        Assert.Equal(1, PlayerManager.getAchievementList(Harness.Saved("Achievements")).Single(a => a.ID == "M018").Claimed);
         int tickets = Inventory.Instance.SavedTicket;
         TapRow(row("Jurugambar"));
-        Assert.Equal((tickets + 10).ToString(), Saved("PlayerEventTickets"));
+        Assert.Equal((tickets + 10).ToString(), Harness.Saved("PlayerEventTickets"));
 
         Harness.Do("tap MissionButton");
         Assert.False(row("Suka Hati").GetComponent<Button>().interactable);
@@ -211,7 +195,7 @@ public class MenuJobsTests
         Assert.InRange(int.Parse(TextOf("CashText").Replace(",", "")), 5001, 104999);
         Harness.Do("wait 1");
         Assert.Equal("105,000", TextOf("CashText"));
-        Assert.Equal(105000, Stat("PlayerGold"));
+        Assert.Equal(105000, Harness.Stat("PlayerGold"));
 
         UnityPurchasing.ApproveNextPurchase();
         TapRow(cards.GetChild(5));
@@ -259,7 +243,7 @@ public class MenuJobsTests
             int prize = coins[(int)(under / 30f)];
             Assert.Equal("+ " + prize, TextOf("GoldEarnedText"));
             Assert.Equal((before + prize).ToString("n0"), TextOf("CurrentGoldText"));
-            Assert.Equal(before + prize, Stat("PlayerGold"));
+            Assert.Equal(before + prize, Harness.Stat("PlayerGold"));
             Harness.Do("wait 4");
             Assert.DoesNotContain("DailyBonusPanel]", Harness.Shown());
             Harness.Do("load GameModeScene");

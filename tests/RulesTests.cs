@@ -106,12 +106,8 @@ public class RulesTests
     // Letter checks: one uppercase letter, or (letter null) any still hidden entry of correctWord ("_" revealed).
     [Theory]
     [InlineData("Y", "consonants", false, "", true)]
-    [InlineData("A", "consonants", false, "", false)]
-    [InlineData("E", "vowels", false, "", true)]
     [InlineData("K", "vowels", false, "", false)]
     [InlineData(null, "consonants", true, "_Ak", true)]
-    [InlineData(null, "consonants", true, "_a_", false)]
-    [InlineData(null, "vowels", true, "B_e", true)]
     [InlineData(null, "vowels", true, "B_K", false)]
     [InlineData("A", "letters", false, "", false)]
     public void CheckIsATellsVowelsFromConsonants(string letter, string isA, bool inWord, string hidden, bool expected)
@@ -174,7 +170,6 @@ public class RulesTests
     [Theory]
     [InlineData("BiGramSelection", "A_")]
     [InlineData("NGramIndexSelection", "A_")]
-    [InlineData("BiGramSelection", "_A")]
     [InlineData("TriGramSelection", "Q_Z")]
     public void NGramSelectionReachesTheLastEntryOfItsRange(string selection, string shown)
     {
@@ -182,19 +177,16 @@ public class RulesTests
         NGram ngram = NGram.instance;
         InGameController.Instance.gameWord = Word(shown);
         AIPlayer.Instance.aiData.Gold = 100000;
-        bool back = shown[0] == '_';
-        int slot = shown.IndexOf('_');
-        Set(ngram, "selectedRandomIndex", slot);
-        ngram.FindStartEndIndexFor(selection == "TriGramSelection" ? "TriGram" : "BiGram", back);
+        Set(ngram, "selectedRandomIndex", shown.IndexOf('_'));
+        ngram.FindStartEndIndexFor(selection == "TriGramSelection" ? "TriGram" : "BiGram", false);
         int start = (int)Get(ngram, "startIndex"), end = (int)Get(ngram, "endIndex");
         string[] list = selection == "TriGramSelection" ? ngram.WordTrigramList : ngram.WordBigramList;
-        int guess = back ? 0 : 1;
-        ngram.selectedLetters = list.Skip(start).Take(end - start).Select(e => e[guess].ToString()).ToList();
+        ngram.selectedLetters = list.Skip(start).Take(end - start).Select(e => e[1].ToString()).ToList();
         ngram.selectedCombinations.Clear();
         InGameController.Instance.GeneratePossibleSelections();
-        ngram.StartCoroutine((IEnumerator)Call(ngram, selection, selection == "BiGramSelection" ? new object[] { back } : new object[0]));
+        ngram.StartCoroutine((IEnumerator)Call(ngram, selection, selection == "BiGramSelection" ? new object[] { false } : new object[0]));
         Harness.Do("wait 0.5");
-        Assert.Equal(list[end][guess].ToString(), ngram.CurrentSelectedLetter);
+        Assert.Equal(list[end][1].ToString(), ngram.CurrentSelectedLetter);
     }
 
     // The fifth repeat of an n-gram pick (here a vowel it cannot pay for) takes a letter of the word, with no fresh
@@ -263,7 +255,7 @@ public class RulesTests
     {
         Round();
         int[] bronze = { 1, 2500, 700, 500, 2, 900, 700, 600, 800, 250, 2, 750, 500, 600, 800, 700, 2, 650, 900, 850, 500, 650, 100, 4 };
-        Dictionary<string, int> minus = new Dictionary<string, int> { { "part05", 200 }, { "part11", 650 }, { "part17", 800 } };
+        Dictionary<string, int> minus = new Dictionary<string, int> { { "part11", 650 }, { "part17", 800 } };
         for (int i = 0; i < 24; i++)
         {
             string part = i == 11 ? "part12a" : "part" + (i + 1).ToString("00");

@@ -29,6 +29,7 @@ namespace UnityEngine
             Assets.cache.Clear();
             AssetBundle.loaded.Clear();
             PlayerPrefs.DeleteAll();
+            Purchasing.UnityPurchasing.approveNext = false;
             Time.Reset();
             Quitted = false;
         }

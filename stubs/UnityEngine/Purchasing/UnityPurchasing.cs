@@ -117,7 +117,7 @@ namespace UnityEngine.Purchasing
 
     public static class UnityPurchasing
     {
-        private static bool approveNext;
+        internal static bool approveNext;
 
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
