@@ -591,6 +591,7 @@ namespace UnityEngine
         internal static void LoadNow(int index)
         {
             pendingLoad = -1;
+            loaded = true;
             foreach (GameObject go in objects.ToArray())
             {
                 if (!go.destroyed && !go.asset && !go.kept && go.tf.parentTf == null)
@@ -715,7 +716,6 @@ namespace UnityEngine
                 AsyncOperation op = pendingOp;
                 LoadNow(pendingLoad);
                 op.isDone = true;
-                loaded = true;
             }
         }
 
