@@ -655,8 +655,8 @@ namespace UnityEngine
             answers.Add(new KeyValuePair<int, Action>(Time.frames, answer));
         }
 
-        // One frame; input (a tap or typed text) is handled at its start, so what it enables starts in it. While a WWW request is
-        // in flight the frame takes its real 0.02 s.
+        // One frame; input (a tap or typed text) is handled at its start, so what it enables starts in it. While a WWW
+        // request is in flight the frame takes its real 0.02 s.
         internal static void Frame(Action input = null)
         {
             long rest = frameStart + 20 - clock.ElapsedMilliseconds;

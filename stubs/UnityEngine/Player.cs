@@ -30,6 +30,7 @@ namespace UnityEngine
             AssetBundle.loaded.Clear();
             PlayerPrefs.DeleteAll();
             Purchasing.UnityPurchasing.approveNext = false;
+            WWW.offline = false;
             Time.Reset();
             Quitted = false;
         }
