@@ -7,14 +7,12 @@ namespace PlayFab.ClientModels
 {
     public enum UserDataPermission
     {
-        Private,
         Public
     }
 
     public class UserDataRecord
     {
         public string Value;
-        public UserDataPermission? Permission;
     }
 
     public class StatisticValue

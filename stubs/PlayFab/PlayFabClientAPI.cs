@@ -129,8 +129,7 @@ namespace PlayFab
                         {
                             account.Data[pair.Key] = new UserDataRecord
                             {
-                                Value = pair.Value,
-                                Permission = request.Permission ?? UserDataPermission.Private
+                                Value = pair.Value
                             };
                         }
                     }

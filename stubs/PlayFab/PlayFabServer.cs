@@ -180,7 +180,7 @@ namespace PlayFab
                 if (info.GetUserData)
                 {
                     result.InfoResultPayload.UserData = account.Data.ToDictionary(p => p.Key,
-                        p => new UserDataRecord { Value = p.Value.Value, Permission = p.Value.Permission });
+                        p => new UserDataRecord { Value = p.Value.Value });
                 }
                 if (info.GetPlayerStatistics)
                 {
