@@ -1,9 +1,8 @@
-// Stand-in for Unity's WWW (no Unity here): a real HTTP GET run in the background; isDone, error (null on success)
-// and text. A coroutine that yields it resumes once the request has ended (the frame waits for it). While a request is
+// Stand-in for Unity's WWW (no Unity here): a real HTTP GET run in the background; isDone and error (null on
+// success). A coroutine that yields it resumes once the request has ended (the frame waits for it). While a request is
 // in flight the player's frames take their real time; while the player is offline a request fails.
 using System;
 using System.Net.Http;
-using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -15,7 +14,6 @@ namespace UnityEngine
         internal static bool offline;
         static int inFlight;
         readonly Task request;
-        byte[] data;
         string failure;
 
         public WWW(string url)
@@ -39,7 +37,6 @@ namespace UnityEngine
                 }
                 using (HttpResponseMessage response = await client.GetAsync(url))
                 {
-                    data = await response.Content.ReadAsByteArrayAsync();
                     if (!response.IsSuccessStatusCode)
                     {
                         failure = (int)response.StatusCode + " " + response.ReasonPhrase;
@@ -64,11 +61,6 @@ namespace UnityEngine
         public string error
         {
             get { return isDone ? failure : null; }
-        }
-
-        public string text
-        {
-            get { return isDone && data != null ? Encoding.UTF8.GetString(data) : ""; }
         }
 
         internal void Wait()
