@@ -5,10 +5,7 @@
 // (DailyBonusManager, BonusPointer), the reel bonus (testDailyBonus), the in-house ad (IHAdManager) and
 // InterstitialPopUp. Prefab-like templates (category button, mission row, store cards) sit under the inactive
 // "Templates" root.
-using System.Collections.Generic;
 using System.Text.Json;
-using Facebook.Unity;
-using PlayFab.ServerModels;
 using UnityEngine;
 using UnityEngine.UI;
 

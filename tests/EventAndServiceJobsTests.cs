@@ -8,7 +8,6 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
-using CodeStage.AntiCheat.ObscuredTypes;
 using PlayFab;
 using UnityEngine;
 using UnityEngine.SceneManagement;
