@@ -108,17 +108,15 @@ public static class EventScene
         }
     }
 
-    // The seven calendar days with their first reward; each day's shadow (shown once claimed) is returned in day order.
+    // The seven calendar days; each day's shadow (shown once claimed) is returned in day order.
     static GameObject[] Calendar(GameObject parent)
     {
         GameObject calendar = Build.Go(parent, "Calendar");
         GameObject[] shadows = new GameObject[EventManager.eventCalendar.Length];
         for (int i = 0; i < shadows.Length; i++)
         {
-            MissionCenter.Reward reward = EventManager.eventCalendar[i].rewards[0];
             GameObject day = Build.Image(calendar, "Day" + (i + 1)).gameObject;
-            string label = reward.name == "Ticket" ? "Tiket" : reward.name == "Shield" ? "Perisai" : reward.name;
-            Build.Text(day, "DayText", "Hari " + (i + 1) + ": " + reward.amount.ToString("n0") + " " + label);
+            Build.Text(day, "DayText", "Hari " + (i + 1));
             shadows[i] = Build.Text(day, "Shadow", "Dituntut", false).gameObject;
         }
         return shadows;

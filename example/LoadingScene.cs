@@ -25,9 +25,6 @@ public static class LoadingScene
         Build.Set(adManager, "androidBannerAdUnit", "ca-app-pub-3940256099942544/6300978111");
         Build.Set(adManager, "androidInterstitialAdUnit", "ca-app-pub-3940256099942544/1033173712");
         Build.Set(adManager, "androidMediatedAdUnit", "ca-app-pub-3940256099942544/5224354917");
-        Build.Set(adManager, "IOSBannerAdUnit", "ca-app-pub-3940256099942544/2934735716");
-        Build.Set(adManager, "IOSInterstitialAdUnit", "ca-app-pub-3940256099942544/4411468910");
-        Build.Set(adManager, "IOSMediatedAdUnit", "ca-app-pub-3940256099942544/1712485313");
         GameObject banner = Build.Button(ads, "InHouseBannerImage", adManager.OpenAdLink, null, false).gameObject;
         Build.Button(banner, "InHouseBannerCloseButton", adManager.HideInHouseBanner, "X");
 

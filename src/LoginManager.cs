@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Facebook.Unity;
 using UnityEngine;
@@ -83,22 +84,24 @@ public class LoginManager : MonoBehaviour
 
     public void SaveProfile()
     {
-        PlayerManager.Instance.playFab.UpdatePlayerProfile(profileNameInput.text, contactEmailInput.text, gender, avatarID,
-            profilePhoneInput.text, () => PopUpManager.Instance.OpenPopUp(PopUp.SUCCESS, "Berjaya", "Profil anda telah dikemas kini."),
-            error => PopUpManager.Instance.OpenPopUp(PopUp.ERROR, "Oops", "Profil gagal dikemas kini."));
+        Save(() => PopUpManager.Instance.OpenPopUp(PopUp.SUCCESS, "Berjaya", "Profil anda telah dikemas kini."));
     }
 
     // The new player's profile: once saved the account is no longer new, and the panel closes.
     public void SaveNewProfile()
     {
+        Save(() =>
+        {
+            PlayerManager.Instance.playerData.NewlyCreatedAccount = 0;
+            PlayerManager.Instance.playFab.UpdateNewlyCreated();
+            gameObject.SetActive(false);
+        });
+    }
+
+    private void Save(Action saved)
+    {
         PlayerManager.Instance.playFab.UpdatePlayerProfile(profileNameInput.text, contactEmailInput.text, gender, avatarID,
-            profilePhoneInput.text, () =>
-            {
-                PlayerManager.Instance.playerData.NewlyCreatedAccount = 0;
-                PlayerManager.Instance.playFab.UpdateNewlyCreated();
-                gameObject.SetActive(false);
-            },
-            error => PopUpManager.Instance.OpenPopUp(PopUp.ERROR, "Oops", "Profil gagal dikemas kini."));
+            profilePhoneInput.text, saved, error => PopUpManager.Instance.OpenPopUp(PopUp.ERROR, "Oops", "Profil gagal dikemas kini."));
     }
 
     public void LinkFacebook()

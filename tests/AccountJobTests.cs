@@ -26,20 +26,10 @@ public class AccountJobTests
         Harness.Do("wait 0.1");
     }
 
-    // Saved user data as the game stores it: the anti-cheat raw form of value under key (the local pref left unset).
-    static UserDataRecord Saved(string key, object value)
+    // Saved user data as the game stores it (the anti-cheat prefs' raw form, which is the value's text).
+    static UserDataRecord Saved(object value)
     {
-        if (value is int)
-        {
-            ObscuredPrefs.SetInt(key, (int)value);
-        }
-        else
-        {
-            ObscuredPrefs.SetString(key, (string)value);
-        }
-        string raw = ObscuredPrefs.GetRawValue(key);
-        ObscuredPrefs.DeleteKey(key);
-        return new UserDataRecord { Value = raw };
+        return new UserDataRecord { Value = value.ToString() };
     }
 
     [Fact]
@@ -138,14 +128,14 @@ public class AccountJobTests
         string saved = "{\"categories\":[{\"Name\":\"Silver\",\"Unlocked\":1,\"PurchaseCost\":3000},"
             + "{\"Name\":\"Golden\",\"Unlocked\":0,\"PurchaseCost\":9000},{\"Name\":\"Lama\",\"Unlocked\":1,\"PurchaseCost\":0}],\"version\":0}";
         PlayFabAccount older = PlayFabServer.CreateAccount(email: "lama@example.com", password: "x", displayName: "Pak Lama");
-        older.Data["CategoriesState"] = Saved("CategoriesState", saved);
-        older.Data["NumberOfShields"] = Saved("NumberOfShields", 7);
-        older.Data["PlayerEventTickets"] = Saved("PlayerEventTickets", 4);
-        older.Data["Achievements"] = Saved("Achievements", "{\"achievements\":[{\"ID\":\"M007\",\"Category\":\"MissionSpins\",\"Goal\":50,\"Progress\":12}],\"version\":1}");
-        older.Data["PlayerDailyBonusTime"] = Saved("PlayerDailyBonusTime", "01/02/2030 08:00:00");
+        older.Data["CategoriesState"] = Saved(saved);
+        older.Data["NumberOfShields"] = Saved(7);
+        older.Data["PlayerEventTickets"] = Saved(4);
+        older.Data["Achievements"] = Saved("{\"achievements\":[{\"ID\":\"M007\",\"Category\":\"MissionSpins\",\"Goal\":50,\"Progress\":12}],\"version\":1}");
+        older.Data["PlayerDailyBonusTime"] = Saved("01/02/2030 08:00:00");
         older.Statistics["PlayerGold"] = 12345;
         PlayFabAccount current = PlayFabServer.CreateAccount(email: "baru@example.com", password: "x");
-        UserDataRecord sameVersion = Saved("CategoriesState", saved.Replace("\"version\":0", "\"version\":1"));
+        UserDataRecord sameVersion = Saved(saved.Replace("\"version\":0", "\"version\":1"));
         current.Data["CategoriesState"] = sameVersion;
 
         LogInByEmail("lama@example.com", "x");

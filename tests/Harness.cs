@@ -1,6 +1,5 @@
 // Drives the example's scenes through the player in process, as a person would at the typed commands.
 using System.IO;
-using CodeStage.AntiCheat.ObscuredTypes;
 using Facebook.Unity;
 using PlayFab;
 using UnityEngine;
@@ -50,14 +49,10 @@ public static class Harness
         MessageBar.SwitchText(false);
     }
 
-    // A user data value that the game saved on the server, read back as the game reads its prefs.
+    // A user data value that the game saved on the server (the anti-cheat prefs' raw form, which is the value's text).
     public static string Saved(string key)
     {
-        string local = ObscuredPrefs.GetRawValue(key);
-        ObscuredPrefs.SetRawValue(key, PlayFabServer.Current.GetData(key));
-        string saved = ObscuredPrefs.GetString(key);
-        ObscuredPrefs.SetRawValue(key, local);
-        return saved;
+        return PlayFabServer.Current.GetData(key);
     }
 
     // A statistic saved on the server.

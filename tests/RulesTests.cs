@@ -82,7 +82,7 @@ public class RulesTests
     [InlineData("BOLA", "|   BOLA||")]                                           // one row, moved to row 1
     [InlineData("NASI LEMAK", "|   NASI|   LEMAK|")]                              // second row by overflow, moved down
     [InlineData("DIA LARI", "| DIA LARI||")]                                      // a row filled exactly
-    [InlineData("RODA EMAS FANTASI BOLEH", "   RODA|   EMAS| FANTASI|   BOLEH")]  // four rows, the first and last of 8
+    [InlineData("RODA EMAS PELANGI BOLEH", "   RODA|   EMAS| PELANGI|   BOLEH")]  // four rows, the first and last of 8
     public void PaddingCentresThePhraseOnTheBoard(string phrase, string board)
     {
         RevampedCreateTiles tiles = Bare<RevampedCreateTiles>();

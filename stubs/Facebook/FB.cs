@@ -1,6 +1,6 @@
 // Stand-in for the Facebook SDK for Unity (Facebook.Unity, no Facebook here). It answers as the service would for a user of
 // its own making, created once per process (token, numeric id, name, email): log-in succeeds, FB.API answers "me" with the
-// requested profile fields and a POST with a new id, an app request goes to five made-up friends (or to the given ones).
+// requested profile fields (name, email) and a POST with a new id, an app request goes to five made-up friends.
 // Callbacks run before the call returns; each call is printed.
 using System;
 using System.Collections.Generic;
@@ -56,7 +56,7 @@ namespace Facebook.Unity
 
     public static class FB
     {
-        // How many friends the user picks in an app request's dialog when the game names none.
+        // How many friends the user picks in an app request's dialog.
         private const int FriendsPicked = 5;
 
         private static AccessToken user;
@@ -110,7 +110,7 @@ namespace Facebook.Unity
             {
                 result.ResultDictionary = new Dictionary<string, object> { { "id", NewId() }, { "post_id", user.UserId + "_" + NewId() } };
             }
-            else if (path == "me" || path == user.UserId)
+            else if (path == "me")
             {
                 result.ResultDictionary = Profile(query);
             }
@@ -124,17 +124,9 @@ namespace Facebook.Unity
         public static void AppRequest(string message, IEnumerable<string> to = null, IEnumerable<object> filters = null, IEnumerable<string> excludeIds = null, int? maxRecipients = null, string data = "", string title = "", FacebookDelegate<IAppRequestResult> callback = null)
         {
             List<string> recipients = new List<string>();
-            if (to != null)
+            for (int i = 0; i < FriendsPicked; i++)
             {
-                recipients.AddRange(to);
-            }
-            else
-            {
-                int count = Math.Min(FriendsPicked, maxRecipients ?? FriendsPicked);
-                for (int i = 0; i < count; i++)
-                {
-                    recipients.Add(NewId());
-                }
+                recipients.Add(NewId());
             }
             Debug.Log("[facebook] app request \"" + message + "\" to " + recipients.Count + " friend(s)");
             string requestId = NewId();
@@ -149,12 +141,10 @@ namespace Facebook.Unity
         {
             Dictionary<string, object> all = new Dictionary<string, object>
             {
-                { "id", user.UserId },
                 { "name", userName },
                 { "email", "fb" + user.UserId + "@example.com" }
             };
-            int at = query.IndexOf("fields=", StringComparison.Ordinal);
-            string fields = at < 0 ? "id,name" : query.Substring(at + 7).Split('&')[0];
+            string fields = query.Substring(query.IndexOf("fields=", StringComparison.Ordinal) + 7).Split('&')[0];
             Dictionary<string, object> answer = new Dictionary<string, object>();
             foreach (string field in fields.Split(','))
             {
