@@ -2,11 +2,9 @@
 // runs frames, or types commands (load, tap, type, call, wait, show, pause, resume, offline, online, seed, quit) as a
 // user would act on the running game. Tests use the same calls in process; Execute returns what a command printed.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
-using System.Text;
 using UnityEngine.UI;
 
 namespace UnityEngine
@@ -159,7 +157,7 @@ namespace UnityEngine
                     Type(rest);
                     return;
                 case "call":
-                    Call(Split(rest));
+                    Call(rest.Split(' ', StringSplitOptions.RemoveEmptyEntries));
                     return;
                 case "wait":
                     Wait(float.Parse(rest, CultureInfo.InvariantCulture));
@@ -233,19 +231,16 @@ namespace UnityEngine
 
         static void Type(string rest)
         {
-            string[] words = Split(rest);
-            if (words.Length == 0)
-            {
-                Print("type NAME TEXT");
-                return;
-            }
-            InputField field = Target<InputField>(words[0]);
+            // The text is the rest of the line after the field's name, as typed.
+            int space = rest.IndexOf(' ');
+            string name = space < 0 ? rest : rest.Substring(0, space);
+            InputField field = name.Length > 0 ? Target<InputField>(name) : null;
             if (field != null)
             {
-                Print("typed " + words[0]);
+                Print("typed " + name);
                 Engine.Frame(() =>
                 {
-                    field.text = string.Join(" ", words, 1, words.Length - 1);
+                    field.text = space < 0 ? "" : rest.Substring(space + 1);
                     field.onEndEdit.Invoke(field.text);
                 });
             }
@@ -270,20 +265,17 @@ namespace UnityEngine
                 return;
             }
             int count = words.Length - 2;
-            // A method taking count arguments, or more whose trailing ones are optional (they take their defaults).
-            MethodInfo method = Array.Find(target.GetType().GetMethods(), m => m.Name == methodName && m.GetParameters().Length == count)
-                ?? Array.Find(target.GetType().GetMethods(), m => m.Name == methodName && m.GetParameters().Length > count
-                    && m.GetParameters()[count].IsOptional);
+            MethodInfo method = Array.Find(target.GetType().GetMethods(), m => m.Name == methodName && m.GetParameters().Length == count);
             if (method == null)
             {
                 Print(typeName + " has no public " + methodName + " taking " + count + " argument(s)");
                 return;
             }
             ParameterInfo[] ps = method.GetParameters();
-            object[] args = new object[ps.Length];
-            for (int i = 0; i < ps.Length; i++)
+            object[] args = new object[count];
+            for (int i = 0; i < count; i++)
             {
-                args[i] = i < count ? Convert(words[i + 2], ps[i].ParameterType) : ps[i].DefaultValue;
+                args[i] = Convert(words[i + 2], ps[i].ParameterType);
             }
             Print("called " + typeName + "." + methodName);
             Engine.Guard(() =>
@@ -313,41 +305,6 @@ namespace UnityEngine
                 return go == null || type == typeof(GameObject) ? go : (object)go.GetComponent(type);
             }
             return System.Convert.ChangeType(word, type, CultureInfo.InvariantCulture);
-        }
-
-        // Words split on spaces; "double quotes" keep spaces in one word.
-        static string[] Split(string text)
-        {
-            List<string> words = new List<string>();
-            StringBuilder word = new StringBuilder();
-            bool quoted = false, any = false;
-            foreach (char ch in text)
-            {
-                if (ch == '"')
-                {
-                    quoted = !quoted;
-                    any = true;
-                }
-                else if (ch == ' ' && !quoted)
-                {
-                    if (any)
-                    {
-                        words.Add(word.ToString());
-                    }
-                    word.Clear();
-                    any = false;
-                }
-                else
-                {
-                    word.Append(ch);
-                    any = true;
-                }
-            }
-            if (any)
-            {
-                words.Add(word.ToString());
-            }
-            return words.ToArray();
         }
 
         static void Show(GameObject go, string path)
