@@ -85,13 +85,14 @@ public class NGram : MonoBehaviour
         
         Debug.Log("Selected random index: " + selectedRandomIndex);
 
-        while(notSelected.Count > 0)
+        while(true)
         {
             // Waits one frame on every pass. Other code can change notSelected meanwhile, which is
             // why Count is checked again right after the wait.
             yield return null;
-            // Reached only when the list was emptied during the wait. In that case the guess comes
-            // from the overall frequency list and the opponent is set to Pick.
+            // Reached when every position was dropped below or the list was emptied during the
+            // wait. In that case the guess comes from the overall frequency list and the opponent
+            // is set to Pick.
             if(notSelected.Count == 0)
             {
                 yield return StartCoroutine(WordProbability());
@@ -124,8 +125,7 @@ public class NGram : MonoBehaviour
                     {
                         Debug.LogWarning("Index 1 is an empty string. Removing selectedRandomIndex from notSelected. Selecting again.");
                         // This position has no usable neighbour, so it is dropped and another is
-                        // drawn. If the list is now empty, the while condition ends the loop and
-                        // no letter is chosen in this call.
+                        // drawn. If the list is now empty, the next pass takes the frequency list.
                         notSelected.Remove(selectedRandomIndex);
                         if(notSelected.Count != 0)
                         {
@@ -192,7 +192,7 @@ public class NGram : MonoBehaviour
                         Debug.Log("No conditions satisfied. Removing " + selectedRandomIndex + " from notSelected. Selecting again.");
                         // Dropping the position and redrawing means each loop pass either runs one
                         // search and ends, or shrinks notSelected by one. The loop therefore stops
-                        // after at most Count passes.
+                        // after at most Count + 1 passes.
                         notSelected.Remove(selectedRandomIndex);
                         if(notSelected.Count != 0)
                         {

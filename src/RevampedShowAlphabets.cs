@@ -552,10 +552,8 @@ public class RevampedShowAlphabets : MonoBehaviour
             }
             else if (RevampedGameManager.Instance().inGameCurrency >= Category.vowelGoldRequired)
             {
-                // This checks lowercase letters, while the vowel branch above checks uppercase
-                // ones.
-                if (!used.Contains("a") || !used.Contains("e") || !used.Contains("i")
-                        || !used.Contains("o") || !used.Contains("u"))
+                if (!used.Contains("A") || !used.Contains("E") || !used.Contains("I")
+                        || !used.Contains("O") || !used.Contains("U"))
                 {
                     if (vowel_counter < RevampedCreateTiles.word_vol.Count && currentSolved != RevampedCreateTiles.wordLength
                             && InGameController.Instance.playerTurn)

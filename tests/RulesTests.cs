@@ -189,6 +189,21 @@ public class RulesTests
         Assert.Equal(list[end][1].ToString(), ngram.CurrentSelectedLetter);
     }
 
+    // When no candidate tile has a revealed neighbour, the n-gram pick drops them all and takes a letter from the
+    // frequency list instead of keeping the last one.
+    [Fact]
+    public void NGramPickWithNoRevealedNeighbourFallsBackToTheFrequencyList()
+    {
+        Round();
+        InGameController.Instance.gameWord = Word("K___");
+        InGameController.Instance.notSelected = new List<int> { 2, 3 };
+        NGram.instance.CurrentSelectedLetter = "?";
+        NGram.instance.StartCoroutine(NGram.instance.NGramIndexSelection());
+        Harness.Do("wait 0.5");
+        Assert.Empty(InGameController.Instance.notSelected);
+        Assert.Contains(NGram.instance.CurrentSelectedLetter, NGram.instance.WordProbabilityList);
+    }
+
     // The fifth repeat of an n-gram pick (here a vowel it cannot pay for) takes a letter of the word, with no fresh
     // bigram guess (K_ would give T).
     [Fact]
