@@ -129,7 +129,7 @@ public class EventManager : MonoBehaviour
             PlayerManager.Instance.playFab.UpdatePlayerData(Inventory.Instance.SavedGold, Inventory.Instance.SavedShield, Inventory.Instance.SavedIQ, null, Inventory.Instance.SavedTicket, EventTimer.currentCampaign, () =>
             {
                 // The event may have ended while the save was in flight; the ticket is then
-                // returned locally and the player is sent back to mode selection.
+                // returned and saved again, and the player is sent back to mode selection.
                 if (EventTimer.IsOngoing())
                 {
                     PopUpManager.Instance.connected();
@@ -138,6 +138,7 @@ public class EventManager : MonoBehaviour
                 else
                 {
                     Inventory.Instance.SavedTicket += 1;
+                    PlayerManager.Instance.playFab.UpdatePlayerData(null, null, null, null, Inventory.Instance.SavedTicket);
                     SceneManager.LoadScene("GameModeScene");
                     PopUpManager.Instance.OpenPopUp(PopUp.SUCCESS, "Tamat", "Acara istimewa sudah tamat. Terima kasih kerana mengambil bahagian");
                 }
@@ -250,7 +251,7 @@ public class EventManager : MonoBehaviour
             }
             // Negative input is taken as its absolute value, so "-3" becomes 3.
             newAmount = Mathf.Abs(int.Parse(newAmount)).ToString();
-            if (Inventory.Instance.SavedGold < ticketPrice * (int.Parse(newAmount)))
+            if (Inventory.Instance.SavedGold < (long)ticketPrice * (int.Parse(newAmount)))
             {
                 // An amount the player cannot afford is replaced in the field by the last accepted
                 // amount.

@@ -64,7 +64,11 @@ public class EventTimer : MonoBehaviour {
                 transform.parent.GetComponent<Button>().interactable = false;
             }
         }
-            
+        else if (activateEvent && eventStartDate.Subtract(PlayfabManager.GetTime().ToLocalTime()).TotalSeconds <= 0)
+        {
+            // The start passed while the screen was open.
+            InitEventTimer();
+        }
     }
 
     public void InitEventTimer() {

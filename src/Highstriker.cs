@@ -34,15 +34,14 @@ public class Highstriker : MonoBehaviour
     public void HitStriker()
     {
         if (MinigamesManager.stopped)
-            StartCoroutine(sliderUp());
+            StartCoroutine("sliderUp");
     }
 
     //For ResetButton
     public void reset()
     {
-        // Passing a new enumerator does not stop the one already running, so the slider can keep
-        // rising after a reset.
-        StopCoroutine(sliderUp());
+        // Stops the filling started by name in HitStriker.
+        StopCoroutine("sliderUp");
         strikerSlider.value = 0;
         hasPlayed = false;
     }

@@ -32,6 +32,12 @@ public class MessageBar : MonoBehaviour
                 SwitchText(false);
             }
         }
+        else if (timer > 0f)
+        {
+            // Another bar ended the message: this one falls back too and starts the next at zero.
+            timer = 0f;
+            messageText.text = RevampedGameManager.Instance().normalMessage;
+        }
     }
 
     public static void SwitchText(bool b)

@@ -340,7 +340,7 @@ public class NavigationManager : MonoBehaviour
             newAmount = Mathf.Abs(int.Parse(newAmount)).ToString();
 
             //if insert shieldAmount * shieldPrice is more than gold owned, set shieldAmount back to previously stated amount
-            if (Inventory.Instance.SavedGold < (shieldPrice * int.Parse(newAmount)))
+            if (Inventory.Instance.SavedGold < ((long)shieldPrice * int.Parse(newAmount)))
                 shieldInputField.text = shieldAmount.ToString("n0");
 
             else
@@ -421,6 +421,7 @@ public class NavigationManager : MonoBehaviour
                 else
                 {
                     Inventory.Instance.SavedTicket += 1;
+                    PlayerManager.Instance.playFab.UpdatePlayerData(null, null, null, null, (int)Inventory.Instance.SavedTicket);
                     SceneManager.LoadScene("GameModeScene");
                     //go back to the game modes selection scene, update selected game type
                     PopUpManager.Instance.OpenPopUp(PopUp.SUCCESS, "Tamat", "Acara istimewa sudah tamat. Terima kasih kerana mengambil bahagian");

@@ -195,5 +195,6 @@ public class PopUpManager : MonoBehaviour
         notificationCorrectPanel.SetActive(false);
         loadingIndicator.SetActive(false);
         disconnectedPanel.SetActive(false);
+        rateUsPanel.SetActive(false);
     }
 }

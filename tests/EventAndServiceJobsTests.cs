@@ -44,6 +44,7 @@ public class EventAndServiceJobsTests
         Harness.Do("tap PlusButton");
         Harness.Do("tap PlusButton");
         Harness.Do("type TicketInputField 9");
+        Harness.Do("type TicketInputField 3000000");
         string dialog = Harness.Shown();
         Assert.Contains("PurchaseTicketPanel/TicketInputField/Text: 3", dialog);
         Assert.Contains("PurchaseTicketPanel/PriceText: 3,000", dialog);

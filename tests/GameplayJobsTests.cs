@@ -293,4 +293,24 @@ public class GameplayJobsTests : System.IDisposable
         Assert.Equal(points, Harness.Stat("PlayerCampaignIQ"));
         Assert.True(Interactable("SpinButton"));
     }
+
+    // The striker's reset while its slider fills stops the filling.
+    [Fact]
+    public void Job11_StrikerResetStopsTheFilling()
+    {
+        Harness.Round(5, true);
+        Tap("SpinButton");
+        Land("part07");
+        Harness.Do("wait 0.4");
+        Tap("TapButton");
+        Slider slider = Player.FindAny("StrikerSlider").GetComponent<Slider>();
+        for (int i = 0; i < 100 && slider.value == 0; i++)
+        {
+            Player.Frame();
+        }
+        Highstriker.Instance.reset();
+        Harness.Do("wait 1");
+        Assert.Equal(0, slider.value);
+        Assert.False(Highstriker.Instance.hasPlayed);
+    }
 }

@@ -69,6 +69,7 @@ public class MenuJobsTests
         Harness.Do("tap PlusButton");
         Assert.Contains("BuyShieldPanel/PriceText: 3,000", Harness.Shown());
         Harness.Do("type ShieldInputField 9");
+        Harness.Do("type ShieldInputField 3000000");
         Assert.Equal("3", TextOf("ShieldInputField/Text"));
         Harness.Do("type ShieldInputField 0");
         Assert.Contains("not interactable", Harness.Do("tap BuyShieldYesButton"));

@@ -113,12 +113,23 @@ namespace UnityEngine
                 return null;
             }
             object[] args = method.GetParameters().Length == 1 ? new[] { Engine.Coerce(value, method.GetParameters()[0].ParameterType) } : null;
-            return Engine.StartRoutine(this, (IEnumerator)method.Invoke(this, args));
+            Coroutine started = Engine.StartRoutine(this, (IEnumerator)method.Invoke(this, args));
+            if (started != null)
+            {
+                started.name = methodName;
+            }
+            return started;
         }
 
         public void StopCoroutine(IEnumerator routine)
         {
             Engine.StopRoutines(c => c.owner == this && c.routine == routine);
+        }
+
+        // Stops only the coroutines started by this name, as Unity does.
+        public void StopCoroutine(string methodName)
+        {
+            Engine.StopRoutines(c => c.owner == this && c.name == methodName);
         }
 
         public void StopAllCoroutines()

@@ -14,6 +14,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
+        internal string name;
         internal object wait;
         internal int frame, stamp;
         internal double since;
