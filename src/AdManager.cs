@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Collections.Concurrent;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -26,9 +27,9 @@ public class AdManager : MonoBehaviour
 
 	/// <summary>
 	/// Ad event handlers add work here instead of touching the game directly. Update then runs it
-	/// on Unity's main thread.
+	/// on Unity's main thread; the queue is safe to share between the two threads.
 	/// </summary>
-	private Queue<Action> q = new Queue<Action>();
+	private ConcurrentQueue<Action> q = new ConcurrentQueue<Action>();
 
 	private string previousScene = "GameModeScene";
 	private int currentCategoryPlayed = 1;
@@ -36,24 +37,26 @@ public class AdManager : MonoBehaviour
 	[HideInInspector] public bool adFailedToLoad;
 	void Update()
 	{
-		while (q.Count > 0)
-			q.Dequeue()();
+		Action action;
+		while (q.TryDequeue(out action))
+			action();
 	}
 
 	void Awake()
 	{
-		adImage = GetComponentInChildren<Image>(true);
 		roundCount = 2;
 		doubleUpCount = UnityEngine.Random.Range(2,5);
 
 		if(Instance == null)
 		{
 			Instance = this;
+			adImage = GetComponentInChildren<Image>(true);
 		}
 
 		if (Instance != this)
 		{
 			Destroy(gameObject);
+			return;
 		}
 	
 		gav4 = FindObjectOfType<GoogleAnalyticsV4>();
@@ -139,12 +142,12 @@ public class AdManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A banner that finishes loading appears on its own. If it arrives while LoadingScene or
-	/// mainmenu is active, it is hidden again.
+	/// A banner that finishes loading appears on its own. If it arrives while any scene but
+	/// GameModeScene is active, it is hidden again.
 	/// </summary>
 	public void OnAdLoaded(object sender, EventArgs args)
 	{
-		if(SceneManager.GetActiveScene().name == "LoadingScene" || SceneManager.GetActiveScene().name == "mainmenu")
+		if(SceneManager.GetActiveScene().name != "GameModeScene")
 		{		
 			HideBanner();
 			Debug.Log("Banner AD hidden");
@@ -266,9 +269,9 @@ public class AdManager : MonoBehaviour
 
 			if(previousScene == "GameplayScene")
 			{				
-				currentCategoryPlayed = 0;
-				
 				gav4.LogScreen("Category: " + Category.category + " played " + currentCategoryPlayed.ToString() + " times.");
+				
+				currentCategoryPlayed = 1;
 			}
 
 			// Stores currentScene, not _event, so the next call can tell whether gameplay was
@@ -519,6 +522,9 @@ public class AdManager : MonoBehaviour
 			TextAsset textFile = (TextAsset)DownloadAssetBundle.instance.bundle.LoadAsset("InHouseBannerAdLink", typeof(TextAsset)) as TextAsset;
 			
 			string[] adLinks = textFile.text.Split(new string[] {"\n"}, StringSplitOptions.RemoveEmptyEntries);
+			// The first line is the list's heading: with no link after it there is no banner.
+			if (adLinks.Length < 2)
+				return;
 
 			// The upper bound is exclusive and index 0 is never chosen. For 4 lines, link 1 to 3
 			// is picked and paired with sprite suffix 0 to 2.

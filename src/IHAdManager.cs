@@ -16,9 +16,13 @@ public class IHAdManager : MonoBehaviour {
             if(DownloadAssetBundle.instance.bundle != null){
                 var linkTarget = DownloadAssetBundle.instance.bundle.LoadAsset("InHouseAdLink",typeof(TextAsset)) as TextAsset;
                 string[] readLink = linkTarget.text.Split (new char[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
+                // The first line is the list's heading: with no link after it there is no ad.
+                if (readLink.Length < 2) {
+                    Destroy(this.gameObject);
+                    return;
+                }
                 
-                // Random.Range with ints excludes the upper bound, so index 0 is never picked;
-                // with a single non-empty line the range is empty and index 1 is out of bounds.
+                // Random.Range with ints excludes the upper bound, so index 0 is never picked.
                 selectedLink = Random.Range (1,readLink.Length);
                 storeURL = readLink[selectedLink];
                 
@@ -30,7 +34,8 @@ public class IHAdManager : MonoBehaviour {
 
                 // The banner is hidden only when a house ad is filled in.
                 AdManager.Instance.HideBanner();
-            }
+            } else
+                Destroy(this.gameObject);
         } else
             Destroy(this.gameObject);
     }

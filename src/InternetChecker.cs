@@ -94,6 +94,7 @@ public class InternetChecker : MonoBehaviour
                 {
                     OnInternetCheckerStatus(this, new InternetCheckerArgs(INTERNET_STATUS.INTERNET_AVAILABLE, "Network available."));
                 }
+                www.Dispose();
                 yield break;
             }
             else if (Time.timeSinceLevelLoad - startTime > timeOutDuration || www.error != null)
@@ -103,6 +104,7 @@ public class InternetChecker : MonoBehaviour
                 {
                     OnInternetCheckerStatus(this, new InternetCheckerArgs(INTERNET_STATUS.INTERNET_UNAVAILABLE, "No network."));
                 }
+                www.Dispose();
                 yield break;
             }
             yield return new WaitForEndOfFrame();

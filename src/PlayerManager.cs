@@ -251,7 +251,8 @@ public class PlayerManager : MonoBehaviour {
 
         // The first instance wires up the callbacks, and any later duplicate destroys its own
         // GameObject so only one set of handlers exists.
-        if (_instance == null) {
+        // Instance may already have found this object before its Awake.
+        if (_instance == null || this == _instance) {
 			_instance = Instance;
 			Init ();
 		} else if (this != _instance) {

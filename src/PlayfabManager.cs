@@ -5,8 +5,8 @@ using System.Collections.Generic;
 using System.Linq;
 using PlayFab.ClientModels;
 using PlayFab;
-using StatisticUpdate = PlayFab.ServerModels.StatisticUpdate;
-using UpdatePlayerStatisticsResult = PlayFab.ServerModels.UpdatePlayerStatisticsResult;
+using StatisticUpdate = PlayFab.ClientModels.StatisticUpdate;
+using UpdatePlayerStatisticsResult = PlayFab.ClientModels.UpdatePlayerStatisticsResult;
 using GetLeaderboardResult = PlayFab.ServerModels.GetLeaderboardResult;
 
 public class PlayfabManager : MonoBehaviour 
@@ -99,7 +99,7 @@ public class PlayfabManager : MonoBehaviour
             var playerRequest = new UpdateUserDataRequest()
             {
                 Data = PlayerData,
-                Permission = UserDataPermission.Public
+                Permission = UserDataPermission.Private
             };
             PlayFabClientAPI.UpdateUserData(playerRequest,
                 phoneResult => { }, // for phone number updation no need to wait for result
@@ -187,7 +187,7 @@ public class PlayfabManager : MonoBehaviour
             var request = new UpdateUserDataRequest()
             {
                 Data = PlayerData,
-                Permission = UserDataPermission.Public
+                Permission = UserDataPermission.Private
             };
             PlayFabClientAPI.UpdateUserData(request, (userDataResult) =>
             {
@@ -396,13 +396,12 @@ public class PlayfabManager : MonoBehaviour
 
     private void UpdatePlayerStat(List<StatisticUpdate> statistic, Action<UpdatePlayerStatisticsResult> success = null, Action<PlayFabError> failed = null)
     {
-        PlayFab.ServerModels.UpdatePlayerStatisticsRequest pfRequest = new PlayFab.ServerModels.UpdatePlayerStatisticsRequest
+        PlayFab.ClientModels.UpdatePlayerStatisticsRequest pfRequest = new PlayFab.ClientModels.UpdatePlayerStatisticsRequest
         {
             Statistics = statistic
         };
-        pfRequest.PlayFabId = PlayerManager.Instance.playerData.PlayfabID;
 
-        PlayFabServerAPI.UpdatePlayerStatistics(pfRequest, (result) => 
+        PlayFabClientAPI.UpdatePlayerStatistics(pfRequest, (result) => 
             { if (success != null) success(result); }, (error) => 
             { if (failed != null) failed(error); });
     }
@@ -447,7 +446,7 @@ public class PlayfabManager : MonoBehaviour
         PlayFab.ClientModels.UpdateUserDataRequest request = new PlayFab.ClientModels.UpdateUserDataRequest
         {
             Data = updateData,
-            Permission = UserDataPermission.Public
+            Permission = UserDataPermission.Private
         };
 
         PlayFabClientAPI.UpdateUserData(request, (result) => 
@@ -562,7 +561,9 @@ public class PlayfabManager : MonoBehaviour
     {
         Debug.Log("Info Updated");
         Dictionary<string, string> playerData = new Dictionary<string, string>();
-        tempData.Clear();
+        // Its own list: the statistics are sent only once the user data is saved, when another
+        // call may have refilled the shared one.
+        List<StatisticUpdate> tempData = new List<StatisticUpdate>();
         if (gold != null)
         {
             PlayerManager.Instance.playerData.Gold = (int)gold.Value;
@@ -747,6 +748,12 @@ public class PlayfabManager : MonoBehaviour
     private void OnGetLeaderboardSuccess(ExecuteCloudScriptResult result)
     {
         Debug.Log("OnGetLeaderboardSuccess");
+        // A cloud script that failed or returned nothing still succeeds, with no result.
+        if (result.FunctionResult == null)
+        {
+            OnGetLeaderboardError(null);
+            return;
+        }
         GetLeaderboardResult leaderboardResult = PlayFab.Json.JsonConvert.DeserializeObject<GetLeaderboardResult>(result.FunctionResult.ToString());
         
         if (OnGetLeaderboardComplete != null)

@@ -171,6 +171,11 @@ public class EventAndServiceJobsTests
         Harness.Do("tap InHouseBannerCloseButton");
         Assert.Null(GameObject.Find("InHouseBannerImage"));
 
+        // LoadingScene again: its AdManager goes at once, requesting nothing, and the kept one's banner still works.
+        Assert.DoesNotContain("[ads] banner loaded", Harness.Do("load LoadingScene"));
+        AdManager.Instance.RequestInHouseBannerAd();
+        Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=com.example.", Harness.Do("tap InHouseBannerImage"));
+
         AdManager.Instance.SetHighScorePrefs(4200);
         Assert.Equal(4200, AdManager.Instance.GetHighScorePrefs());
     }
@@ -198,6 +203,11 @@ public class EventAndServiceJobsTests
         Assert.DoesNotContain("DisconnectedPanel", Harness.Shown());
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal("11", Harness.Saved("PlayerEventTickets"));
+        // Two saves at once: the first still sends its own statistics once its user data is saved.
+        PlayerManager.Instance.playFab.UpdatePlayerData(gold: 1234, shield: 2);
+        PlayerManager.Instance.playFab.UpdatePlayerData(shield: 3);
+        Harness.Do("wait 0.1");
+        Assert.Equal(1234, Harness.Stat("PlayerGold"));
 
         bool yes = false;
         PopUpManager.Instance.OpenPopUp(PopUp.CONFIRMATION, "Pasti?", "Teruskan?", () => yes = true, null);

@@ -7,6 +7,7 @@ namespace PlayFab.ClientModels
 {
     public enum UserDataPermission
     {
+        Private,
         Public
     }
 
@@ -106,6 +107,21 @@ namespace PlayFab.ClientModels
     {
     }
 
+    public class StatisticUpdate
+    {
+        public string StatisticName;
+        public int Value;
+    }
+
+    public class UpdatePlayerStatisticsRequest
+    {
+        public List<StatisticUpdate> Statistics;
+    }
+
+    public class UpdatePlayerStatisticsResult
+    {
+    }
+
     public class UpdateUserTitleDisplayNameRequest
     {
         public string DisplayName;
@@ -199,22 +215,6 @@ namespace PlayFab.ClientModels
 
 namespace PlayFab.ServerModels
 {
-    public class StatisticUpdate
-    {
-        public string StatisticName;
-        public int Value;
-    }
-
-    public class UpdatePlayerStatisticsRequest
-    {
-        public string PlayFabId;
-        public List<StatisticUpdate> Statistics;
-    }
-
-    public class UpdatePlayerStatisticsResult
-    {
-    }
-
     public class PlayerLeaderboardEntry
     {
         public string DisplayName;

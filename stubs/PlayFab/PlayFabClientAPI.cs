@@ -1,4 +1,4 @@
-// Stand-in for the PlayFab SDK's PlayFabClientAPI, PlayFabServerAPI, PlayFabSettings and PlayFabError:
+// Stand-in for the PlayFab SDK's PlayFabClientAPI, PlayFabSettings and PlayFabError:
 // each call is answered by the in-process PlayFabServer, its callback running on a later frame of the player.
 using System;
 using System.Collections.Generic;
@@ -294,31 +294,24 @@ namespace PlayFab
             }, resultCallback, errorCallback);
         }
 
-        static PlayFabAccount ByEmail(string email)
-        {
-            return string.IsNullOrEmpty(email) ? null : PlayFabServer.Accounts.FirstOrDefault(a =>
-                string.Equals(a.Email, email, StringComparison.OrdinalIgnoreCase));
-        }
-    }
-
-    public static class PlayFabServerAPI
-    {
         public static void UpdatePlayerStatistics(UpdatePlayerStatisticsRequest request,
             Action<UpdatePlayerStatisticsResult> resultCallback, Action<PlayFabError> errorCallback)
         {
             PlayFabServer.Answer(() =>
             {
-                PlayFabAccount account = PlayFabServer.Accounts.FirstOrDefault(a => a.PlayFabId == request.PlayFabId);
-                if (account == null)
-                {
-                    PlayFabServer.Fail(PlayFabErrorCode.AccountNotFound, "User not found");
-                }
+                PlayFabAccount account = PlayFabServer.LoggedIn();
                 foreach (StatisticUpdate update in request.Statistics ?? new List<StatisticUpdate>())
                 {
                     account.Statistics[update.StatisticName] = update.Value;
                 }
                 return new UpdatePlayerStatisticsResult();
             }, resultCallback, errorCallback);
+        }
+
+        static PlayFabAccount ByEmail(string email)
+        {
+            return string.IsNullOrEmpty(email) ? null : PlayFabServer.Accounts.FirstOrDefault(a =>
+                string.Equals(a.Email, email, StringComparison.OrdinalIgnoreCase));
         }
     }
 }

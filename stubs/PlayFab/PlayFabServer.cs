@@ -1,5 +1,5 @@
 // Stand-in for the PlayFab back end (no network here): one in-process, in-memory server that answers
-// PlayFabClientAPI/PlayFabServerAPI. Host/test hooks: Reset, Unreachable, Current, CreateAccount, TitleData.
+// PlayFabClientAPI. Host/test hooks: Reset, Unreachable, Current, CreateAccount, TitleData.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,6 +1,7 @@
 // Stand-in for Unity's WWW (no Unity here): a real HTTP GET run in the background; isDone and error (null on
-// success). A coroutine that yields it resumes once the request has ended (the frame waits for it). While a request is
-// in flight the player's frames take their real time; while the player is offline a request fails.
+// success); Dispose aborts a request still in flight. A coroutine that yields it resumes once the request has ended
+// (the frame waits for it). While a request is in flight the player's frames take their real time; while the player
+// is offline a request fails.
 using System;
 using System.Net.Http;
 using System.Threading;
@@ -8,12 +9,13 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public class WWW
+    public class WWW : IDisposable
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(15) };
         internal static bool offline;
         static int inFlight;
         readonly Task request;
+        readonly CancellationTokenSource abort = new CancellationTokenSource();
         string failure;
 
         public WWW(string url)
@@ -35,7 +37,7 @@ namespace UnityEngine
                 {
                     throw new HttpRequestException("Cannot resolve destination host");
                 }
-                using (HttpResponseMessage response = await client.GetAsync(url))
+                using (HttpResponseMessage response = await client.GetAsync(url, abort.Token))
                 {
                     if (!response.IsSuccessStatusCode)
                     {
@@ -61,6 +63,11 @@ namespace UnityEngine
         public string error
         {
             get { return isDone ? failure : null; }
+        }
+
+        public void Dispose()
+        {
+            abort.Cancel();
         }
 
         internal void Wait()
